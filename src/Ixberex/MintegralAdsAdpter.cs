@@ -1,0 +1,70 @@
+using UnityEngine;
+using UnityEngine.SocialPlatforms;
+
+namespace Ixberex
+{
+    /// <summary>
+    /// Adapter for platform "mintegral". It starts the SDK and registers every type-1 ad-table
+    /// entry as an interstitial video unit.
+    /// </summary>
+    public class MintegralAdsAdpter : AbstractAdsAdapter
+    {
+        MintegralAdsConfig m_Config;
+        public override string adPlatform
+        {
+            get { return "mintegral"; }
+        }
+        protected override bool DoAdapterInit(SDKConfig config, SDKAdapterConfig adapterConfig)
+        {
+            m_Config = adapterConfig as MintegralAdsConfig;
+            Log.i(IronSourceEvents.S.ToString());
+
+            string appID = string.Empty;
+            // The Android app ID is always used; appIDIos is never read here.
+            appID = m_Config.appIDAndroid;
+
+            // Consent is set before initMTGSDK is called.
+            Mintegral.setConsentStatusInfoType(1);
+            Mintegral.initMTGSDK(appID, m_Config.appKey);
+
+            // The table type selects the format. Type 1 loads units as interstitial video, while
+            // MinteAdsAdpter loads type 2 as interactive.
+            var info = TDAdConfigTable.GetAdDataByPlatformAndType(adPlatform, 1);
+
+            MTGInterstitialVideoInfo[] ids = new MTGInterstitialVideoInfo[info.Count];
+
+            for (int i = 0; i < info.Count; i++)
+            {
+                MTGInterstitialVideoInfo intVid;
+                intVid.adUnitId = info[i].unitID;
+                ids[i] = intVid;
+            }
+            Mintegral.loadInterstitialVideoPluginsForAdUnits(ids);
+
+            return true;
+        }
+
+        public override AdHandler CreateRewardVideoHandler()
+        {
+            return new MintegralRewardVideoHandler();
+        }
+
+        public override AdHandler CreateInterstitialHandler()
+        {
+            return new MintegralInterVideoHandler();
+        }
+    }
+
+    [System.Serializable]
+    public class MintegralAdsConfig : SDKAdapterConfig
+    {
+        public string appKey;
+        public string appIDAndroid;
+        public string appIDIos;
+        public override string adapterClassName
+        {
+            // Must match this adapter's namespace and class name.
+            get { return "Ixberex.MintegralAdsAdpter"; }
+        }
+    }
+}
