@@ -71,13 +71,18 @@ namespace SydaTia.Game
 
         public void Update()
         {
-            // Only the Unlocked state has per-frame work (progress bar and countdown text).
+            // Only the Unlocked state has per-frame work (progress bar and countdown text), and it
+            // moves on to WaitDone once the countdown has reached zero.
             if (m_StateMachine.currentStateID != BarrierStateID.Unlocked)
             {
                 return;
             }
 
             m_StateMachine.UpdateState(Time.deltaTime);
+            if (m_Data.IsWaitDone)
+            {
+                RefreshState();
+            }
         }
 
         private void RegisterEvents()
@@ -128,6 +133,7 @@ namespace SydaTia.Game
                 return;
             }
 
+            TSingleton<GameDataMgr>.S.GetPlayerInfoData().AddCoinNum(-cost);
             Dictionary<string, string> customParams = new Dictionary<string, string>();
             customParams.Add("item_id", $"{ m_Data.GetCountryId() }_{ m_Data.GetAreaId() }_{ m_Data.GetBarrierId()}_true_Start");
             TMonoSingleton<DataAnalysisMgr>.S.CustomEventWithAppsflyer("w_stage_unlock", null, customParams);

@@ -68,7 +68,8 @@ namespace SydaTia.Game
             TSingleton<GuideObjectMgr>.S.Init();
             TSingleton<LanuageHelper>.S.Init();
 
-            TMonoSingleton<UIMgr>.S.OpenPanel(UIID.MainPanel);
+            TMonoSingleton<UIMgr>.S.OpenPanel(UIID.MainGamePanel);
+            TMonoSingleton<UIMgr>.S.OpenPanel(UIID.TopPanel);
 
             //伤害飘字
             TMonoSingleton<UIMgr>.S.OpenPanel(UIID.PropertyShowPanel);
@@ -168,9 +169,9 @@ namespace SydaTia.Game
                     {
                         return;
                     }
-                    int dictTime = TSingleton<GameDataMgr>.S.GetGameData().onlineAlways2X ? 2 : 1;
+                    int dictTime = TSingleton<GameDataMgr>.S.GetGameData().offlineAlways2X ? 2 : 1;
                     // Example: speed 5, 3600 s offline, no double gives 5 * 3600 / 10 = 1800
-                    // coins, or 3600 with onlineAlways2X.
+                    // coins, or 3600 with offlineAlways2X.
                     double lastCoin = dictTime * TSingleton<GameDataMgr>.S.GetWorldData().GetTotalCoinIncreaseSpeed() * lastSecond / 10;
                     int blockid = TSingleton<GameDataMgr>.S.GetWorldData().GetMaxUnlockedBlockId();
 

@@ -59,7 +59,7 @@ namespace SydaTia.Game
 
         public double GetMaxLoad()
         {
-            return TDTransportConfigTable.GetUpgradeCost(m_GroundLevel);
+            return TDTransportConfigTable.GetMaxLoadValue(m_GroundLevel);
         }
 
         public float GetMoveSpeed()

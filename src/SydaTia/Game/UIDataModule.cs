@@ -81,6 +81,7 @@ namespace SydaTia.Game
             UIDataTable.AddPanelData(UIID.EffectActivePanel, null, "GamePanels/EffectActivePanel", true);
             UIDataTable.AddPanelData(UIID.ToastPanel, null, "GamePanels/ToastPanel", true);
             UIDataTable.AddPanelData(UIID.RecipePanel, null, "GamePanels/RecipePanel", true);
+            UIDataTable.AddPanelData(UIID.SettingPanel, null, "GamePanels/SettingPanel", true);
         }
     }
 }

@@ -1,0 +1,13 @@
+namespace Ixberex
+{
+    [System.Serializable]
+    public class FyberAdsConfig : SDKAdapterConfig
+    {
+        public string appId;
+
+        public override string adapterClassName
+        {
+            get { return "Ixberex.FyberAdsAdapter"; }
+        }
+    }
+}

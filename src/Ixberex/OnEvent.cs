@@ -1,0 +1,4 @@
+namespace Ixberex
+{
+    public delegate void OnEvent(int key, params object[] param);
+}

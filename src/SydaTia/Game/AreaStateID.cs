@@ -1,0 +1,11 @@
+namespace SydaTia.Game
+{
+    public enum AreaStateID
+    {
+        None,
+        Disabled,
+        ReadyToUnlock,
+        Focused,
+        UnlockedButNotFocused,
+    }
+}

@@ -1,0 +1,12 @@
+namespace SydaTia.Game
+{
+    public enum BarrierStateID
+    {
+        None,
+        WaitToShow,
+        Locked,
+        Unlocked,
+        WaitDone,
+        Passed,
+    }
+}

@@ -1,0 +1,10 @@
+namespace SydaTia.Game
+{
+    public enum BlockStateID
+    {
+        None,
+        Hide,
+        Locked,
+        Unlocked,
+    }
+}

@@ -1,0 +1,9 @@
+namespace SydaTia.Game
+{
+    public interface IAreaItemStateHandler
+    {
+        AreaItemView GetItemView();
+
+        WorldData.AreaItemData GetItemData();
+    }
+}

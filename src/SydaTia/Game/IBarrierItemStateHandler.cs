@@ -1,0 +1,11 @@
+namespace SydaTia.Game
+{
+    public interface IBarrierItemStateHandler
+    {
+        BarrierItemView GetItemView();
+
+        BarrierItemData GetItemData();
+
+        BarrierItemController GetController();
+    }
+}

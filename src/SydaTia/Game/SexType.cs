@@ -1,0 +1,7 @@
+namespace SydaTia.Game
+{
+    public enum SexType
+    {
+        Man,
+    }
+}

@@ -1,0 +1,8 @@
+namespace SydaTia.Game
+{
+    public enum WorkerStateID
+    {
+        None,
+        Idle,
+    }
+}

@@ -1,0 +1,75 @@
+// Stands in for UnityEngine.Application: data folder (GAME_DATA_DIR, else ./save), version, platform.
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+    public static class Application
+    {
+        public const string Version = "1.0.0";
+
+        public static string persistentDataPath
+        {
+            get
+            {
+                string dir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+                if (string.IsNullOrEmpty(dir))
+                {
+                    dir = "save";
+                }
+                dir = Path.GetFullPath(dir);
+                Directory.CreateDirectory(dir);
+                return dir;
+            }
+        }
+
+        public static string dataPath
+        {
+            get { return AppContext.BaseDirectory; }
+        }
+
+        public static string version
+        {
+            get { return Version; }
+        }
+
+        public static RuntimePlatform platform
+        {
+            get { return RuntimePlatform.Android; }
+        }
+
+        public static bool isEditor
+        {
+            get { return false; }
+        }
+
+        public static bool isMobilePlatform
+        {
+            get { return true; }
+        }
+
+        public static bool isPlaying
+        {
+            get { return true; }
+        }
+
+        public static SystemLanguage systemLanguage
+        {
+            get { return SystemLanguage.English; }
+        }
+
+        public static int targetFrameRate { get; set; }
+
+        public static bool runInBackground { get; set; }
+
+        public static void Quit()
+        {
+            EngineLoop.s_QuitRequested = true;
+        }
+
+        public static void OpenURL(string url)
+        {
+            Debug.Log("Application.OpenURL: " + url);
+        }
+    }
+}

@@ -1,0 +1,87 @@
+// Stands in for UnityEngine.Component: the part of a GameObject that scripts and UI are made of.
+using System;
+
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        internal GameObject m_GameObject;
+
+        public GameObject gameObject
+        {
+            get { return m_GameObject; }
+        }
+
+        public Transform transform
+        {
+            get { return m_GameObject == null ? null : m_GameObject.transform; }
+        }
+
+        internal override string GetName()
+        {
+            return m_GameObject == null ? base.GetName() : m_GameObject.name;
+        }
+
+        internal override void SetName(string value)
+        {
+            if (m_GameObject == null)
+            {
+                base.SetName(value);
+            }
+            else
+            {
+                m_GameObject.name = value;
+            }
+        }
+
+        public T GetComponent<T>()
+        {
+            return m_GameObject.GetComponent<T>();
+        }
+
+        public Component GetComponent(Type type)
+        {
+            return m_GameObject.GetComponent(type);
+        }
+
+        public T[] GetComponents<T>()
+        {
+            return m_GameObject.GetComponents<T>();
+        }
+
+        public T GetComponentInChildren<T>()
+        {
+            return m_GameObject.GetComponentInChildren<T>(false);
+        }
+
+        public T GetComponentInChildren<T>(bool includeInactive)
+        {
+            return m_GameObject.GetComponentInChildren<T>(includeInactive);
+        }
+
+        public T[] GetComponentsInChildren<T>()
+        {
+            return m_GameObject.GetComponentsInChildren<T>(false);
+        }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        {
+            return m_GameObject.GetComponentsInChildren<T>(includeInactive);
+        }
+
+        public T GetComponentInParent<T>()
+        {
+            return m_GameObject.GetComponentInParent<T>(false);
+        }
+
+        public T GetComponentInParent<T>(bool includeInactive)
+        {
+            return m_GameObject.GetComponentInParent<T>(includeInactive);
+        }
+
+        public T[] GetComponentsInParent<T>()
+        {
+            return m_GameObject.GetComponentsInParent<T>();
+        }
+    }
+}

@@ -1,0 +1,204 @@
+// Stands in for UnityEngine.Object: names, Instantiate/Destroy, Unity's null rule for destroyed objects.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Object
+    {
+        private static int s_NextInstanceId = 1;
+
+        private string m_Name = "";
+        private int m_InstanceId = s_NextInstanceId++;
+        internal bool m_Destroyed;
+        internal bool m_DestroyQueued;
+
+        public string name
+        {
+            get { return GetName(); }
+            set { SetName(value); }
+        }
+
+        internal virtual string GetName()
+        {
+            return m_Name;
+        }
+
+        internal virtual void SetName(string value)
+        {
+            m_Name = value;
+        }
+
+        public int GetInstanceID()
+        {
+            return m_InstanceId;
+        }
+
+        public override string ToString()
+        {
+            return name + " (" + GetType().FullName + ")";
+        }
+
+        public override bool Equals(object other)
+        {
+            return Same(this, other as Object) && (other == null || other is Object);
+        }
+
+        public override int GetHashCode()
+        {
+            return m_InstanceId;
+        }
+
+        private static bool IsNull(Object o)
+        {
+            return ReferenceEquals(o, null) || o.m_Destroyed;
+        }
+
+        private static bool Same(Object x, Object y)
+        {
+            bool xNull = IsNull(x);
+            bool yNull = IsNull(y);
+            if (xNull || yNull)
+            {
+                return xNull && yNull;
+            }
+            return ReferenceEquals(x, y);
+        }
+
+        public static bool operator ==(Object x, Object y)
+        {
+            return Same(x, y);
+        }
+
+        public static bool operator !=(Object x, Object y)
+        {
+            return !Same(x, y);
+        }
+
+        public static implicit operator bool(Object o)
+        {
+            return !IsNull(o);
+        }
+
+        public static Object Instantiate(Object original)
+        {
+            return Cloner.Clone(original, null, false);
+        }
+
+        public static Object Instantiate(Object original, Transform parent)
+        {
+            return Cloner.Clone(original, parent, false);
+        }
+
+        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
+        {
+            return Cloner.Clone(original, parent, instantiateInWorldSpace);
+        }
+
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+        {
+            Object clone = Cloner.Clone(original, null, false);
+            Cloner.Place(clone, position, rotation);
+            return clone;
+        }
+
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
+        {
+            Object clone = Cloner.Clone(original, parent, false);
+            Cloner.Place(clone, position, rotation);
+            return clone;
+        }
+
+        public static T Instantiate<T>(T original) where T : Object
+        {
+            return (T)Cloner.Clone(original, null, false);
+        }
+
+        public static T Instantiate<T>(T original, Transform parent) where T : Object
+        {
+            return (T)Cloner.Clone(original, parent, false);
+        }
+
+        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
+        {
+            return (T)Cloner.Clone(original, parent, worldPositionStays);
+        }
+
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+        {
+            return (T)Instantiate((Object)original, position, rotation);
+        }
+
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
+        {
+            return (T)Instantiate((Object)original, position, rotation, parent);
+        }
+
+        public static void Destroy(Object obj)
+        {
+            EngineLoop.QueueDestroy(obj, 0f);
+        }
+
+        public static void Destroy(Object obj, float t)
+        {
+            EngineLoop.QueueDestroy(obj, t);
+        }
+
+        public static void DestroyImmediate(Object obj)
+        {
+            EngineLoop.DestroyNow(obj);
+        }
+
+        public static void DontDestroyOnLoad(Object target)
+        {
+        }
+
+        public static T FindObjectOfType<T>() where T : Object
+        {
+            T[] all = FindObjectsOfType<T>();
+            return all.Length > 0 ? all[0] : null;
+        }
+
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            List<T> result = new List<T>();
+            foreach (GameObject root in EngineLoop.GetRootObjects())
+            {
+                if (root.activeInHierarchy)
+                {
+                    if (typeof(T) == typeof(GameObject))
+                    {
+                        CollectActiveObjects(root, result);
+                    }
+                    else
+                    {
+                        result.AddRange(root.GetComponentsInChildren<T>());
+                    }
+                }
+            }
+            return result.ToArray();
+        }
+
+        private static void CollectActiveObjects<T>(GameObject go, List<T> result) where T : Object
+        {
+            result.Add((T)(Object)go);
+            foreach (Transform child in go.transform.m_Children)
+            {
+                if (child.gameObject.activeSelf)
+                {
+                    CollectActiveObjects(child.gameObject, result);
+                }
+            }
+        }
+
+        internal Object ShallowCopy()
+        {
+            Object copy = (Object)MemberwiseClone();
+            typeof(Object).GetField("m_InstanceId", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .SetValue(copy, s_NextInstanceId++);
+            copy.m_Destroyed = false;
+            copy.m_DestroyQueued = false;
+            return copy;
+        }
+    }
+}

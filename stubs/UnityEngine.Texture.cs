@@ -1,0 +1,20 @@
+// Stands in for UnityEngine.Texture and UnityEngine.Texture2D: blank placeholders named after their asset.
+namespace UnityEngine
+{
+    public class Texture : Object
+    {
+        public int width
+        {
+            get { return 100; }
+        }
+
+        public int height
+        {
+            get { return 100; }
+        }
+    }
+
+    public class Texture2D : Texture
+    {
+    }
+}
