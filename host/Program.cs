@@ -191,6 +191,10 @@ namespace Host
             foreach (GameObject go in objects)
             {
                 string text = TextOf(go);
+                if (text == null && path != null && IsImageShown(go))
+                {
+                    text = "[image]";
+                }
                 if (text != null)
                 {
                     Console.Out.WriteLine(PathOf(go) + ": " + text.Replace("\r", "").Replace("\n", "\\n"));
@@ -291,6 +295,14 @@ namespace Host
                 }
             }
             return null;
+        }
+
+        // Under `show PATH` an object without text but with an enabled Image is printed too, so that images switched
+        // on and off (e.g. the settings panel's on/off images) can be seen.
+        private static bool IsImageShown(GameObject go)
+        {
+            Image image = go.GetComponent<Image>();
+            return image != null && image.enabled;
         }
 
         private static bool IsTextMeshPro(Type type)

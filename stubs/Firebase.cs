@@ -1,8 +1,8 @@
 // Stands in for the Firebase Unity SDK. Firebase Storage is a small working replacement that serves
 // files from local folders: the root folder is the setting FIREBASE_STORAGE_ROOT (default
 // <GAME_DATA_DIR or ./save>/storage), each bucket is the subfolder named after the bucket's host part
-// ("gs://my-app.appspot.com" -> my-app.appspot.com), and the default bucket is the setting
-// FIREBASE_STORAGE_BUCKET (default "default"). Analytics, Remote Config and Messaging are only imported
+// ("gs://my-app.appspot.com" -> my-app.appspot.com); the game names its bucket by the URL in its SDK
+// settings, so no bucket or address is fixed here. Analytics, Remote Config and Messaging are only imported
 // by the game, so their namespaces hold one empty type each.
 using System;
 using System.IO;
@@ -13,33 +13,11 @@ namespace Firebase.Storage
 {
     public class FirebaseStorage
     {
-        private static FirebaseStorage s_DefaultInstance;
-        private string m_DefaultBucket;
-
-        private FirebaseStorage(string defaultBucket)
-        {
-            m_DefaultBucket = defaultBucket;
-        }
+        private static FirebaseStorage s_DefaultInstance = new FirebaseStorage();
 
         public static FirebaseStorage DefaultInstance
         {
-            get
-            {
-                if (s_DefaultInstance == null)
-                {
-                    string bucket = Environment.GetEnvironmentVariable("FIREBASE_STORAGE_BUCKET");
-                    s_DefaultInstance = new FirebaseStorage(string.IsNullOrEmpty(bucket) ? "default" : bucket);
-                }
-                return s_DefaultInstance;
-            }
-        }
-
-        /// <summary>
-        /// A location in the default bucket, e.g. "promote/icon.png".
-        /// </summary>
-        public StorageReference GetReference(string location)
-        {
-            return new StorageReference(m_DefaultBucket, location);
+            get { return s_DefaultInstance; }
         }
 
         /// <summary>
@@ -72,6 +50,14 @@ namespace Firebase.Storage
         {
             m_Bucket = bucket;
             m_Path = path;
+        }
+
+        /// <summary>
+        /// The location pathString below this one, in the same bucket, e.g. "promote/icon.png".
+        /// </summary>
+        public StorageReference Child(string pathString)
+        {
+            return new StorageReference(m_Bucket, m_Path.Length == 0 ? pathString : m_Path + "/" + pathString);
         }
 
         /// <summary>

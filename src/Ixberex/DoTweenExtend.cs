@@ -14,6 +14,7 @@ namespace Ixberex
         /// </summary>
         public static Tweener DoScrollVertical(ScrollRect scrollRect, float endValue, float duration)
         {
+            Log.i(string.Format("DoScrollVertical: {0} to {1} in {2} s", scrollRect.name, endValue, duration));
             return DOTween.To(() => scrollRect.verticalNormalizedPosition, x => scrollRect.verticalNormalizedPosition = x, endValue, duration);
         }
     }

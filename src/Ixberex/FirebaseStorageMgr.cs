@@ -84,7 +84,7 @@ namespace Ixberex
 			}
 			
 			var localFile = fileSavePath+"/"+fileName;
-			StorageReference test_res = m_Storage.GetReference(resPath);
+			StorageReference test_res = m_Storage_ref.Child(resPath);
 			// Removing the old copy first means a failed download leaves no stale file behind.
 			if (File.Exists(localFile))
 				File.Delete(localFile);

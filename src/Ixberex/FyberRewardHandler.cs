@@ -10,8 +10,8 @@ namespace Ixberex
         private FyberPlugin.Ad m_RewardedVideoAd;
         public override bool isAdReady
         {
-            // Ready as soon as the requester exists, not when a video is available.
-            get { return m_RewardedVideoRequester != null; }
+            // Ready only while a video is available (from AdAvailable until DoShowAd or AdStarted).
+            get { return m_RewardedVideoAd != null; }
         }
         protected override bool DoPreLoadAd()
         {

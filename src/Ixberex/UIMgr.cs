@@ -86,6 +86,21 @@ namespace Ixberex
             return null;
         }
 
+        /// <summary>
+        /// The open panel that opened depend (e.g. its mask) with OpenDependPanel, or null.
+        /// </summary>
+        public AbstractPanel FindOwnerPanel(AbstractPanel depend)
+        {
+            foreach (AbstractPanel panel in m_PanelList)
+            {
+                if (panel.dependPanelList.Contains(depend))
+                {
+                    return panel;
+                }
+            }
+            return null;
+        }
+
         public void ClosePanelAsUIID<T>(T uiID) where T : IConvertible
         {
             AbstractPanel panel = FindPanel(uiID);

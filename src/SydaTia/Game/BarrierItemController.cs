@@ -67,6 +67,8 @@ namespace SydaTia.Game
         public void Release()
         {
             UnregisterEvents();
+            // Leaving the state stops the Unlocked countdown timer of this controller.
+            m_StateMachine.currentState.Exit(this);
         }
 
         public void Update()

@@ -139,6 +139,7 @@ namespace SydaTia.Game
     {
         BarrierItemView m_View;
         BarrierItemData m_Data;
+        int m_TimerId;
         public BarrierItemStateUnlocked(BarrierStateID stateEnum) : base(stateEnum)
         {
 
@@ -149,7 +150,7 @@ namespace SydaTia.Game
             m_Data = handler.GetItemData();
 
             /// 进入关卡解锁倒计时
-            TMonoSingleton<Timer>.S.Post2Really(delegate (int i)
+            m_TimerId = TMonoSingleton<Timer>.S.Post2Really(delegate (int i)
             {
                 m_Data.SubWaitTime(1);
             }, 1.0f, -1);
@@ -162,7 +163,7 @@ namespace SydaTia.Game
 
         public override void Exit(IBarrierItemStateHandler handler)
         {
-
+            TMonoSingleton<Timer>.S.Cancel(m_TimerId);
         }
 
         public override void Execute(IBarrierItemStateHandler handler, float dt)

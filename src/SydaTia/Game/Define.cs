@@ -13,8 +13,9 @@ namespace SydaTia.Game
 
         /// <summary>
         /// Static rather than const, so the upgrade level cap can be changed while the game runs.
+        /// It is also the number of levels per block in KitchenConfig (TDKitchenConfigTable.GetDataId).
         /// </summary>
-        public static int BLOCK_UPGRADE_LEVEL_MAX = 1000;
+        public static int BLOCK_UPGRADE_LEVEL_MAX = 150;
 
         /// <summary>
         /// The overall floor limit of 44 is separate from the per-country limits below, which are

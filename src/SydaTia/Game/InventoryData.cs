@@ -120,7 +120,8 @@ namespace SydaTia.Game
                 {
                     inUseList[i].SetTimer();
                     m_InUseDic.Add(inUseList[i].rate, inUseList[i]);
-                   
+                    int rate = inUseList[i].rate;
+                    inUseList[i].GetTimer().timerReachAction += () => { ItemUseTimeReach(rate); };
                 }
             }
         }

@@ -1,0 +1,150 @@
+using System;
+using System.IO;
+using System.Linq;
+using Ixberex;
+using Newtonsoft.Json.Linq;
+using SydaTia.Game;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class Issue07UnlockTests
+    {
+        [Fact]
+        public void FloorsUnlockForCoinsAndDiamondsAndTooLittleShowsTheToastOrTheShopDialog()
+        {
+            UpgradeSave.LoadTables();
+            using (var host = new HostRun())
+            {
+                UpgradeSave.Write(host.dataDir, 5, "100000", 5, area =>
+                {
+                    JToken barrier = area["barrierItemDataList"][0];
+                    barrier["isUnlocked"] = barrier["isWaitDone"] = barrier["isPassed"] = true;
+                });
+                host.Run("wait 2", "show block6", "click block6/m_UnlockCoinBtn", "show TipPanel", "show TopPanel", "show block6",
+                    "click MaskPanel", "show TipPanel", "click block7/m_UnlockCoinBtn", "show ToastPanel",
+                    "click block7/m_UnlockDiamondBtn", "show ConfirmOneBtnPanel", "click ConfirmOneBtnPanel/m_ConfirmBtn", "wait 1",
+                    "show ShopPanel/m_DiamondNumText", "key D", "wait 0.1", "show block7", "click block7/m_UnlockDiamondBtn", "show TipPanel");
+
+                double cost = TDKitchenConfigTable.GetCost(6, 1);
+                Assert.Contains("block6/m_UnlockBlockObj/m_UnlockCoinBtn/m_UnlockCostCoinText: " + StringHelper.MinifyFormat(cost) + "\n", host.output);
+                Assert.Equal(StringHelper.MinifyFormat(100000 - cost), host.Shown("TopPanel/m_MoneyObj/m_MoneyText"));
+                Assert.Equal("1", host.Shown("block6/m_UpgradeObj/m_UpgradeBtn/m_LevelText"));
+                Assert.Equal(new[] { "Hamburger", "Hot Dog" }, UpgradeSave.Texts(host, "TipPanel/m_DescribeText"));
+                Assert.Contains("show TipPanel: nothing matches", host.log);
+                Assert.Equal("Not enough coins", host.Shown("ToastPanel/m_ToastText"));
+                Assert.Equal("Not Enough Diamonds", host.Shown("ConfirmOneBtnPanel/m_TitleText"));
+                Assert.Equal("5", host.Shown("ShopPanel/m_DiamondNumText"));
+                int price = int.Parse(host.Shown("block7/m_UnlockBlockObj/m_UnlockDiamondBtn/m_UnlockCostDiamondText"));
+
+                JObject save = JObject.Parse(File.ReadAllText(host.savePath));
+                Assert.Equal(105 - price, (int)save["playerInfoData"]["diamondCount"]);
+                Assert.Equal(100000 - cost, double.Parse((string)save["playerInfoData"]["coinNumStrList"][0]));
+                JToken blocks = UpgradeSave.Area(save)["blockItemDataList"];
+                Assert.True((bool)blocks[5]["isUnlocked"] && (bool)blocks[6]["isUnlocked"]);
+                Assert.False((bool)blocks[7]["isUnlocked"]);
+            }
+        }
+
+        [Fact]
+        public void DiamondPriceIsCoinCostOverIncomePerSecondOver120HeldBetween10And8000()
+        {
+            UpgradeSave.Load(1, "10", 50);
+            WorldData world = TSingleton<GameDataMgr>.S.GetWorldData();
+            double speed = world.GetTotalCoinIncreaseSpeed();
+            Assert.True(speed > 0);
+            Assert.True(TDKitchenConfigTable.GetCost(2, 1) / speed / 120 < 10);
+            Assert.True(TDKitchenConfigTable.GetCost(9, 1) / speed / 120 > 8000);
+            int middle = (int)(TDKitchenConfigTable.GetCost(5, 1) / speed / 120);
+            Assert.InRange(middle, 11, 7999);
+
+            Assert.Equal(10, world.GetBlockItemData(2).GetUnlockDiamondCost());
+            Assert.Equal(middle, world.GetBlockItemData(5).GetUnlockDiamondCost());
+            Assert.Equal(8000, world.GetBlockItemData(9).GetUnlockDiamondCost());
+
+            // Without income the rate counts as 1 per second.
+            UpgradeSave.Load(0, "10", 50);
+            Assert.Equal((int)(TDKitchenConfigTable.GetCost(5, 1) / 120), TSingleton<GameDataMgr>.S.GetWorldData().GetBlockItemData(5).GetUnlockDiamondCost());
+        }
+
+        [Fact]
+        public void AFloorIsAffordableOnceTheBalanceReachesItsPrice()
+        {
+            UpgradeSave.LoadTables();
+            UpgradeSave.Load(1, TDKitchenConfigTable.GetCost(2, 1).ToString(), 10);
+            WorldData.BlockItemData block2 = TSingleton<GameDataMgr>.S.GetWorldData().GetBlockItemData(2);
+            PlayerInfoData player = TSingleton<GameDataMgr>.S.GetPlayerInfoData();
+            Assert.Equal(10, block2.GetUnlockDiamondCost());
+            Assert.True(block2.IsUnlockByCoinEnable());
+            Assert.True(block2.IsUnlockByDiamondEnable());
+
+            player.AddCoinNum(-1);
+            player.AddDiamondNum(-1);
+            Assert.False(block2.IsUnlockByCoinEnable());
+            Assert.False(block2.IsUnlockByDiamondEnable());
+        }
+    }
+
+    /// <summary>
+    /// Saves for the unlock and upgrade tests: TowerSave's save with the first area changed, written for the host or
+    /// loaded into this process with the tables the upgrade rules read.
+    /// </summary>
+    internal static class UpgradeSave
+    {
+        public static void Write(string dataDir, int floors, string coins, int diamonds, Action<JToken> changeArea)
+        {
+            TowerSave.Write(dataDir, floors, coins, diamonds);
+            string path = Path.Combine(dataDir, "GameData.json");
+            JObject save = JObject.Parse(File.ReadAllText(path));
+            changeArea(Area(save));
+            File.WriteAllText(path, save.ToString());
+        }
+
+        public static void Load(int floors, string coins, int diamonds)
+        {
+            LoadTables();
+            string dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            TowerSave.Write(dir, floors, coins, diamonds);
+            string before = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+            Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
+            try
+            {
+                TSingleton<GameDataMgr>.S.Init();
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("GAME_DATA_DIR", before);
+                Directory.Delete(dir, true);
+            }
+        }
+
+        public static void LoadTables()
+        {
+            TDKitchenConfigTable.Parse(Table("KitchenConfig"));
+            TDElevatorConfigTable.Parse(Table("ElevatorConfig"));
+            TDTransportConfigTable.Parse(Table("TransportConfig"));
+            TDBarrierConfigTable.Parse(Table("BarrierConfig"));
+            TDMonsterWeightConfigTable.Parse(Table("MonsterWeightConfig"));
+        }
+
+        public static JToken Area(JObject save)
+        {
+            return save["worldData"]["countryItemDataList"][0]["areaItemDataList"][0];
+        }
+
+        /// <summary>
+        /// Every text that the run's `show` commands printed for paths ending with pathEnd, in order.
+        /// </summary>
+        public static string[] Texts(HostRun host, string pathEnd)
+        {
+            return host.output.Split('\n').Select(line => line.TrimEnd('\r')).Where(line => line.Contains(pathEnd + ": "))
+                .Select(line => line.Substring(line.IndexOf(pathEnd + ": ", StringComparison.Ordinal) + pathEnd.Length + 2)).ToArray();
+        }
+
+        private static byte[] Table(string name)
+        {
+            return File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "Resources/Table/" + name + ".txt"));
+        }
+    }
+}

@@ -1,0 +1,85 @@
+using System.IO;
+using System.Linq;
+using Ixberex;
+using Newtonsoft.Json.Linq;
+using SydaTia.Game;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class Issue10GroundUpgradeTests
+    {
+        private static double Costs(int from, int to)
+        {
+            return Enumerable.Range(from, to - from + 1).Sum(level => TDTransportConfigTable.GetData(level).GetLevelUpCost());
+        }
+
+        [Fact]
+        public void StepsPayTheShownCostsAndTheCarriersGrowToTheLevelsCrew()
+        {
+            UpgradeSave.LoadTables();
+            using (var host = new HostRun())
+            {
+                UpgradeSave.Write(host.dataDir, 1, (Costs(9, 19) + 500).ToString(), 50, area =>
+                {
+                    area["blockItemDataList"][0]["level"] = 10;
+                    area["groundData"]["level"] = 9;
+                });
+                host.Run("wait 2", "show m_GroundView/m_BtnUpgrade", "show m_GroundView/m_FellowParent", "click m_GroundView/m_BtnUpgrade", "show PopGroundUpgradePanel",
+                    "click PopGroundUpgradePanel/m_Body/m_UpgradeBtn", "wait 0.1", "show m_GroundView/m_BtnUpgrade", "show m_GroundView/m_FellowParent", "click m_X10Toggle",
+                    "show PopGroundUpgradePanel", "click PopGroundUpgradePanel/m_Body/m_UpgradeBtn", "wait 0.1", "show m_GroundView/m_BtnUpgrade",
+                    "show m_GroundView/m_FellowParent");
+
+                string[] costs = UpgradeSave.Texts(host, "m_UpgradeBtn/m_CostText");
+                Assert.Equal(StringHelper.MinifyFormat(Costs(9, 9)), costs[0]);
+                Assert.Equal(StringHelper.MinifyFormat(Costs(10, 19)), costs[1]);
+                Assert.Equal(new[] { "Delivery Level 9", "Delivery Level 10" }, UpgradeSave.Texts(host, "PopGroundUpgradePanel/m_TitleText"));
+                Assert.Equal(new[] { "9", "10", "20" }, UpgradeSave.Texts(host, "m_BtnUpgrade/m_TextLevel"));
+                Assert.Equal(new[] { 9, 10, 20 }.Select(TDTransportConfigTable.GetCrewCount).ToArray(), CarrierCounts(host));
+
+                JObject save = JObject.Parse(File.ReadAllText(host.savePath));
+                Assert.Equal(500, double.Parse((string)save["playerInfoData"]["coinNumStrList"][0]));
+                Assert.Equal(20, (int)UpgradeSave.Area(save)["groundData"]["level"]);
+            }
+        }
+
+        /// <summary>
+        /// The carriers printed after each shown ground level.
+        /// </summary>
+        private static int[] CarrierCounts(HostRun host)
+        {
+            var counts = new System.Collections.Generic.List<int>();
+            foreach (string line in host.output.Split('\n'))
+            {
+                if (line.Contains("m_BtnUpgrade/m_TextLevel: "))
+                {
+                    counts.Add(0);
+                }
+                else if (line.EndsWith("m_FellowParent/WorkerOnGround: [image]"))
+                {
+                    counts[counts.Count - 1]++;
+                }
+            }
+            return counts.ToArray();
+        }
+
+        [Fact]
+        public void CostSumsTheLevelsFromTheCurrentOneAndIsAffordableUpToTheCoins()
+        {
+            UpgradeSave.LoadTables();
+            UpgradeSave.Load(1, Costs(1, 5).ToString(), 50);
+            var ground = new GroundData();
+            ground.Init();
+            var adapter = new GroundDataAdapter(ground);
+            Assert.Equal(Costs(1, 5), adapter.GetUpgradeCost(5));
+            Assert.Equal(0, adapter.GetUpgradeCost(0));
+            Assert.True(adapter.CheckUpgradeEnable(5));
+            Assert.False(adapter.CheckUpgradeEnable(6));
+
+            adapter.DoUpgrade(3);
+            Assert.Equal(4, adapter.GetLevel());
+            Assert.Equal(Costs(4, 5), TSingleton<GameDataMgr>.S.GetPlayerInfoData().GetCoinNum());
+            Assert.Equal(4, TSingleton<GameDataMgr>.S.GetWorldData().GetCurAreaData().groundData.level);
+        }
+    }
+}
