@@ -21,7 +21,7 @@ namespace Host
             GameObject start = new GameObject("GameMgr");
             start.AddComponent<SydaTia.Game.GameMgr>();
             string line;
-            while (!EngineLoop.QuitRequested && (line = Console.ReadLine()) != null)
+            while ((line = Console.ReadLine()) != null)
             {
                 if (!Run(line.Trim()))
                 {
@@ -93,7 +93,7 @@ namespace Host
         {
             double seconds = double.Parse(arg, CultureInfo.InvariantCulture);
             int frames = (int)Math.Round(seconds / EngineLoop.FrameTime);
-            for (int i = 0; i < frames && !EngineLoop.QuitRequested; i++)
+            for (int i = 0; i < frames; i++)
             {
                 Frame();
             }

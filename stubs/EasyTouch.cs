@@ -6,7 +6,6 @@ namespace HedgehogTeam.EasyTouch
 {
     public class Gesture
     {
-        public Vector2 position;
     }
 
     public class EasyTouch : MonoBehaviour
@@ -36,8 +35,7 @@ namespace HedgehogTeam.EasyTouch
         {
             if (s_OnTouchStart != null && Input.GetMouseButtonDown(0))
             {
-                Vector3 mouse = Input.mousePosition;
-                s_OnTouchStart(new Gesture { position = new Vector2(mouse.x, mouse.y) });
+                s_OnTouchStart(new Gesture());
             }
         }
     }

@@ -10,7 +10,6 @@ namespace Spine
     {
         internal const float DURATION = 1f;
 
-        internal string m_AnimationName;
         internal bool m_Loop;
         internal float m_TrackTime;
         internal bool m_Done;
@@ -19,7 +18,6 @@ namespace Spine
 
         internal TrackEntry(string animationName, bool loop)
         {
-            m_AnimationName = animationName;
             m_Loop = loop;
         }
 

@@ -23,11 +23,6 @@ namespace UnityEngine
             }
         }
 
-        public static string dataPath
-        {
-            get { return AppContext.BaseDirectory; }
-        }
-
         public static string version
         {
             get { return Version; }
@@ -36,40 +31,6 @@ namespace UnityEngine
         public static RuntimePlatform platform
         {
             get { return RuntimePlatform.Android; }
-        }
-
-        public static bool isEditor
-        {
-            get { return false; }
-        }
-
-        public static bool isMobilePlatform
-        {
-            get { return true; }
-        }
-
-        public static bool isPlaying
-        {
-            get { return true; }
-        }
-
-        public static SystemLanguage systemLanguage
-        {
-            get { return SystemLanguage.English; }
-        }
-
-        public static int targetFrameRate { get; set; }
-
-        public static bool runInBackground { get; set; }
-
-        public static void Quit()
-        {
-            EngineLoop.s_QuitRequested = true;
-        }
-
-        public static void OpenURL(string url)
-        {
-            Debug.Log("Application.OpenURL: " + url);
         }
     }
 }

@@ -68,18 +68,6 @@ namespace UnityEngine
             return counterpart != null ? counterpart.GetComponent(component.GetType()) : null;
         }
 
-        internal static void Place(Object clone, Vector3 position, Quaternion rotation)
-        {
-            GameObject go = clone as GameObject;
-            Component component = clone as Component;
-            Transform t = go != null ? go.transform : (component != null ? component.transform : null);
-            if (t != null)
-            {
-                t.position = position;
-                t.rotation = rotation;
-            }
-        }
-
         private static string RelativePath(GameObject root, GameObject target)
         {
             string path = null;
@@ -98,7 +86,7 @@ namespace UnityEngine
             RectTransform to = (RectTransform)copy.transform;
             to.m_LocalPosition = from.m_LocalPosition;
             to.m_LocalScale = from.m_LocalScale;
-            to.m_LocalRotation = from.m_LocalRotation;
+            to.localEulerAngles = from.localEulerAngles;
             to.m_SizeDelta = from.m_SizeDelta;
             to.m_AnchorMin = from.m_AnchorMin;
             to.m_AnchorMax = from.m_AnchorMax;

@@ -12,7 +12,6 @@ namespace UnityEngine
     {
         public const float FrameTime = 1f / 30f;
 
-        internal static bool s_QuitRequested;
         internal static int s_Suspend;
 
         private static readonly List<GameObject> s_Roots = new List<GameObject>();
@@ -22,22 +21,12 @@ namespace UnityEngine
         private static readonly List<MonoBehaviour> s_PendingStart = new List<MonoBehaviour>();
         private static readonly List<KeyValuePair<Object, float>> s_DestroyQueue = new List<KeyValuePair<Object, float>>();
         private static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
-        private static readonly List<AsyncOperation> s_PendingOperations = new List<AsyncOperation>();
         private static readonly Dictionary<Type, Dictionary<string, MethodInfo>> s_Messages = new Dictionary<Type, Dictionary<string, MethodInfo>>();
-
-        public static bool QuitRequested
-        {
-            get { return s_QuitRequested; }
-        }
-
-        public static bool IsPaused { get; private set; }
 
         // For in-process tests: forgets the scene, pending work, time, input and the PlayerPrefs held in memory.
         public static void Reset()
         {
-            s_QuitRequested = false;
             s_Suspend = 0;
-            IsPaused = false;
             s_Roots.Clear();
             s_Behaviours.Clear();
             s_Updates.Clear();
@@ -45,11 +34,9 @@ namespace UnityEngine
             s_PendingStart.Clear();
             s_DestroyQueue.Clear();
             s_Coroutines.Clear();
-            s_PendingOperations.Clear();
             Time.s_Time = 0f;
             Time.s_DeltaTime = 0f;
             Time.s_UnscaledTime = 0f;
-            Time.s_UnscaledDeltaTime = 0f;
             Time.s_FrameCount = 0;
             Time.timeScale = 1f;
             Input.s_PendingKeys.Clear();
@@ -63,7 +50,6 @@ namespace UnityEngine
         {
             Time.Advance(dt);
             Input.BeginFrame();
-            CompletePendingOperations();
             RunPendingStarts();
             RunUpdates(s_Updates);
             StepCoroutines();
@@ -92,11 +78,6 @@ namespace UnityEngine
             Input.s_PendingKeys.Add(key);
         }
 
-        public static void PressMouseButton(int button)
-        {
-            Input.s_PendingButtons.Add(button);
-        }
-
         public static void PressMouseButton(int button, Vector3 screenPosition)
         {
             Input.s_MousePosition = screenPosition;
@@ -105,14 +86,12 @@ namespace UnityEngine
 
         public static void Pause()
         {
-            IsPaused = true;
             SendToAll("OnApplicationPause", true);
             SendToAll("OnApplicationFocus", false);
         }
 
         public static void Resume()
         {
-            IsPaused = false;
             SendToAll("OnApplicationPause", false);
             SendToAll("OnApplicationFocus", true);
         }
@@ -127,28 +106,6 @@ namespace UnityEngine
         public static GameObject[] GetRootObjects()
         {
             return s_Roots.FindAll(go => !go.m_Destroyed).ToArray();
-        }
-
-        internal static void AddPendingOperation(AsyncOperation operation)
-        {
-            s_PendingOperations.Add(operation);
-        }
-
-        private static void CompletePendingOperations()
-        {
-            AsyncOperation[] batch = s_PendingOperations.ToArray();
-            s_PendingOperations.Clear();
-            foreach (AsyncOperation operation in batch)
-            {
-                try
-                {
-                    operation.Complete();
-                }
-                catch (Exception e)
-                {
-                    Debug.LogException(e);
-                }
-            }
         }
 
         internal static void AddRoot(GameObject go)
@@ -358,17 +315,6 @@ namespace UnityEngine
             s_Coroutines.Add(coroutine);
             Advance(coroutine);
             return coroutine;
-        }
-
-        internal static void StopCoroutine(MonoBehaviour owner, Coroutine coroutine, IEnumerator routine)
-        {
-            foreach (Coroutine running in s_Coroutines.ToArray())
-            {
-                if (running.m_Owner == owner && !running.m_Done && (running == coroutine || (routine != null && running.m_Routine == routine)))
-                {
-                    Finish(running);
-                }
-            }
         }
 
         internal static void StopAllCoroutines(MonoBehaviour owner)

@@ -23,10 +23,5 @@ namespace UnityEngine.EventSystems
         protected virtual void OnDestroy()
         {
         }
-
-        public virtual bool IsActive()
-        {
-            return isActiveAndEnabled;
-        }
     }
 }

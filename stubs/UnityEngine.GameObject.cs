@@ -1,7 +1,6 @@
 // Stands in for UnityEngine.GameObject: name, active state, components, the scene's root list.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -13,7 +12,6 @@ namespace UnityEngine
         internal bool m_ActiveSelf = true;
         internal bool m_IsAsset;
         internal string m_ViewPath;
-        internal bool m_AutoMade;
         internal int m_AutoDepth;
 
         public GameObject() : this("New Game Object", false)
@@ -22,14 +20,6 @@ namespace UnityEngine
 
         public GameObject(string name) : this(name, false)
         {
-        }
-
-        public GameObject(string name, params Type[] components) : this(name, false)
-        {
-            foreach (Type type in components)
-            {
-                AddComponent(type);
-            }
         }
 
         internal GameObject(string name, bool detached)
@@ -57,11 +47,6 @@ namespace UnityEngine
         public Transform transform
         {
             get { return m_Transform; }
-        }
-
-        public GameObject gameObject
-        {
-            get { return this; }
         }
 
         public bool activeSelf
@@ -155,19 +140,6 @@ namespace UnityEngine
             return result.ToArray();
         }
 
-        public Component[] GetComponents(Type type)
-        {
-            List<Component> result = new List<Component>();
-            foreach (Component component in m_Components)
-            {
-                if (!component.m_Destroyed && type.IsInstanceOfType(component))
-                {
-                    result.Add(component);
-                }
-            }
-            return result.ToArray();
-        }
-
         public T GetComponentInChildren<T>()
         {
             return GetComponentInChildren<T>(false);
@@ -225,11 +197,6 @@ namespace UnityEngine
             }
         }
 
-        public T GetComponentInParent<T>()
-        {
-            return GetComponentInParent<T>(false);
-        }
-
         public T GetComponentInParent<T>(bool includeInactive)
         {
             Transform current = m_Transform;
@@ -247,21 +214,6 @@ namespace UnityEngine
                 current = current.m_Parent;
             }
             return default(T);
-        }
-
-        public T[] GetComponentsInParent<T>()
-        {
-            List<T> result = new List<T>();
-            Transform current = m_Transform;
-            while (current != null)
-            {
-                if (current.gameObject.activeInHierarchy)
-                {
-                    result.AddRange(current.gameObject.GetComponents<T>());
-                }
-                current = current.m_Parent;
-            }
-            return result.ToArray();
         }
 
         public static GameObject Find(string name)

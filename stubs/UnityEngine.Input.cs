@@ -16,39 +16,14 @@ namespace UnityEngine
             get { return s_MousePosition; }
         }
 
-        public static bool anyKeyDown
-        {
-            get { return s_Keys.Count > 0 || s_Buttons.Count > 0; }
-        }
-
         public static bool GetKeyDown(KeyCode key)
         {
             return s_Keys.Contains(key);
         }
 
-        public static bool GetKey(KeyCode key)
-        {
-            return s_Keys.Contains(key);
-        }
-
-        public static bool GetKeyUp(KeyCode key)
-        {
-            return false;
-        }
-
         public static bool GetMouseButtonDown(int button)
         {
             return s_Buttons.Contains(button);
-        }
-
-        public static bool GetMouseButton(int button)
-        {
-            return s_Buttons.Contains(button);
-        }
-
-        public static bool GetMouseButtonUp(int button)
-        {
-            return false;
         }
 
         internal static void BeginFrame()

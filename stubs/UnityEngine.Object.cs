@@ -1,5 +1,4 @@
 // Stands in for UnityEngine.Object: names, Instantiate/Destroy, Unity's null rule for destroyed objects.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -27,11 +26,6 @@ namespace UnityEngine
         internal virtual void SetName(string value)
         {
             m_Name = value;
-        }
-
-        public int GetInstanceID()
-        {
-            return m_InstanceId;
         }
 
         public override string ToString()
@@ -75,38 +69,9 @@ namespace UnityEngine
             return !Same(x, y);
         }
 
-        public static implicit operator bool(Object o)
-        {
-            return !IsNull(o);
-        }
-
         public static Object Instantiate(Object original)
         {
             return Cloner.Clone(original, null, false);
-        }
-
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Cloner.Clone(original, parent, false);
-        }
-
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-        {
-            return Cloner.Clone(original, parent, instantiateInWorldSpace);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            Object clone = Cloner.Clone(original, null, false);
-            Cloner.Place(clone, position, rotation);
-            return clone;
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-        {
-            Object clone = Cloner.Clone(original, parent, false);
-            Cloner.Place(clone, position, rotation);
-            return clone;
         }
 
         public static T Instantiate<T>(T original) where T : Object
@@ -124,16 +89,6 @@ namespace UnityEngine
             return (T)Cloner.Clone(original, parent, worldPositionStays);
         }
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            return (T)Instantiate((Object)original, position, rotation);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)Instantiate((Object)original, position, rotation, parent);
-        }
-
         public static void Destroy(Object obj)
         {
             EngineLoop.QueueDestroy(obj, 0f);
@@ -142,11 +97,6 @@ namespace UnityEngine
         public static void Destroy(Object obj, float t)
         {
             EngineLoop.QueueDestroy(obj, t);
-        }
-
-        public static void DestroyImmediate(Object obj)
-        {
-            EngineLoop.DestroyNow(obj);
         }
 
         public static void DontDestroyOnLoad(Object target)

@@ -11,13 +11,11 @@ namespace UnityEngine
         private const string FileName = "PlayerPrefs.json";
 
         internal static Dictionary<string, int> s_Ints;
-        private static Dictionary<string, float> s_Floats;
         private static Dictionary<string, string> s_Strings;
 
         private class Stored
         {
             public Dictionary<string, int> ints { get; set; }
-            public Dictionary<string, float> floats { get; set; }
             public Dictionary<string, string> strings { get; set; }
         }
 
@@ -38,14 +36,12 @@ namespace UnityEngine
                 stored = JsonSerializer.Deserialize<Stored>(File.ReadAllText(FilePath));
             }
             s_Ints = stored != null && stored.ints != null ? stored.ints : new Dictionary<string, int>();
-            s_Floats = stored != null && stored.floats != null ? stored.floats : new Dictionary<string, float>();
             s_Strings = stored != null && stored.strings != null ? stored.strings : new Dictionary<string, string>();
         }
 
         private static void Forget(string key)
         {
             s_Ints.Remove(key);
-            s_Floats.Remove(key);
             s_Strings.Remove(key);
         }
 
@@ -63,30 +59,6 @@ namespace UnityEngine
             return s_Ints.TryGetValue(key, out value) ? value : defaultValue;
         }
 
-        public static int GetInt(string key)
-        {
-            return GetInt(key, 0);
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            Load();
-            Forget(key);
-            s_Floats[key] = value;
-        }
-
-        public static float GetFloat(string key, float defaultValue)
-        {
-            Load();
-            float value;
-            return s_Floats.TryGetValue(key, out value) ? value : defaultValue;
-        }
-
-        public static float GetFloat(string key)
-        {
-            return GetFloat(key, 0f);
-        }
-
         public static void SetString(string key, string value)
         {
             Load();
@@ -101,35 +73,10 @@ namespace UnityEngine
             return s_Strings.TryGetValue(key, out value) ? value : defaultValue;
         }
 
-        public static string GetString(string key)
-        {
-            return GetString(key, "");
-        }
-
-        public static bool HasKey(string key)
-        {
-            Load();
-            return s_Ints.ContainsKey(key) || s_Floats.ContainsKey(key) || s_Strings.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            Load();
-            Forget(key);
-        }
-
-        public static void DeleteAll()
-        {
-            Load();
-            s_Ints.Clear();
-            s_Floats.Clear();
-            s_Strings.Clear();
-        }
-
         public static void Save()
         {
             Load();
-            Stored stored = new Stored { ints = s_Ints, floats = s_Floats, strings = s_Strings };
+            Stored stored = new Stored { ints = s_Ints, strings = s_Strings };
             File.WriteAllText(FilePath, JsonSerializer.Serialize(stored, new JsonSerializerOptions { WriteIndented = true }));
         }
     }

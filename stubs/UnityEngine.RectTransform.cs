@@ -8,8 +8,7 @@ namespace UnityEngine
         {
             Left = 0,
             Right = 1,
-            Top = 2,
-            Bottom = 3
+            Top = 2
         }
 
         public enum Axis
@@ -41,24 +40,6 @@ namespace UnityEngine
             set { m_SizeDelta = value; }
         }
 
-        public Vector2 anchorMin
-        {
-            get { return m_AnchorMin; }
-            set { m_AnchorMin = value; }
-        }
-
-        public Vector2 anchorMax
-        {
-            get { return m_AnchorMax; }
-            set { m_AnchorMax = value; }
-        }
-
-        public Vector2 pivot
-        {
-            get { return m_Pivot; }
-            set { m_Pivot = value; }
-        }
-
         public Rect rect
         {
             get
@@ -71,7 +52,7 @@ namespace UnityEngine
                     size.x += (m_AnchorMax.x - m_AnchorMin.x) * parentArea.width;
                     size.y += (m_AnchorMax.y - m_AnchorMin.y) * parentArea.height;
                 }
-                return new Rect(-m_Pivot.x * size.x, -m_Pivot.y * size.y, size.x, size.y);
+                return new Rect(size.x, size.y);
             }
         }
 

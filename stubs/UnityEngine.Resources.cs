@@ -1,16 +1,14 @@
 // Stands in for UnityEngine.Resources: loads from <app folder>/Resources: views (.prefab), settings
-// (.asset, JSON), text and table files (TextAsset); art (Sprite, Texture, AudioClip) is a blank placeholder
+// (.asset, JSON), table files (.txt, TextAsset); art (Sprite, Texture, AudioClip) is a blank placeholder
 // named after the asset.
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Text;
 
 namespace UnityEngine
 {
     public static class Resources
     {
-        private static readonly string[] s_TextExtensions = { ".txt", ".bytes", ".json", ".csv", ".xml" };
         private static readonly Dictionary<string, Object> s_Cache = new Dictionary<string, Object>();
         private static readonly Dictionary<string, GameObject> s_Views = new Dictionary<string, GameObject>();
 
@@ -40,32 +38,6 @@ namespace UnityEngine
             return loaded;
         }
 
-        public static ResourceRequest LoadAsync(string path)
-        {
-            return LoadAsync(path, typeof(Object));
-        }
-
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object
-        {
-            return LoadAsync(path, typeof(T));
-        }
-
-        public static ResourceRequest LoadAsync(string path, Type type)
-        {
-            ResourceRequest request = new ResourceRequest();
-            request.m_Asset = Load(path, type);
-            return request;
-        }
-
-        public static void UnloadAsset(Object assetToUnload)
-        {
-        }
-
-        public static AsyncOperation UnloadUnusedAssets()
-        {
-            return new AsyncOperation();
-        }
-
         private static Object LoadFromFile(string path, Type type)
         {
             string file = Path.Combine(AppContext.BaseDirectory, "Resources", path);
@@ -85,21 +57,9 @@ namespace UnityEngine
             {
                 return AssetReader.Read(file + ".asset", type, name);
             }
-            if (type == typeof(Object) || type == typeof(TextAsset))
+            if ((type == typeof(Object) || type == typeof(TextAsset)) && File.Exists(file + ".txt"))
             {
-                foreach (string extension in s_TextExtensions)
-                {
-                    if (File.Exists(file + extension))
-                    {
-                        byte[] bytes = File.ReadAllBytes(file + extension);
-                        string text;
-                        using (StreamReader reader = new StreamReader(new MemoryStream(bytes), Encoding.UTF8, true))
-                        {
-                            text = reader.ReadToEnd();
-                        }
-                        return new TextAsset(bytes, text) { name = name };
-                    }
-                }
+                return new TextAsset(File.ReadAllBytes(file + ".txt")) { name = name };
             }
             if (type == typeof(Sprite))
             {

@@ -3,15 +3,6 @@ namespace UnityEngine
 {
     public class Texture : Object
     {
-        public int width
-        {
-            get { return 100; }
-        }
-
-        public int height
-        {
-            get { return 100; }
-        }
     }
 
     public class Texture2D : Texture

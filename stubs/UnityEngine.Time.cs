@@ -6,16 +6,12 @@ namespace UnityEngine
         internal static float s_Time;
         internal static float s_DeltaTime;
         internal static float s_UnscaledTime;
-        internal static float s_UnscaledDeltaTime;
         internal static int s_FrameCount;
         private static float s_TimeScale = 1f;
 
         public static float time { get { return s_Time; } }
         public static float deltaTime { get { return s_DeltaTime; } }
-        public static float unscaledTime { get { return s_UnscaledTime; } }
-        public static float unscaledDeltaTime { get { return s_UnscaledDeltaTime; } }
         public static float realtimeSinceStartup { get { return s_UnscaledTime; } }
-        public static float timeSinceLevelLoad { get { return s_Time; } }
         public static int frameCount { get { return s_FrameCount; } }
 
         public static float timeScale
@@ -27,7 +23,6 @@ namespace UnityEngine
         internal static void Advance(float dt)
         {
             s_FrameCount++;
-            s_UnscaledDeltaTime = dt;
             s_UnscaledTime += dt;
             s_DeltaTime = dt * s_TimeScale;
             s_Time += s_DeltaTime;

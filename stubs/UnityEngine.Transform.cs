@@ -1,5 +1,5 @@
 // Stands in for UnityEngine.Transform: parent and ordered children, local and world position (translation
-// and scale; rotation is kept but does not move points).
+// and scale; the Euler angles set are kept but do not move points).
 using System.Collections;
 using System.Collections.Generic;
 
@@ -11,17 +11,11 @@ namespace UnityEngine
         internal readonly List<Transform> m_Children = new List<Transform>();
         internal Vector3 m_LocalPosition = Vector3.zero;
         internal Vector3 m_LocalScale = Vector3.one;
-        internal Quaternion m_LocalRotation = Quaternion.identity;
 
         public Transform parent
         {
             get { return m_Parent; }
             set { SetParent(value, true); }
-        }
-
-        public Transform root
-        {
-            get { return m_Parent == null ? this : m_Parent.root; }
         }
 
         public int childCount
@@ -47,7 +41,6 @@ namespace UnityEngine
             }
             Vector3 worldPosition = position;
             Vector3 worldScale = lossyScale;
-            Quaternion worldRotation = rotation;
             if (m_Parent != null)
             {
                 m_Parent.m_Children.Remove(this);
@@ -70,7 +63,6 @@ namespace UnityEngine
                 position = worldPosition;
                 Vector3 parentScale = p == null ? Vector3.one : p.lossyScale;
                 m_LocalScale = new Vector3(Divide(worldScale.x, parentScale.x), Divide(worldScale.y, parentScale.y), Divide(worldScale.z, parentScale.z));
-                rotation = worldRotation;
             }
             EngineLoop.SyncTree(gameObject);
         }
@@ -101,18 +93,6 @@ namespace UnityEngine
                 current = next;
             }
             return current;
-        }
-
-        public bool IsChildOf(Transform p)
-        {
-            for (Transform t = this; t != null; t = t.m_Parent)
-            {
-                if (t == p)
-                {
-                    return true;
-                }
-            }
-            return false;
         }
 
         private List<Transform> Siblings
@@ -173,29 +153,7 @@ namespace UnityEngine
             set { m_LocalPosition = m_Parent == null ? value : m_Parent.InverseTransformPoint(value); }
         }
 
-        public Quaternion localRotation
-        {
-            get { return m_LocalRotation; }
-            set { m_LocalRotation = value; }
-        }
-
-        public Quaternion rotation
-        {
-            get { return m_Parent == null ? m_LocalRotation : m_Parent.rotation * m_LocalRotation; }
-            set { m_LocalRotation = m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value; }
-        }
-
-        public Vector3 localEulerAngles
-        {
-            get { return m_LocalRotation.eulerAngles; }
-            set { m_LocalRotation = Quaternion.Euler(value); }
-        }
-
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
-        }
+        public Vector3 localEulerAngles { get; set; }
 
         public Vector3 TransformPoint(Vector3 position)
         {
@@ -203,21 +161,11 @@ namespace UnityEngine
             return m_Parent == null ? inParent : m_Parent.TransformPoint(inParent);
         }
 
-        public Vector3 TransformPoint(float x, float y, float z)
-        {
-            return TransformPoint(new Vector3(x, y, z));
-        }
-
         public Vector3 InverseTransformPoint(Vector3 position)
         {
             Vector3 inParent = m_Parent == null ? position : m_Parent.InverseTransformPoint(position);
             Vector3 offset = inParent - m_LocalPosition;
             return new Vector3(Divide(offset.x, m_LocalScale.x), Divide(offset.y, m_LocalScale.y), Divide(offset.z, m_LocalScale.z));
-        }
-
-        public Vector3 InverseTransformPoint(float x, float y, float z)
-        {
-            return InverseTransformPoint(new Vector3(x, y, z));
         }
 
         public void Translate(Vector3 translation)

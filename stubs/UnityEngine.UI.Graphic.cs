@@ -1,5 +1,4 @@
-// Stands in for UnityEngine.UI.Graphic and UnityEngine.UI.MaskableGraphic: colour and raycast flag; nothing
-// is drawn.
+// Stands in for UnityEngine.UI.Graphic and UnityEngine.UI.MaskableGraphic: colour only; nothing is drawn.
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
@@ -8,19 +7,11 @@ namespace UnityEngine.UI
     {
         [SerializeField]
         private Color m_Color = Color.white;
-        [SerializeField]
-        private bool m_RaycastTarget = true;
 
         public virtual Color color
         {
             get { return m_Color; }
             set { m_Color = value; }
-        }
-
-        public virtual bool raycastTarget
-        {
-            get { return m_RaycastTarget; }
-            set { m_RaycastTarget = value; }
         }
 
         public RectTransform rectTransform

@@ -56,21 +56,5 @@ namespace UnityEngine.UI
             }
             Switching = false;
         }
-
-        public bool AnyTogglesOn()
-        {
-            return m_Toggles.Exists(t => t.isOn);
-        }
-
-        public void SetAllTogglesOff()
-        {
-            bool oldAllow = m_AllowSwitchOff;
-            m_AllowSwitchOff = true;
-            foreach (Toggle toggle in m_Toggles.ToArray())
-            {
-                toggle.isOn = false;
-            }
-            m_AllowSwitchOff = oldAllow;
-        }
     }
 }

@@ -75,6 +75,19 @@ namespace Game.Tests
             });
         }
 
+        [Fact]
+        public void ALaterGuidesEventSentWhileAnEarlierGuideRunsStartsItWhenItsTurnComes()
+        {
+            RunGuides(() =>
+            {
+                StartGuideMgr();
+                Send(EventID.OnShopBtnShowed);
+                Send(EventID.OnShopPanelShowed);
+                Send(EventID.OnInventoryPanelShowed);
+                Assert.Equal(1, PlayerPrefs.GetInt("GuideFinish_2", 0));
+            });
+        }
+
         private static void RunGuides(Action test)
         {
             string dir = Path.Combine(Path.GetTempPath(), "guide-test-" + Guid.NewGuid().ToString("N"));

@@ -13,14 +13,8 @@ namespace Ixberex
         private List<ExecuteNode> m_NodeList = new List<ExecuteNode>();
         private int m_NodeIndex = -1;
         private ExecuteNode m_CurrentNode;
-        private bool m_IsProcessFinish;
 
         public event Action onProcessFinish;
-
-        public bool isProcessFinish
-        {
-            get { return m_IsProcessFinish; }
-        }
 
         protected abstract void InitExechuteContainer();
 
@@ -66,7 +60,6 @@ namespace Ixberex
         private void FinishProcess()
         {
             AppLoopMgr.S.onUpdate -= OnUpdate;
-            m_IsProcessFinish = true;
             Log.i("Start process finished: " + GetType().Name);
             if (onProcessFinish != null)
             {

@@ -1,8 +1,7 @@
 namespace Ixberex
 {
     /// <summary>
-    /// A handler of a banner: shown and hidden in place (m_AdInterface gives position and size),
-    /// refreshed by loading again.
+    /// A handler of a banner, shown in place (m_AdInterface gives position and size).
     /// </summary>
     public abstract class AdBannerHandler : AdHandler
     {
@@ -16,17 +15,6 @@ namespace Ixberex
             }
             m_IsShowing = DoShowAd();
             return m_IsShowing;
-        }
-
-        public void HideAd()
-        {
-            DoHideAd();
-            m_IsShowing = false;
-        }
-
-        public bool RefreshAd()
-        {
-            return DoRefreshAd();
         }
 
         /// <summary>

@@ -83,12 +83,6 @@ namespace Ixberex
             return m_AdState == AdState.Showing;
         }
 
-        public void CleanAd()
-        {
-            DoCleanAd();
-            m_AdState = AdState.None;
-        }
-
         protected abstract bool DoPreLoadAd();
 
         protected abstract bool DoShowAd();

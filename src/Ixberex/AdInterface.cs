@@ -1,20 +1,18 @@
 namespace Ixberex
 {
     /// <summary>
-    /// The ad slot that a placement opens to its handlers: the placement id, its ad format
-    /// (numbered as TDAdConfig.type) and, for banners, where and how big the banner is.
+    /// The ad slot that a placement opens to its handlers: the placement id and, for banners,
+    /// where and how big the banner is.
     /// </summary>
     public class AdInterface
     {
         public string placementID;
-        public int adType;
         public AdPosition adPosition = AdPosition.Bottom;
         public AdSize adSize;
 
         public AdInterface(TDAdPlacement placement)
         {
             placementID = placement.id;
-            adType = placement.adType;
         }
     }
 }

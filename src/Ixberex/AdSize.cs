@@ -8,11 +8,5 @@ namespace Ixberex
     {
         public int width;
         public int height;
-
-        public AdSize(int width, int height)
-        {
-            this.width = width;
-            this.height = height;
-        }
     }
 }

@@ -18,9 +18,6 @@ namespace Ixberex
         private string m_MusicName;
         private bool m_IsMusicPlaying;
 
-        /// <summary>
-        /// Reads the switches; running it again reads the same stored values.
-        /// </summary>
         public override void OnSingletonInit()
         {
             m_IsMusicEnable = PlayerPrefs.GetInt(KEY_MUSIC_ENABLE, 1) == 1;

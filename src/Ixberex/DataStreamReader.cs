@@ -96,9 +96,6 @@ namespace Ixberex
             return m_Rows[m_RowIndex][m_FieldIndex];
         }
 
-        /// <summary>
-        /// An empty cell reads as 0.
-        /// </summary>
         public int ReadInt()
         {
             string cell = ReadString().Trim();
@@ -109,9 +106,6 @@ namespace Ixberex
             return int.Parse(cell, CultureInfo.InvariantCulture);
         }
 
-        /// <summary>
-        /// An empty cell reads as 0.
-        /// </summary>
         public float ReadFloat()
         {
             string cell = ReadString().Trim();
@@ -122,9 +116,6 @@ namespace Ixberex
             return float.Parse(cell, CultureInfo.InvariantCulture);
         }
 
-        /// <summary>
-        /// "1" and "true" (any case) read as true, everything else as false.
-        /// </summary>
         public bool ReadBool()
         {
             string cell = ReadString().Trim();

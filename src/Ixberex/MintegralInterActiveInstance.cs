@@ -33,9 +33,6 @@ namespace Ixberex
             }
         }
 
-        /// <summary>
-        /// One handler at a time: false while another is bound.
-        /// </summary>
         public bool Bind(IInterActiveHandler handler)
         {
             if (m_Handler != null)
@@ -64,9 +61,6 @@ namespace Ixberex
             return true;
         }
 
-        /// <summary>
-        /// False with no handler bound or an ad already loaded; otherwise requests one.
-        /// </summary>
         public bool PreLoadAd()
         {
             if (m_Handler == null)

@@ -32,9 +32,6 @@ namespace Ixberex
             }
         }
 
-        /// <summary>
-        /// One handler at a time: false while another is bound.
-        /// </summary>
         public bool Bind(IInterstitialHandler handler)
         {
             if (m_Handler != null)
@@ -43,14 +40,6 @@ namespace Ixberex
             }
             m_Handler = handler;
             return true;
-        }
-
-        public void UnBind(IInterstitialHandler handler)
-        {
-            if (m_Handler == handler)
-            {
-                m_Handler = null;
-            }
         }
 
         public bool ShowAd()
@@ -63,9 +52,6 @@ namespace Ixberex
             return true;
         }
 
-        /// <summary>
-        /// False with no handler bound or an ad already loaded; otherwise requests one.
-        /// </summary>
         public bool PreLoadAd()
         {
             if (m_Handler == null)

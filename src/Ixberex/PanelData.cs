@@ -12,17 +12,11 @@ namespace Ixberex
 
         public int uiID;
         public string path;
-        public bool isSyncLoad;
-        public int colliderLevel;
-        public bool isABMode;
 
-        public PanelData(int uiID, string path, bool isSyncLoad, int colliderLevel, bool isABMode)
+        public PanelData(int uiID, string path)
         {
             this.uiID = uiID;
             this.path = path;
-            this.isSyncLoad = isSyncLoad;
-            this.colliderLevel = colliderLevel;
-            this.isABMode = isABMode;
         }
     }
 }

@@ -14,7 +14,6 @@ namespace Ixberex
 
         private string m_Name;
         private Dictionary<string, Object> m_LoadedMap = new Dictionary<string, Object>();
-        private List<string> m_WaitLoadList = new List<string>();
 
         /// <summary>
         /// name labels the loader in logs; strategy is accepted for the callers that pass one and
@@ -44,27 +43,16 @@ namespace Ixberex
             return asset;
         }
 
-        public void Add2Load(string name)
-        {
-            m_WaitLoadList.Add(name);
-        }
-
         /// <summary>
-        /// Loads every name queued with Add2Load.
+        /// The game queues nothing ahead (it loads each asset by name), so there is nothing to load.
         /// </summary>
         public void LoadSync()
         {
-            for (int i = 0; i < m_WaitLoadList.Count; ++i)
-            {
-                LoadSync(m_WaitLoadList[i]);
-            }
-            m_WaitLoadList.Clear();
         }
 
         public void Recycle2Cache()
         {
             m_LoadedMap.Clear();
-            m_WaitLoadList.Clear();
             m_Name = null;
             s_Cache.Push(this);
         }

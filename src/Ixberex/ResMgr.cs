@@ -16,9 +16,6 @@ namespace Ixberex
             Log.i("ResMgr init");
         }
 
-        /// <summary>
-        /// Returns null when Resources holds nothing under name.
-        /// </summary>
         public Object LoadSync(string name)
         {
             Object asset;

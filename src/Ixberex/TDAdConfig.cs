@@ -35,9 +35,6 @@ namespace Ixberex
             get { return m_Type; }
         }
 
-        /// <summary>
-        /// The platform's ad unit id.
-        /// </summary>
         public string unitID
         {
             get { return m_UnitID; }

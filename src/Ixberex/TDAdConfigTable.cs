@@ -2,9 +2,6 @@ using System.Collections.Generic;
 
 namespace Ixberex
 {
-    /// <summary>
-    /// Table "AdConfig" of TDAdConfig rows keyed by id.
-    /// </summary>
     public static class TDAdConfigTable
     {
         private static TDTableMetaData m_MetaData = new TDTableMetaData(Parse, "AdConfig");
@@ -16,14 +13,6 @@ namespace Ixberex
             get { return m_MetaData; }
         }
 
-        public static List<TDAdConfig> dataList
-        {
-            get { return m_DataList; }
-        }
-
-        /// <summary>
-        /// Replaces every row. A row whose id repeats an earlier row's is logged and left out.
-        /// </summary>
         public static void Parse(byte[] fileData)
         {
             m_DataCache.Clear();
@@ -40,9 +29,6 @@ namespace Ixberex
             Log.i("Parse Success TDAdConfig");
         }
 
-        /// <summary>
-        /// Returns null, with a warning, when the key is absent.
-        /// </summary>
         public static TDAdConfig GetData(string key)
         {
             TDAdConfig data;

@@ -2,9 +2,6 @@ using System.Collections.Generic;
 
 namespace Ixberex
 {
-    /// <summary>
-    /// Table "AdPlacement" of TDAdPlacement rows keyed by id.
-    /// </summary>
     public static class TDAdPlacementTable
     {
         private static TDTableMetaData m_MetaData = new TDTableMetaData(Parse, "AdPlacement");
@@ -21,9 +18,6 @@ namespace Ixberex
             get { return m_DataList; }
         }
 
-        /// <summary>
-        /// Replaces every row. A row whose id repeats an earlier row's is logged and left out.
-        /// </summary>
         public static void Parse(byte[] fileData)
         {
             m_DataCache.Clear();
@@ -40,9 +34,6 @@ namespace Ixberex
             Log.i("Parse Success TDAdPlacement");
         }
 
-        /// <summary>
-        /// Returns null, with a warning, when the key is absent.
-        /// </summary>
         public static TDAdPlacement GetData(string key)
         {
             TDAdPlacement data;

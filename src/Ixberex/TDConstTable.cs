@@ -24,9 +24,6 @@ namespace Ixberex
             get { return m_DataList; }
         }
 
-        /// <summary>
-        /// Replaces every row. A row whose key repeats an earlier row's is logged and left out.
-        /// </summary>
         public static void Parse(byte[] fileData)
         {
             m_DataCache.Clear();
@@ -43,9 +40,6 @@ namespace Ixberex
             Log.i("Parse Success TDConst");
         }
 
-        /// <summary>
-        /// Returns null, with a warning, when the key is absent.
-        /// </summary>
         public static TDConst GetData(string key)
         {
             TDConst data;

@@ -11,14 +11,6 @@ namespace Ixberex
         private static Dictionary<string, TDLanguage> m_DataCache = new Dictionary<string, TDLanguage>();
         private static List<TDLanguage> m_DataList = new List<TDLanguage>();
 
-        public static List<TDLanguage> dataList
-        {
-            get { return m_DataList; }
-        }
-
-        /// <summary>
-        /// Replaces every row. A row whose key repeats an earlier row's is logged and left out.
-        /// </summary>
         public static void Parse(byte[] fileData)
         {
             m_DataCache.Clear();
@@ -33,20 +25,6 @@ namespace Ixberex
                 OnAddRow(tdData);
             }
             Log.i("Parse Success TDLanguage");
-        }
-
-        /// <summary>
-        /// Returns null, with a warning, when the key is absent.
-        /// </summary>
-        public static TDLanguage GetData(string key)
-        {
-            TDLanguage data;
-            if (m_DataCache.TryGetValue(key, out data))
-            {
-                return data;
-            }
-            Log.w(string.Format("Can't find key {0} in TDLanguage", key));
-            return null;
         }
 
         /// <summary>

@@ -20,9 +20,6 @@ namespace Ixberex
             get { return m_Id; }
         }
 
-        /// <summary>
-        /// The store's product id.
-        /// </summary>
         public string productId
         {
             get { return m_ProductId; }
@@ -45,7 +42,7 @@ namespace Ixberex
         }
 
         /// <summary>
-        /// The price text in the store's currency, set once the store reports it; null until then.
+        /// The price text in the store's currency; the store stand-in reports none, so it stays null.
         /// </summary>
         public string localPriceString { get; set; }
 

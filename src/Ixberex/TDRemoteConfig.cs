@@ -19,9 +19,6 @@ namespace Ixberex
             get { return m_Id; }
         }
 
-        /// <summary>
-        /// The default value, as text.
-        /// </summary>
         public string value
         {
             get { return m_Value; }

@@ -2,9 +2,6 @@ using System.Collections.Generic;
 
 namespace Ixberex
 {
-    /// <summary>
-    /// Table "RemoteConfig" of TDRemoteConfig rows keyed by id.
-    /// </summary>
     public static class TDRemoteConfigTable
     {
         private static TDTableMetaData m_MetaData = new TDTableMetaData(Parse, "RemoteConfig");
@@ -16,14 +13,6 @@ namespace Ixberex
             get { return m_MetaData; }
         }
 
-        public static List<TDRemoteConfig> dataList
-        {
-            get { return m_DataList; }
-        }
-
-        /// <summary>
-        /// Replaces every row. A row whose id repeats an earlier row's is logged and left out.
-        /// </summary>
         public static void Parse(byte[] fileData)
         {
             m_DataCache.Clear();
@@ -40,9 +29,6 @@ namespace Ixberex
             Log.i("Parse Success TDRemoteConfig");
         }
 
-        /// <summary>
-        /// Returns null, with a warning, when the key is absent.
-        /// </summary>
         public static TDRemoteConfig GetData(string key)
         {
             TDRemoteConfig data;

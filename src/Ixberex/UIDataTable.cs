@@ -5,17 +5,14 @@ namespace Ixberex
 {
     /// <summary>
     /// Registry of the panels UIMgr can open, keyed by the id's int value (UIID, EngineUI or
-    /// SDKUI). Views are loaded from Resources by their registered path in either mode; the AB mode
-    /// is recorded with each panel (there are no asset bundles here).
+    /// SDKUI). Views are loaded from Resources by their registered path in either mode (there are no
+    /// asset bundles here); loading is always synchronous and the collider level is not used.
     /// </summary>
     public static class UIDataTable
     {
         private static Dictionary<int, PanelData> s_PanelDataMap = new Dictionary<int, PanelData>();
-        private static bool s_IsABMode;
-
         public static void SetABMode(bool isABMode)
         {
-            s_IsABMode = isABMode;
         }
 
         /// <summary>
@@ -25,7 +22,7 @@ namespace Ixberex
         public static void AddPanelData<T>(T uiID, Type panelType, string path, bool isSyncLoad, int colliderLevel = (int)PanelColliderLevel.Normal) where T : IConvertible
         {
             int id = Convert.ToInt32(uiID);
-            s_PanelDataMap[id] = new PanelData(id, path, isSyncLoad, colliderLevel, s_IsABMode);
+            s_PanelDataMap[id] = new PanelData(id, path);
         }
 
         public static PanelData Get(int uiID)

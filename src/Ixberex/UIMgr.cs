@@ -19,15 +19,6 @@ namespace Ixberex
         private List<AbstractPanel> m_PanelList = new List<AbstractPanel>();
         private int m_TopSortingOrder;
 
-        public Canvas rootCanvas
-        {
-            get
-            {
-                CreateUIRootIfNeed();
-                return m_RootCanvas;
-            }
-        }
-
         public Transform uiRoot
         {
             get

@@ -1,5 +1,4 @@
 using Ixberex;
-using UnityEngine;
 
 namespace SydaTia.Game
 {
@@ -18,9 +17,6 @@ namespace SydaTia.Game
             startProcess.onProcessFinish += OnStartProcessFinish;
         }
 
-        /// <summary>
-        /// Adds the module to this GameObject and awakes it (OnComAwake).
-        /// </summary>
         public T AddCom<T>() where T : AbstractModule
         {
             T com = gameObject.AddComponent<T>();

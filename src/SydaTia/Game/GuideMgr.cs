@@ -5,12 +5,13 @@ using UnityEngine;
 namespace SydaTia.Game
 {
     /// <summary>
-    /// Runs the guides of the guide table one at a time, in the order of their ids. Only the first
-    /// unfinished guide is watched: when it becomes the next one its jump trigger is checked (ready
-    /// means the player needs it no more, and it is finished without running), else its trigger is
-    /// started, and from then on each frame the guide starts as soon as the trigger is ready (a
-    /// guide without a trigger starts at once). A finished guide is kept in PlayerPrefs, so it never
-    /// runs again, also after a restart; the guide observers are told of each finish.
+    /// Runs the guides of the guide table one at a time, in the order of their ids. The triggers of
+    /// all unfinished guides are started at once, so an event a later guide waits for is kept while
+    /// an earlier guide is still next. When a guide becomes the next one its jump trigger is checked
+    /// (ready means the player needs it no more, and it is finished without running), and from then
+    /// on each frame the guide starts as soon as its trigger is ready (a guide without a trigger
+    /// starts at once). A finished guide is kept in PlayerPrefs, so it never runs again, also after a
+    /// restart; the guide observers are told of each finish.
     /// </summary>
     public class GuideMgr : TMonoSingleton<GuideMgr>
     {
@@ -43,11 +44,15 @@ namespace SydaTia.Game
         }
 
         /// <summary>
-        /// Begins watching the first unfinished guide; guides start from the next frame on.
+        /// Starts the triggers of the unfinished guides; guides start from the next frame on.
         /// </summary>
         public void StartGuide()
         {
             m_IsStarted = true;
+            foreach (Guide guide in m_GuideList)
+            {
+                guide.StartTrigger(OnTriggerReport);
+            }
             PrepareNextGuide();
         }
 
@@ -74,10 +79,6 @@ namespace SydaTia.Game
                 m_GuideList.RemoveAt(0);
                 Log.i("GuideMgr: jump guide " + guide.id);
                 SetGuideFinish(guide.id);
-            }
-            if (m_GuideList.Count > 0)
-            {
-                m_GuideList[0].StartTrigger(OnTriggerReport);
             }
         }
 

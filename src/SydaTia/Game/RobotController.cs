@@ -6,11 +6,8 @@ namespace SydaTia.Game
     /// </summary>
     public class RobotController : IEntityController
     {
-        private RobotView m_View;
-
         public RobotController(RobotView view)
         {
-            m_View = view;
         }
 
         public void Init()

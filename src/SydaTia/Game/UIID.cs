@@ -6,7 +6,6 @@ namespace SydaTia.Game
     public enum UIID
     {
         LogoPanel = 1000,
-        MainPanel,
         MainGamePanel,
         TopPanel,
         PropertyShowPanel,
