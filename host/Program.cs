@@ -4,7 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.Reflection;
+using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -289,9 +289,10 @@ namespace Host
                 {
                     return text.text;
                 }
-                if (IsTextMeshPro(component.GetType()))
+                TMP_Text tmpText = component as TMP_Text;
+                if (tmpText != null)
                 {
-                    return TextProperty(component);
+                    return tmpText.text;
                 }
             }
             return null;
@@ -303,36 +304,6 @@ namespace Host
         {
             Image image = go.GetComponent<Image>();
             return image != null && image.enabled;
-        }
-
-        private static bool IsTextMeshPro(Type type)
-        {
-            for (Type t = type; t != null; t = t.BaseType)
-            {
-                if (t.Namespace == "TMPro" && (t.Name == "TextMeshProUGUI" || t.Name == "TMP_Text"))
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
-
-        private static string TextProperty(Component component)
-        {
-            for (Type t = component.GetType(); t != null; t = t.BaseType)
-            {
-                PropertyInfo property = t.GetProperty("text", BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly);
-                if (property != null && property.CanRead)
-                {
-                    return (string)property.GetValue(component) ?? "";
-                }
-                FieldInfo field = t.GetField("text", BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly);
-                if (field != null)
-                {
-                    return (string)field.GetValue(component) ?? "";
-                }
-            }
-            return "";
         }
     }
 }

@@ -1,23 +1,18 @@
 // Stands in for the general event-analytics SDK behind the game's DataAnalysisMgr (the game names none;
-// its Firebase Analytics import is empty here): each event is printed to standard error and its name
-// recorded in Analytics.events.
+// its Firebase Analytics import is empty here): each event is printed to standard error.
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
 
 public static class Analytics
 {
-    public static readonly List<string> events = new List<string>();
-
     public static void LogEvent(string eventName, Dictionary<string, string> parameters)
     {
-        events.Add(eventName);
         Debug.Log("[Analytics] " + eventName + Format(parameters));
     }
 
     public static void LogEvent(string eventName, double value, Dictionary<string, string> parameters)
     {
-        events.Add(eventName);
         Debug.Log("[Analytics] " + eventName + " value=" + value + Format(parameters));
     }
 

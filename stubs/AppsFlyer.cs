@@ -1,5 +1,4 @@
-// Stands in for the AppsFlyer Unity SDK (in-app events): each event is printed to standard error and its
-// name recorded in AppsFlyer.events.
+// Stands in for the AppsFlyer Unity SDK (in-app events): each event is printed to standard error.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -7,11 +6,8 @@ namespace AppsFlyerSDK
 {
     public static class AppsFlyer
     {
-        public static readonly List<string> events = new List<string>();
-
         public static void sendEvent(string eventName, Dictionary<string, string> eventValues)
         {
-            events.Add(eventName);
             Debug.Log("[AppsFlyer] " + eventName + global::Analytics.Format(eventValues));
         }
     }

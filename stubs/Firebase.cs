@@ -1,6 +1,6 @@
 // Stands in for the Firebase Unity SDK. Firebase Storage is a small working replacement that serves
-// files from local folders: the root folder is the setting FIREBASE_STORAGE_ROOT (default
-// <GAME_DATA_DIR or ./save>/storage), each bucket is the subfolder named after the bucket's host part
+// files from local folders: the root folder is the setting FIREBASE_STORAGE_ROOT (default storage/ in
+// the data folder), each bucket is the subfolder named after the bucket's host part
 // ("gs://my-app.appspot.com" -> my-app.appspot.com); the game names its bucket by the URL in its SDK
 // settings, so no bucket or address is fixed here. Analytics, Remote Config and Messaging are only imported
 // by the game, so their namespaces hold one empty type each.
@@ -36,8 +36,7 @@ namespace Firebase.Storage
             {
                 return root;
             }
-            string dataDir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
-            return Path.Combine(string.IsNullOrEmpty(dataDir) ? "./save" : dataDir, "storage");
+            return Path.Combine(UnityEngine.Application.persistentDataPath, "storage");
         }
     }
 

@@ -1,16 +1,13 @@
 // Stands in for the app store's billing service (Google Play Billing / App Store) that the game's purchase
 // adapters call. No store: every purchase is answered unpaid (failed) at once, unless a test's own call
 // of StoreBilling.SetPayForTest(true) makes it answer paid; nothing else switches that. Requests are
-// printed to standard error and recorded in StoreBilling.purchaseRequests.
+// printed to standard error.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 public static class StoreBilling
 {
     private static bool s_PayForTest;
-
-    public static readonly List<string> purchaseRequests = new List<string>();
 
     /// <summary>
     /// productKeyJson: the JSON array of the store product ids the game sells.
@@ -25,7 +22,6 @@ public static class StoreBilling
     /// </summary>
     public static void Purchase(string productId, Action<string, bool> onResult)
     {
-        purchaseRequests.Add(productId);
         Debug.Log("[StoreBilling] purchase " + productId + ": " + (s_PayForTest ? "paid (test setting)" : "not paid"));
         onResult(productId, s_PayForTest);
     }

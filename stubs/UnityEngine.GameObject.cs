@@ -6,7 +6,6 @@ namespace UnityEngine
 {
     public sealed class GameObject : Object
     {
-        private string m_ObjectName;
         private readonly RectTransform m_Transform;
         internal readonly List<Component> m_Components = new List<Component>();
         internal bool m_ActiveSelf = true;
@@ -24,7 +23,7 @@ namespace UnityEngine
 
         internal GameObject(string name, bool detached)
         {
-            m_ObjectName = name;
+            this.name = name;
             m_Transform = new RectTransform();
             m_Transform.m_GameObject = this;
             m_Components.Add(m_Transform);
@@ -32,16 +31,6 @@ namespace UnityEngine
             {
                 EngineLoop.AddRoot(this);
             }
-        }
-
-        internal override string GetName()
-        {
-            return m_ObjectName;
-        }
-
-        internal override void SetName(string value)
-        {
-            m_ObjectName = value;
         }
 
         public Transform transform

@@ -144,8 +144,7 @@ namespace UnityEngine
         internal Object ShallowCopy()
         {
             Object copy = (Object)MemberwiseClone();
-            typeof(Object).GetField("m_InstanceId", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                .SetValue(copy, s_NextInstanceId++);
+            copy.m_InstanceId = s_NextInstanceId++;
             copy.m_Destroyed = false;
             copy.m_DestroyQueued = false;
             return copy;

@@ -28,16 +28,21 @@ namespace Ixberex
             TDTableMetaData[] tables = TableConfig.preLoadTableArray;
             for (int i = 0; i < tables.Length; ++i)
             {
-                TextAsset asset = Resources.Load<TextAsset>("Table/" + tables[i].tableName);
-                if (asset == null)
-                {
-                    Log.e("Table file not found: Table/" + tables[i].tableName);
-                    continue;
-                }
-                tables[i].onParse(asset.bytes);
+                LoadTable(tables[i]);
             }
             OnTableLoadFinish();
             m_IsTableLoadFinish = true;
+        }
+
+        public static void LoadTable(TDTableMetaData metaData)
+        {
+            TextAsset asset = Resources.Load<TextAsset>("Table/" + metaData.tableName);
+            if (asset == null)
+            {
+                Log.e("Table file not found: Table/" + metaData.tableName);
+                return;
+            }
+            metaData.onParse(asset.bytes);
         }
     }
 }

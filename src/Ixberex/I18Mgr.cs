@@ -25,14 +25,7 @@ namespace Ixberex
                 return;
             }
             m_Language = language;
-            TDTableMetaData metaData = TDLanguageTable.GetLanguageMetaData();
-            TextAsset asset = Resources.Load<TextAsset>("Table/" + metaData.tableName);
-            if (asset == null)
-            {
-                Log.e("Table file not found: Table/" + metaData.tableName);
-                return;
-            }
-            metaData.onParse(asset.bytes);
+            AbstractTableModule.LoadTable(TDLanguageTable.GetLanguageMetaData());
         }
     }
 }

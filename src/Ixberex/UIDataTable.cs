@@ -11,6 +11,7 @@ namespace Ixberex
     public static class UIDataTable
     {
         private static Dictionary<int, PanelData> s_PanelDataMap = new Dictionary<int, PanelData>();
+
         public static void SetABMode(bool isABMode)
         {
         }
