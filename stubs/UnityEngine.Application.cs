@@ -1,12 +1,14 @@
-// Stands in for UnityEngine.Application: data folder (GAME_DATA_DIR, else ./save), version, platform.
+// Stands in for UnityEngine.Application: data folder (GAME_DATA_DIR, else ./save), version (bundleVersion
+// of the player settings, Resources/Config/PlayerSettings.asset), platform.
 using System;
 using System.IO;
+using System.Text.Json;
 
 namespace UnityEngine
 {
     public static class Application
     {
-        public const string Version = "1.0.0";
+        private static string s_Version;
 
         public static string persistentDataPath
         {
@@ -25,7 +27,18 @@ namespace UnityEngine
 
         public static string version
         {
-            get { return Version; }
+            get
+            {
+                if (s_Version == null)
+                {
+                    string path = Path.Combine(AppContext.BaseDirectory, "Resources", "Config", "PlayerSettings.asset");
+                    using (JsonDocument settings = JsonDocument.Parse(File.ReadAllText(path)))
+                    {
+                        s_Version = settings.RootElement.GetProperty("bundleVersion").GetString();
+                    }
+                }
+                return s_Version;
+            }
         }
 
         public static RuntimePlatform platform
