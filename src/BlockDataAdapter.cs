@@ -50,6 +50,11 @@ public class BlockDataAdapter : IDataAdapter
         return Define.BLOCK_UPGRADE_LEVEL_MAX;
     }
 
+    public int GetMaxLevel()
+    {
+        return Define.BLOCK_UPGRADE_LEVEL_MAX;
+    }
+
     public double GetIncome(int level)
     {
         return m_Data.GetIncome(level);

@@ -48,6 +48,11 @@ public class ElevatorDataAdapter : IDataAdapter
         return GetLevel();
     }
 
+    public int GetMaxLevel()
+    {
+        return TDElevatorConfigTable.GetMaxLevel();
+    }
+
     public double GetIncome(int level)
     {
         // For the elevator, income means the level's max load.

@@ -48,6 +48,11 @@ public class GroundDataAdapter : IDataAdapter
         return GetLevel();
     }
 
+    public int GetMaxLevel()
+    {
+        return TDTransportConfigTable.GetMaxLevel();
+    }
+
     /// <summary>
     /// For ground transport, income means the max load value of the level.
     /// </summary>

@@ -44,8 +44,8 @@ public class PopUpgradePanelBody : MonoBehaviour
     IDataAdapter m_Data;
 
     /// <summary>
-    /// Levels added per click. It is 1, 10, 50, or the affordable count with a floor of 1, so it is
-    /// never 0.
+    /// Levels chosen per click: 1, 10, 50, or the affordable count with a floor of 1. RateUpgrade
+    /// cuts it to the levels left below the last one, so it is 0 at the last level.
     /// </summary>
     int m_RateUpgrade = 1;
     int m_MaxRateUpgrade = 1;
@@ -56,7 +56,7 @@ public class PopUpgradePanelBody : MonoBehaviour
     public Action updateUIAction;
 
 
-    public int RateUpgrade { get { return m_RateUpgrade; } }
+    public int RateUpgrade { get { return Mathf.Min(m_RateUpgrade, m_Data.GetMaxLevel() - m_Data.GetLevel()); } }
 
     public void SetData(AbstractPanel panel, IDataAdapter data)
     {
@@ -73,14 +73,14 @@ public class PopUpgradePanelBody : MonoBehaviour
             {
                 TMonoSingleton<UIMgr>.S.OpenTopPanel(UIID.ToastPanel, null, TDLanguageTable.Get("Toast_GoldNotEnough"));
             }
-            else
+            else if (RateUpgrade > 0)
             {
                 // Read before DoUpgrade, because the next milestone moves once the level passes
                 // it. Reaching or passing it pays the reward. For example, level 20 at x10 against
                 // milestone 25 pays. Only one reward is added per click.
                 int lastBigUpLevel = m_Data.GetNextBigUpLevel();
 
-                m_Data.DoUpgrade(m_RateUpgrade);
+                m_Data.DoUpgrade(RateUpgrade);
 
                 if (m_Data.GetLevel() >= lastBigUpLevel)
                 {
@@ -209,7 +209,7 @@ public class PopUpgradePanelBody : MonoBehaviour
         }
         // The cost is looked up at level + step − 1. For example, level 20 at x10 asks for index
         // 29.
-        m_CostText.text = StringHelper.MinifyFormat(m_Data.GetUpgradeCost(m_Data.GetLevel() + m_RateUpgrade -1));
+        m_CostText.text = StringHelper.MinifyFormat(m_Data.GetUpgradeCost(m_Data.GetLevel() + RateUpgrade -1));
 
         SetUpgradeBtnEnable();
         UpdateBigUpState();
@@ -226,13 +226,13 @@ public class PopUpgradePanelBody : MonoBehaviour
         // last 25, next 50, level 30 and step 10 give 0.2 and 0.6. Image.fillAmount clamps values
         // above 1.
         m_NowFillImg.fillAmount = ((float)(m_Data.GetLevel() - m_Data.GetLastBigUpLevel())) / (m_Data.GetNextBigUpLevel() - m_Data.GetLastBigUpLevel());
-        m_UpgradeFillImg.fillAmount = ((float)(m_Data.GetLevel() + m_RateUpgrade - m_Data.GetLastBigUpLevel())) / (m_Data.GetNextBigUpLevel() - m_Data.GetLastBigUpLevel());
+        m_UpgradeFillImg.fillAmount = ((float)(m_Data.GetLevel() + RateUpgrade - m_Data.GetLastBigUpLevel())) / (m_Data.GetNextBigUpLevel() - m_Data.GetLastBigUpLevel());
     }
 
     private bool CheckUpgradeEnable()
     {
         // Affordability is checked at the same index as the displayed cost.
-        return m_Data.CheckUpgradeEnable(m_Data.GetLevel() + m_RateUpgrade -1);
+        return m_Data.CheckUpgradeEnable(m_Data.GetLevel() + RateUpgrade -1);
     }
 
     /// <summary>
@@ -251,7 +251,7 @@ public class PopUpgradePanelBody : MonoBehaviour
 
     private void UpdateUpUI()
     {
-        m_CostText.text = StringHelper.MinifyFormat(m_Data.GetUpgradeCost(m_Data.GetLevel() + m_RateUpgrade - 1));
+        m_CostText.text = StringHelper.MinifyFormat(m_Data.GetUpgradeCost(m_Data.GetLevel() + RateUpgrade - 1));
 
         SetUpgradeBtnEnable();
         UpdateBigUpState();

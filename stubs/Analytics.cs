@@ -1,5 +1,5 @@
-// Stands in for the general event-analytics SDK behind the game's DataAnalysisMgr (the game names none;
-// its Firebase Analytics import is empty here): each event is printed to standard error.
+// Stands in for the general event-analytics SDK behind the game's DataAnalysisMgr (the game names none):
+// each event is printed to standard error.
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;

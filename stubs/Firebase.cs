@@ -2,8 +2,7 @@
 // files from local folders: the root folder is the setting FIREBASE_STORAGE_ROOT (default storage/ in
 // the data folder), each bucket is the subfolder named after the bucket's host part
 // ("gs://my-app.appspot.com" -> my-app.appspot.com); the game names its bucket by the URL in its SDK
-// settings, so no bucket or address is fixed here. Analytics, Remote Config and Messaging are only imported
-// by the game, so their namespaces hold one empty type each.
+// settings, so no bucket or address is fixed here.
 using System;
 using System.IO;
 using System.Threading;
@@ -121,26 +120,5 @@ namespace Firebase.Storage
         {
             m_Handler(value);
         }
-    }
-}
-
-namespace Firebase.Analytics
-{
-    public static class FirebaseAnalytics
-    {
-    }
-}
-
-namespace Firebase.RemoteConfig
-{
-    public struct ConfigValue
-    {
-    }
-}
-
-namespace Firebase.Messaging
-{
-    public static class FirebaseMessaging
-    {
     }
 }

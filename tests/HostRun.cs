@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 namespace Game.Tests
@@ -25,7 +26,10 @@ namespace Game.Tests
             get { return Path.Combine(dataDir, "GameData.json"); }
         }
 
-        public string Run(params string[] commands)
+        /// <summary>
+        /// Starts the host on this data folder with its standard streams redirected.
+        /// </summary>
+        public Process Start()
         {
             var info = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Host.dll"))
             {
@@ -36,7 +40,12 @@ namespace Game.Tests
                 WorkingDirectory = dataDir,
             };
             info.Environment["GAME_DATA_DIR"] = dataDir;
-            using (var process = Process.Start(info))
+            return Process.Start(info);
+        }
+
+        public string Run(params string[] commands)
+        {
+            using (var process = Start())
             {
                 var stderr = process.StandardError.ReadToEndAsync();
                 var stdout = process.StandardOutput.ReadToEndAsync();
@@ -51,20 +60,37 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// Runs action in this process with this data folder as the game's.
+        /// </summary>
+        public void RunInProcess(Action action)
+        {
+            string before = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+            Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("GAME_DATA_DIR", before);
+            }
+        }
+
+        /// <summary>
+        /// Every text that the last run's `show` commands printed for objects whose paths end with pathEnd, in order.
+        /// </summary>
+        public string[] Texts(string pathEnd)
+        {
+            return output.Split('\n').Select(line => line.TrimEnd('\r')).Where(line => line.Contains(pathEnd + ": "))
+                .Select(line => line.Substring(line.IndexOf(pathEnd + ": ", StringComparison.Ordinal) + pathEnd.Length + 2)).ToArray();
+        }
+
+        /// <summary>
         /// The text that the last `show` printed for an object whose path ends with the given path.
         /// </summary>
         public string Shown(string pathEnd)
         {
-            string text = null;
-            foreach (string line in output.Split('\n'))
-            {
-                int split = line.IndexOf(": ", StringComparison.Ordinal);
-                if (split > 0 && line.Substring(0, split).EndsWith(pathEnd, StringComparison.Ordinal))
-                {
-                    text = line.Substring(split + 2).TrimEnd('\r');
-                }
-            }
-            return text;
+            return Texts(pathEnd).LastOrDefault();
         }
 
         public void Dispose()

@@ -1,7 +1,4 @@
-using System;
-using System.IO;
 using System.Text;
-using Ixberex;
 using SydaTia.Game;
 using Xunit;
 
@@ -9,19 +6,15 @@ namespace Game.Tests
 {
     public class Issue03TableParseTests
     {
-        private static byte[] Shipped(string table)
-        {
-            return File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "Resources/Table/" + table + ".txt"));
-        }
-
         [Fact]
         public void ColumnsFollowTheHeaderUnknownOnesAreSkippedAndARepeatedKeyKeepsTheFirstRow()
         {
-            string file = "Note\tItemValue\tItemID\tItemType\tItemCost\r\n"
-                + "x\t2|30\tItem_A\tBoostItem\t20\r\n"
+            // A byte order mark before the first column name is not part of the name.
+            string file = "\uFEFFItemValue\tNote\tItemID\tItemType\tItemCost\r\n"
+                + "2|30\tx\tItem_A\tBoostItem\t20\r\n"
                 + "\r\n"
-                + "y\t5|120\tItem_A\tBoostItem\t80\r\n"
-                + "z\t3|60\tItem_B\tBoostItem\r\n";
+                + "5|120\ty\tItem_A\tBoostItem\t80\r\n"
+                + "3|60\tz\tItem_B\tBoostItem\r\n";
             try
             {
                 TDPropItemConfigTable.Parse(Encoding.UTF8.GetBytes(file));
@@ -33,22 +26,7 @@ namespace Game.Tests
             }
             finally
             {
-                TDPropItemConfigTable.Parse(Shipped("PropItemConfig"));
-            }
-        }
-
-        [Fact]
-        public void AFrameworkTableReadsByHeaderAndKeepsTheFirstRowOfARepeatedKey()
-        {
-            try
-            {
-                TDConstTable.Parse(Encoding.UTF8.GetBytes("\uFEFFValue\tKey\nfirst\tA\nsecond\tA\n"));
-                Assert.Single(TDConstTable.dataList);
-                Assert.Equal("first", TDConstTable.GetData("A").value);
-            }
-            finally
-            {
-                TDConstTable.Parse(Shipped("Const"));
+                TDPropItemConfigTable.Parse(TowerSave.Table("PropItemConfig"));
             }
         }
     }

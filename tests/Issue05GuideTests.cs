@@ -90,25 +90,25 @@ namespace Game.Tests
 
         private static void RunGuides(Action test)
         {
-            string dir = Path.Combine(Path.GetTempPath(), "guide-test-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            string before = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
-            Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
-            try
+            using (var dir = new HostRun())
             {
-                EngineLoop.Reset();
-                TSingleton<GuideObjectMgr>.S.Init();
-                TDGuideTable.Parse(Encoding.UTF8.GetBytes(Guides));
-                TDGuideStepTable.Parse(Encoding.UTF8.GetBytes(Steps));
-                test();
-            }
-            finally
-            {
-                TDGuideTable.Parse(File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "Resources/Table/guide.txt")));
-                TDGuideStepTable.Parse(File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "Resources/Table/guide_step.txt")));
-                EngineLoop.Reset();
-                Environment.SetEnvironmentVariable("GAME_DATA_DIR", before);
-                Directory.Delete(dir, true);
+                dir.RunInProcess(() =>
+                {
+                    try
+                    {
+                        EngineLoop.Reset();
+                        TSingleton<GuideObjectMgr>.S.Init();
+                        TDGuideTable.Parse(Encoding.UTF8.GetBytes(Guides));
+                        TDGuideStepTable.Parse(Encoding.UTF8.GetBytes(Steps));
+                        test();
+                    }
+                    finally
+                    {
+                        TDGuideTable.Parse(TowerSave.Table("guide"));
+                        TDGuideStepTable.Parse(TowerSave.Table("guide_step"));
+                        EngineLoop.Reset();
+                    }
+                });
             }
         }
 

@@ -34,11 +34,16 @@ namespace Game.Tests
                 Assert.Equal(1, (int)country["monsterLevel"]);
 
                 save = JObject.Parse(File.ReadAllText(host.savePath));
-                save["worldData"]["countryItemDataList"][0]["areaItemDataList"][0]["blockItemDataList"][0]["level"] = 5;
+                for (int block = 0; block < 3; block++)
+                {
+                    save["worldData"]["countryItemDataList"][0]["areaItemDataList"][0]["blockItemDataList"][block]["level"] = 5;
+                    save["worldData"]["countryItemDataList"][0]["areaItemDataList"][0]["blockItemDataList"][block]["isUnlocked"] = true;
+                }
                 File.WriteAllText(host.savePath, save.ToString());
                 host.Run("wait 60", "show TopPanel");
-                Assert.True(double.Parse(host.Shown("TopPanel/m_MoneyObj/m_MoneyText"), CultureInfo.InvariantCulture) >= 40, host.output);
-                Assert.Equal("0.9/s", host.Shown("TopPanel/m_MoneyPerSecObj/m_MoneyPerSecText"));
+                // Floor 1 alone brings about 45 coins a minute; the elevator visits all three floors on each trip.
+                Assert.True(double.Parse(host.Shown("TopPanel/m_MoneyObj/m_MoneyText"), CultureInfo.InvariantCulture) >= 60, host.output);
+                Assert.Equal("28.4/s", host.Shown("TopPanel/m_MoneyPerSecObj/m_MoneyPerSecText"));
                 Assert.Equal(new[] { "[Error] UIMgr: panel is not registered: PropertyShowPanel" }, StartupTests.Errors(host.log));
             }
         }
@@ -48,7 +53,6 @@ namespace Game.Tests
         {
             InWorld(2, () =>
             {
-                TDElevatorConfigTable.Parse(File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "Resources/Table/ElevatorConfig.txt")));
                 var world = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("WorldCountry1"));
                 Elevator elevator = world.GetComponentInChildren<Elevator>();
                 TSingleton<FloorMgr>.S.Clear();
@@ -88,7 +92,6 @@ namespace Game.Tests
         {
             InWorld(1, () =>
             {
-                TDTransportConfigTable.Parse(File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "Resources/Table/TransportConfig.txt")));
                 TSingleton<UILoader>.S.Init();
                 GameDataMgr game = TSingleton<GameDataMgr>.S;
                 game.GetInventoryData().inUseList.Add(new InUseItemData(2, "0"));
@@ -112,18 +115,15 @@ namespace Game.Tests
 
         private static void InWorld(int floors, Action test)
         {
-            using (var dir = new HostRun())
+            try
             {
-                try
-                {
-                    EngineLoop.Reset();
-                    TowerSave.Load(dir.dataDir, floors);
-                    test();
-                }
-                finally
-                {
-                    EngineLoop.Reset();
-                }
+                EngineLoop.Reset();
+                TowerSave.Load(floors);
+                test();
+            }
+            finally
+            {
+                EngineLoop.Reset();
             }
         }
     }

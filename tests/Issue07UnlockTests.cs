@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using Ixberex;
 using Newtonsoft.Json.Linq;
 using SydaTia.Game;
@@ -13,7 +12,7 @@ namespace Game.Tests
         [Fact]
         public void FloorsUnlockForCoinsAndDiamondsAndTooLittleShowsTheToastOrTheShopDialog()
         {
-            UpgradeSave.LoadTables();
+            TowerSave.LoadTables();
             using (var host = new HostRun())
             {
                 UpgradeSave.Write(host.dataDir, 5, "100000", 5, area =>
@@ -30,7 +29,7 @@ namespace Game.Tests
                 Assert.Contains("block6/m_UnlockBlockObj/m_UnlockCoinBtn/m_UnlockCostCoinText: " + StringHelper.MinifyFormat(cost) + "\n", host.output);
                 Assert.Equal(StringHelper.MinifyFormat(100000 - cost), host.Shown("TopPanel/m_MoneyObj/m_MoneyText"));
                 Assert.Equal("1", host.Shown("block6/m_UpgradeObj/m_UpgradeBtn/m_LevelText"));
-                Assert.Equal(new[] { "Hamburger", "Hot Dog" }, UpgradeSave.Texts(host, "TipPanel/m_DescribeText"));
+                Assert.Equal(new[] { "Hamburger", "Hot Dog" }, host.Texts("TipPanel/m_DescribeText"));
                 Assert.Contains("show TipPanel: nothing matches", host.log);
                 Assert.Equal("Not enough coins", host.Shown("ToastPanel/m_ToastText"));
                 Assert.Equal("Not Enough Diamonds", host.Shown("ConfirmOneBtnPanel/m_TitleText"));
@@ -49,7 +48,7 @@ namespace Game.Tests
         [Fact]
         public void DiamondPriceIsCoinCostOverIncomePerSecondOver120HeldBetween10And8000()
         {
-            UpgradeSave.Load(1, "10", 50);
+            TowerSave.Load(1);
             WorldData world = TSingleton<GameDataMgr>.S.GetWorldData();
             double speed = world.GetTotalCoinIncreaseSpeed();
             Assert.True(speed > 0);
@@ -63,15 +62,15 @@ namespace Game.Tests
             Assert.Equal(8000, world.GetBlockItemData(9).GetUnlockDiamondCost());
 
             // Without income the rate counts as 1 per second.
-            UpgradeSave.Load(0, "10", 50);
+            TowerSave.Load(0);
             Assert.Equal((int)(TDKitchenConfigTable.GetCost(5, 1) / 120), TSingleton<GameDataMgr>.S.GetWorldData().GetBlockItemData(5).GetUnlockDiamondCost());
         }
 
         [Fact]
         public void AFloorIsAffordableOnceTheBalanceReachesItsPrice()
         {
-            UpgradeSave.LoadTables();
-            UpgradeSave.Load(1, TDKitchenConfigTable.GetCost(2, 1).ToString(), 10);
+            TowerSave.LoadTables();
+            TowerSave.Load(1, TDKitchenConfigTable.GetCost(2, 1).ToString(), 10);
             WorldData.BlockItemData block2 = TSingleton<GameDataMgr>.S.GetWorldData().GetBlockItemData(2);
             PlayerInfoData player = TSingleton<GameDataMgr>.S.GetPlayerInfoData();
             Assert.Equal(10, block2.GetUnlockDiamondCost());
@@ -86,8 +85,7 @@ namespace Game.Tests
     }
 
     /// <summary>
-    /// Saves for the unlock and upgrade tests: TowerSave's save with the first area changed, written for the host or
-    /// loaded into this process with the tables the upgrade rules read.
+    /// Saves for the unlock and upgrade tests: TowerSave's save with the first area changed, written for the host.
     /// </summary>
     internal static class UpgradeSave
     {
@@ -100,51 +98,9 @@ namespace Game.Tests
             File.WriteAllText(path, save.ToString());
         }
 
-        public static void Load(int floors, string coins, int diamonds)
-        {
-            LoadTables();
-            string dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            TowerSave.Write(dir, floors, coins, diamonds);
-            string before = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
-            Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
-            try
-            {
-                TSingleton<GameDataMgr>.S.Init();
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("GAME_DATA_DIR", before);
-                Directory.Delete(dir, true);
-            }
-        }
-
-        public static void LoadTables()
-        {
-            TDKitchenConfigTable.Parse(Table("KitchenConfig"));
-            TDElevatorConfigTable.Parse(Table("ElevatorConfig"));
-            TDTransportConfigTable.Parse(Table("TransportConfig"));
-            TDBarrierConfigTable.Parse(Table("BarrierConfig"));
-            TDMonsterWeightConfigTable.Parse(Table("MonsterWeightConfig"));
-        }
-
         public static JToken Area(JObject save)
         {
             return save["worldData"]["countryItemDataList"][0]["areaItemDataList"][0];
-        }
-
-        /// <summary>
-        /// Every text that the run's `show` commands printed for paths ending with pathEnd, in order.
-        /// </summary>
-        public static string[] Texts(HostRun host, string pathEnd)
-        {
-            return host.output.Split('\n').Select(line => line.TrimEnd('\r')).Where(line => line.Contains(pathEnd + ": "))
-                .Select(line => line.Substring(line.IndexOf(pathEnd + ": ", StringComparison.Ordinal) + pathEnd.Length + 2)).ToArray();
-        }
-
-        private static byte[] Table(string name)
-        {
-            return File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "Resources/Table/" + name + ".txt"));
         }
     }
 }

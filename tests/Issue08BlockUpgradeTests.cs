@@ -17,7 +17,7 @@ namespace Game.Tests
         [Fact]
         public void StepsPayTheShownCostsRaiseTheFloorAndAHugeLevelPaysDiamonds()
         {
-            UpgradeSave.LoadTables();
+            TowerSave.LoadTables();
             using (var host = new HostRun())
             {
                 UpgradeSave.Write(host.dataDir, 2, "3000", 50, area => { });
@@ -26,14 +26,14 @@ namespace Game.Tests
                     "click PopBlockUpgradePanel/m_Body/m_UpgradeBtn", "show PopBlockUpgradePanel", "click PopBlockUpgradePanel/m_Body/m_UpgradeBtn",
                     "wait 1.5", "show PopBlockUpgradePanel", "click PopBlockUpgradePanel/m_Body/m_UpgradeBtn", "show ToastPanel", "show TopPanel", "show block1");
 
-                string[] titles = UpgradeSave.Texts(host, "PopBlockUpgradePanel/m_TitleText");
-                string[] costs = UpgradeSave.Texts(host, "m_UpgradeBtn/m_CostText");
+                string[] titles = host.Texts("PopBlockUpgradePanel/m_TitleText");
+                string[] costs = host.Texts("m_UpgradeBtn/m_CostText");
                 Assert.Equal(new[] { "Kitchen 1 Level 1", "Kitchen 1 Level 2", "Kitchen 1 Level 22", "Kitchen 1 Level 32" }, titles);
                 Assert.Equal(StringHelper.MinifyFormat(Costs(1, 1, 1)), costs[0]);
                 Assert.Equal(StringHelper.MinifyFormat(Costs(1, 2, 11)), costs[1]);
                 Assert.Equal(StringHelper.MinifyFormat(Costs(1, 22, 31)), costs[2]);
                 Assert.Equal("+" + StringHelper.MinifyFormat(TDKitchenConfigTable.GetFoodValue(1, 12) - TDKitchenConfigTable.GetFoodValue(1, 2)),
-                    UpgradeSave.Texts(host, "PopBlockUpgradePanel/m_ContentDeltaText")[1]);
+                    host.Texts("PopBlockUpgradePanel/m_ContentDeltaText")[1]);
                 Assert.Equal("Big boost at level 50", host.Shown("PopBlockUpgradePanel/m_BigUpgradeText"));
                 Assert.Equal("Not enough coins", host.Shown("ToastPanel/m_ToastText"));
                 Assert.Equal("32", host.Shown("block1/m_UpgradeObj/m_UpgradeBtn/m_LevelText"));
@@ -48,9 +48,40 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AStepStopsAtTheLastLevelAndTheLastLevelTakesNothing()
+        {
+            TowerSave.LoadTables();
+            using (var host = new HostRun())
+            {
+                UpgradeSave.Write(host.dataDir, 1, "1e30", 50, area =>
+                {
+                    area["blockItemDataList"][0]["level"] = 145;
+                    area["elevatorData"]["level"] = 295;
+                });
+                host.Run("wait 2", "click block1/m_UpgradeBtn", "click m_X10Toggle", "show PopBlockUpgradePanel", "click PopBlockUpgradePanel/m_Body/m_UpgradeBtn",
+                    "show TopPanel/m_MoneyObj", "click PopBlockUpgradePanel/m_Body/m_UpgradeBtn", "show TopPanel/m_MoneyObj", "show PopBlockUpgradePanel",
+                    "click MaskPanel", "wait 1", "click m_ElevatorBase/m_UpgradeBtn", "click m_X10Toggle", "show PopElevatorUpgradePanel",
+                    "click PopElevatorUpgradePanel/m_Body/m_UpgradeBtn", "click PopElevatorUpgradePanel/m_Body/m_UpgradeBtn", "show PopElevatorUpgradePanel");
+
+                double elevatorCosts = Enumerable.Range(295, 5).Sum(level => TDElevatorConfigTable.GetData(level).GetLevelUpCost());
+                Assert.Equal(new[] { StringHelper.MinifyFormat(Costs(1, 145, 149)), "0", StringHelper.MinifyFormat(elevatorCosts), "0" },
+                    host.Texts("m_UpgradeBtn/m_CostText"));
+                Assert.Equal(new[] { "Kitchen 1 Level 145", "Kitchen 1 Level 150" }, host.Texts("PopBlockUpgradePanel/m_TitleText"));
+                Assert.Equal(new[] { "Elevator Level 295", "Elevator Level 300" }, host.Texts("PopElevatorUpgradePanel/m_TitleText"));
+                string[] coins = host.Texts("TopPanel/m_MoneyObj/m_MoneyText");
+                Assert.Equal(coins[0], coins[1]);
+                Assert.DoesNotContain(host.Texts("m_ContentDeltaText"), delta => delta.Contains("-"));
+                Assert.Equal(new[] { "[Error] UIMgr: panel is not registered: PropertyShowPanel" }, StartupTests.Errors(host.log));
+                JObject save = JObject.Parse(File.ReadAllText(host.savePath));
+                Assert.Equal(70, (int)save["playerInfoData"]["diamondCount"]);
+                Assert.Equal(150, (int)UpgradeSave.Area(save)["blockItemDataList"][0]["level"]);
+            }
+        }
+
+        [Fact]
         public void CostSumsTheLevelsFromTheCurrentOneThroughTheTarget()
         {
-            UpgradeSave.Load(1, "10", 50);
+            TowerSave.Load(1);
             WorldData.BlockItemData block1 = TSingleton<GameDataMgr>.S.GetWorldData().GetBlockItemData(1);
             block1.level = 20;
             var adapter = new BlockDataAdapter(block1);
@@ -62,8 +93,8 @@ namespace Game.Tests
         [Fact]
         public void HighestAffordableLevelIsTheFirstWhoseCostExceedsTheCoinsAndStopsAtTheLastLevel()
         {
-            UpgradeSave.LoadTables();
-            UpgradeSave.Load(1, Costs(1, 20, 24).ToString(), 50);
+            TowerSave.LoadTables();
+            TowerSave.Load(1, Costs(1, 20, 24).ToString());
             WorldData.BlockItemData block1 = TSingleton<GameDataMgr>.S.GetWorldData().GetBlockItemData(1);
             block1.level = 20;
             Assert.Equal(25, new BlockDataAdapter(block1).GetCanUpgradeMaxLevel());
@@ -72,7 +103,7 @@ namespace Game.Tests
             Assert.Equal(24, new BlockDataAdapter(block1).GetCanUpgradeMaxLevel());
 
             // Coins for every level stop the step at the table's last level of the floor.
-            UpgradeSave.Load(1, "1E+30", 50);
+            TowerSave.Load(1, "1E+30");
             block1 = TSingleton<GameDataMgr>.S.GetWorldData().GetBlockItemData(1);
             int lastLevel = TDKitchenConfigTable.dataList.Where(row => row.blockID == "1").Max(row => row.level);
             Assert.Equal(lastLevel, new BlockDataAdapter(block1).GetCanUpgradeMaxLevel());
@@ -81,7 +112,7 @@ namespace Game.Tests
         [Fact]
         public void NextHugeLevelIsAboveTheCurrentOneAndLastIsAtOrBelowIt()
         {
-            UpgradeSave.Load(1, "10", 50);
+            TowerSave.Load(1);
             WorldData.BlockItemData block1 = TSingleton<GameDataMgr>.S.GetWorldData().GetBlockItemData(1);
             var adapter = new BlockDataAdapter(block1);
             block1.level = 20;

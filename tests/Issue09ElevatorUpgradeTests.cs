@@ -17,7 +17,7 @@ namespace Game.Tests
         [Fact]
         public void StepsPayTheShownCostsRaiseTheElevatorAndAHugeLevelPaysDiamonds()
         {
-            UpgradeSave.LoadTables();
+            TowerSave.LoadTables();
             using (var host = new HostRun())
             {
                 UpgradeSave.Write(host.dataDir, 1, (Costs(20, 30) + 500).ToString(), 50, area =>
@@ -29,21 +29,21 @@ namespace Game.Tests
                     "click m_X10Toggle", "show PopElevatorUpgradePanel", "click PopElevatorUpgradePanel/m_Body/m_UpgradeBtn",
                     "show PopElevatorUpgradePanel/m_TitleText", "show m_ElevatorBase");
 
-                string[] costs = UpgradeSave.Texts(host, "m_UpgradeBtn/m_CostText");
+                string[] costs = host.Texts("m_UpgradeBtn/m_CostText");
                 Assert.Equal(StringHelper.MinifyFormat(Costs(20, 20)), costs[0]);
                 Assert.Equal(StringHelper.MinifyFormat(Costs(21, 30)), costs[1]);
-                Assert.Equal(new[] { "Elevator Level 20", "Elevator Level 21", "Elevator Level 31" }, UpgradeSave.Texts(host, "PopElevatorUpgradePanel/m_TitleText"));
+                Assert.Equal(new[] { "Elevator Level 20", "Elevator Level 21", "Elevator Level 31" }, host.Texts("PopElevatorUpgradePanel/m_TitleText"));
                 Assert.Equal("31", host.Shown("m_ElevatorBase/m_UpgradeBtn/m_BaseLevelText"));
 
                 TDElevatorConfig now = TDElevatorConfigTable.GetData(21);
                 TDElevatorConfig next = TDElevatorConfigTable.GetData(31);
-                Assert.Equal(StringHelper.MinifyFormat(now.GetMaxLoad()), UpgradeSave.Texts(host, "m_ContentValueText")[1]);
-                Assert.Equal("+" + StringHelper.MinifyFormat(next.GetMaxLoad() - now.GetMaxLoad()), UpgradeSave.Texts(host, "m_ContentDeltaText")[1]);
-                Assert.Equal(StringHelper.MinifyFormat(now.GetMaxLoad() / 6d), UpgradeSave.Texts(host, "m_Content1ValueText")[1]);
-                Assert.Equal("+" + StringHelper.MinifyFormat((next.GetMaxLoad() - now.GetMaxLoad()) / 6d), UpgradeSave.Texts(host, "m_Content1DeltaText")[1]);
-                Assert.Equal(now.GetLoadTime().ToString(), UpgradeSave.Texts(host, "m_Content2ValueText")[1]);
-                Assert.Equal(now.GetMoveSpeed().ToString("F"), UpgradeSave.Texts(host, "m_Content3ValueText")[1]);
-                Assert.Equal("+" + (next.GetMoveSpeed() - now.GetMoveSpeed()).ToString("F"), UpgradeSave.Texts(host, "m_Content3DeltaText")[1]);
+                Assert.Equal(StringHelper.MinifyFormat(now.GetMaxLoad()), host.Texts("m_ContentValueText")[1]);
+                Assert.Equal("+" + StringHelper.MinifyFormat(next.GetMaxLoad() - now.GetMaxLoad()), host.Texts("m_ContentDeltaText")[1]);
+                Assert.Equal(StringHelper.MinifyFormat(now.GetMaxLoad() / 6d), host.Texts("m_Content1ValueText")[1]);
+                Assert.Equal("+" + StringHelper.MinifyFormat((next.GetMaxLoad() - now.GetMaxLoad()) / 6d), host.Texts("m_Content1DeltaText")[1]);
+                Assert.Equal(now.GetLoadTime().ToString(), host.Texts("m_Content2ValueText")[1]);
+                Assert.Equal(now.GetMoveSpeed().ToString("F"), host.Texts("m_Content3ValueText")[1]);
+                Assert.Equal("+" + (next.GetMoveSpeed() - now.GetMoveSpeed()).ToString("F"), host.Texts("m_Content3DeltaText")[1]);
 
                 JObject save = JObject.Parse(File.ReadAllText(host.savePath));
                 Assert.Equal(500, double.Parse((string)save["playerInfoData"]["coinNumStrList"][0]));
@@ -55,7 +55,7 @@ namespace Game.Tests
         [Fact]
         public void CostSumsTheLevelsFromTheCurrentOneThroughTheTarget()
         {
-            UpgradeSave.Load(1, "10", 50);
+            TowerSave.Load(1);
             WorldData.ElevatorItemData elevator = TSingleton<GameDataMgr>.S.GetWorldData().GetCurAreaData().GetElevatorData();
             elevator.level = 20;
             var adapter = new ElevatorDataAdapter(elevator);
@@ -66,8 +66,8 @@ namespace Game.Tests
         [Fact]
         public void HighestAffordableLevelIsTheOneBeforeTheFirstCostThatReachesTheCoins()
         {
-            UpgradeSave.LoadTables();
-            UpgradeSave.Load(1, Costs(20, 23).ToString(), 50);
+            TowerSave.LoadTables();
+            TowerSave.Load(1, Costs(20, 23).ToString());
             WorldData.ElevatorItemData elevator = TSingleton<GameDataMgr>.S.GetWorldData().GetCurAreaData().GetElevatorData();
             elevator.level = 20;
             Assert.Equal(22, new ElevatorDataAdapter(elevator).GetCanUpgradeMaxLevel());

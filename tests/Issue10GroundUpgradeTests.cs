@@ -17,28 +17,31 @@ namespace Game.Tests
         [Fact]
         public void StepsPayTheShownCostsAndTheCarriersGrowToTheLevelsCrew()
         {
-            UpgradeSave.LoadTables();
+            TowerSave.LoadTables();
             using (var host = new HostRun())
             {
                 UpgradeSave.Write(host.dataDir, 1, (Costs(9, 19) + 500).ToString(), 50, area =>
                 {
                     area["blockItemDataList"][0]["level"] = 10;
                     area["groundData"]["level"] = 9;
+                    area["elevatorData"]["foodStashed"] = "100000";
                 });
                 host.Run("wait 2", "show m_GroundView/m_BtnUpgrade", "show m_GroundView/m_FellowParent", "click m_GroundView/m_BtnUpgrade", "show PopGroundUpgradePanel",
                     "click PopGroundUpgradePanel/m_Body/m_UpgradeBtn", "wait 0.1", "show m_GroundView/m_BtnUpgrade", "show m_GroundView/m_FellowParent", "click m_X10Toggle",
                     "show PopGroundUpgradePanel", "click PopGroundUpgradePanel/m_Body/m_UpgradeBtn", "wait 0.1", "show m_GroundView/m_BtnUpgrade",
-                    "show m_GroundView/m_FellowParent");
+                    "show m_GroundView/m_FellowParent", "show TopPanel/m_MoneyObj", "wait 10", "show WorkerOnGround/m_MoneyObj");
 
-                string[] costs = UpgradeSave.Texts(host, "m_UpgradeBtn/m_CostText");
+                string[] costs = host.Texts("m_UpgradeBtn/m_CostText");
                 Assert.Equal(StringHelper.MinifyFormat(Costs(9, 9)), costs[0]);
                 Assert.Equal(StringHelper.MinifyFormat(Costs(10, 19)), costs[1]);
-                Assert.Equal(new[] { "Delivery Level 9", "Delivery Level 10" }, UpgradeSave.Texts(host, "PopGroundUpgradePanel/m_TitleText"));
-                Assert.Equal(new[] { "9", "10", "20" }, UpgradeSave.Texts(host, "m_BtnUpgrade/m_TextLevel"));
+                Assert.Equal(new[] { "Delivery Level 9", "Delivery Level 10" }, host.Texts("PopGroundUpgradePanel/m_TitleText"));
+                Assert.Equal(new[] { "9", "10", "20" }, host.Texts("m_BtnUpgrade/m_TextLevel"));
                 Assert.Equal(new[] { 9, 10, 20 }.Select(TDTransportConfigTable.GetCrewCount).ToArray(), CarrierCounts(host));
+                Assert.Equal("500", host.Shown("TopPanel/m_MoneyObj/m_MoneyText"));
+                // The first carrier, there since level 9, carries level 20's load without a restart.
+                Assert.Equal(StringHelper.MinifyFormat(TDTransportConfigTable.GetMaxLoadValue(20)), host.Shown("WorkerOnGround/m_MoneyObj/m_MoneyText"));
 
                 JObject save = JObject.Parse(File.ReadAllText(host.savePath));
-                Assert.Equal(500, double.Parse((string)save["playerInfoData"]["coinNumStrList"][0]));
                 Assert.Equal(20, (int)UpgradeSave.Area(save)["groundData"]["level"]);
             }
         }
@@ -66,8 +69,8 @@ namespace Game.Tests
         [Fact]
         public void CostSumsTheLevelsFromTheCurrentOneAndIsAffordableUpToTheCoins()
         {
-            UpgradeSave.LoadTables();
-            UpgradeSave.Load(1, Costs(1, 5).ToString(), 50);
+            TowerSave.LoadTables();
+            TowerSave.Load(1, Costs(1, 5).ToString());
             var ground = new GroundData();
             ground.Init();
             var adapter = new GroundDataAdapter(ground);

@@ -11,15 +11,6 @@ namespace Game.Tests
     {
         private static readonly string[] OnlyKnownError = { "[Error] UIMgr: panel is not registered: PropertyShowPanel" };
 
-        /// <summary>
-        /// Every text that the run's `show` commands printed for paths ending with pathEnd, in order.
-        /// </summary>
-        internal static string[] Texts(HostRun host, string pathEnd)
-        {
-            return host.output.Split('\n').Select(line => line.TrimEnd('\r'))
-                .Where(line => line.Contains(pathEnd + ": ")).Select(line => line.Substring(line.IndexOf(pathEnd + ": ") + pathEnd.Length + 2)).ToArray();
-        }
-
         private static int Seconds(string time)
         {
             return (int)TimeSpan.Parse(time).TotalSeconds;
@@ -34,7 +25,7 @@ namespace Game.Tests
                 host.Run("wait 3", "click BarrierItem/m_UnlockBtn", "wait 2", "show BarrierItem", "click BarrierItem/m_WaitADBtn", "wait 1", "show BarrierItem", "show TopPanel");
                 Assert.Equal("22.2K", host.Shown("TopPanel/m_MoneyObj/m_MoneyText"));
                 Assert.Equal("- 1min", host.Shown("m_WaitADBtn/m_WaitADBtnText"));
-                int[] waits = Texts(host, "m_WaitObj/m_WaitTimeText").Select(Seconds).ToArray();
+                int[] waits = host.Texts("m_WaitObj/m_WaitTimeText").Select(Seconds).ToArray();
                 Assert.InRange(waits[0], 117, 119);
                 Assert.InRange(waits[0] - waits[1], 60, 62);
                 Assert.Equal(OnlyKnownError, StartupTests.Errors(host.log));
@@ -45,9 +36,9 @@ namespace Game.Tests
                 File.WriteAllText(host.savePath, save.ToString());
 
                 host.Run("wait 1", "show BarrierItem", "wait 30", "show BarrierItem", "click BarrierItem/m_PassBtn", "wait 1", "show m_ItemRoot");
-                int waitAfterRestart = Seconds(Texts(host, "m_WaitObj/m_WaitTimeText").First());
+                int waitAfterRestart = Seconds(host.Texts("m_WaitObj/m_WaitTimeText").First());
                 Assert.InRange(waitAfterRestart, 1, waits[1] - 30);
-                Assert.Single(Texts(host, "m_PassObj/m_PassBtn/m_PassBtnText"), "Pass");
+                Assert.Single(host.Texts("m_PassObj/m_PassBtn/m_PassBtnText"), "Pass");
                 Assert.Equal("77.8K", host.Shown("block6/m_UnlockBlockObj/m_UnlockCoinBtn/m_UnlockCostCoinText"));
                 Assert.Equal(OnlyKnownError, StartupTests.Errors(host.log));
             }
@@ -60,7 +51,7 @@ namespace Game.Tests
             {
                 TowerSave.Write(host.dataDir, 5, "100000");
                 host.Run("wait 3", "click BarrierItem/m_UnlockBtn", "wait 1", "show BarrierItem", "click BarrierItem/m_WaitDiamondBtn", "wait 1", "show BarrierItem");
-                Assert.Equal("1", Texts(host, "m_WaitDiamondBtn/m_WaitDiamondBtnText").Single());
+                Assert.Equal("1", host.Texts("m_WaitDiamondBtn/m_WaitDiamondBtnText").Single());
                 Assert.Equal("Pass", host.Shown("m_PassObj/m_PassBtn/m_PassBtnText"));
                 Assert.Equal(49, (int)JObject.Parse(File.ReadAllText(host.savePath))["playerInfoData"]["diamondCount"]);
             }
@@ -69,21 +60,18 @@ namespace Game.Tests
         [Fact]
         public void SubWaitTimeAddsANegativeDeltaNeverGoesBelowZeroAndIsDoneAtZero()
         {
-            using (var dir = new HostRun())
-            {
-                TowerSave.Load(dir.dataDir, 5);
-                var barrier = new WorldData.BarrierItemData(1, 1, 1, 100, 5);
-                Assert.False(barrier.SubWaitTime(-20));
-                Assert.Equal(120, barrier.waitTime);
-                Assert.True(barrier.SubWaitTime(120));
-                Assert.Equal(0, barrier.waitTime);
-                Assert.True(barrier.isWaitDone);
+            TowerSave.Load(5);
+            var barrier = new WorldData.BarrierItemData(1, 1, 1, 100, 5);
+            Assert.False(barrier.SubWaitTime(-20));
+            Assert.Equal(120, barrier.waitTime);
+            Assert.True(barrier.SubWaitTime(120));
+            Assert.Equal(0, barrier.waitTime);
+            Assert.True(barrier.isWaitDone);
 
-                var other = new WorldData.BarrierItemData(1, 1, 2, 10, 10);
-                Assert.False(other.SubWaitTime(9));
-                Assert.True(other.SubWaitTime(50));
-                Assert.Equal(0, other.waitTime);
-            }
+            var other = new WorldData.BarrierItemData(1, 1, 2, 10, 10);
+            Assert.False(other.SubWaitTime(9));
+            Assert.True(other.SubWaitTime(50));
+            Assert.Equal(0, other.waitTime);
         }
     }
 }

@@ -37,34 +37,41 @@ namespace Game.Tests
                 Assert.Contains(lines, line => line.StartsWith("UIRoot/MainGamePanel/WorldCountry2/") && line.Contains("/block1/m_UnlockBlockObj/"));
                 Assert.DoesNotContain(lines, line => line.StartsWith("UIRoot/MainGamePanel/WorldCountry2/") && line.Contains("/m_UpgradeObj/m_UpgradeBtn/m_LevelText"));
                 Assert.Equal("1", host.Shown("WorldCountry1/m_ScrollRect/m_ContentRoot/m_ItemRoot/block5/m_UpgradeObj/m_UpgradeBtn/m_LevelText"));
-                Assert.Equal("Enjoying the game?", Assert.Single(Issue11BarrierTests.Texts(host, "RatePanel/m_TitleText")));
+                Assert.Equal("Enjoying the game?", Assert.Single(host.Texts("RatePanel/m_TitleText")));
                 Assert.Contains("[StoreReview] review requested", host.log);
                 // Back in the first area its barrier counts down once per second, not once per visit.
-                int[] waits = Issue11BarrierTests.Texts(host, "BarrierItem/m_WaitObj/m_WaitTimeText").Select(time => (int)TimeSpan.Parse(time).TotalSeconds).ToArray();
+                int[] waits = host.Texts("BarrierItem/m_WaitObj/m_WaitTimeText").Select(time => (int)TimeSpan.Parse(time).TotalSeconds).ToArray();
                 Assert.InRange(waits[0] - waits[1], 9, 11);
                 Assert.Equal(new[] { "[Error] UIMgr: panel is not registered: PropertyShowPanel", "host: show RatePanel: nothing matches" }, StartupTests.Errors(host.log));
+
+                // Started in area 2, the first area entered from the map shows the food its elevator had stashed.
+                save = JObject.Parse(File.ReadAllText(host.savePath));
+                save["worldData"]["curAreaId"] = 2;
+                UpgradeSave.Area(save)["elevatorData"]["foodStashed"] = "5000";
+                File.WriteAllText(host.savePath, save.ToString());
+                host.Run("wait 1", "click TopPanel/m_MapBtn", "wait 1", "click m_AreaItemViewList/0/m_AreaBtn", "click m_AreaItemViewList/0/m_EnterBtn", "wait 1",
+                    "click MapPanel/m_CloseBtn", "show m_ElevatorBase/m_StashedFoodText");
+                Assert.Equal("5K", host.Shown("WorldCountry1/m_ScrollRect/m_ContentRoot/m_Elevator/m_ElevatorBase/m_StashedFoodText"));
+                Assert.Equal("5000", (string)UpgradeSave.Area(JObject.Parse(File.ReadAllText(host.savePath)))["elevatorData"]["foodStashed"]);
             }
         }
 
         [Fact]
         public void AnAreaCostsItsTableCostAndTheThirdNeedsTheSecondUnlocked()
         {
-            using (var dir = new HostRun())
-            {
-                TowerSave.Load(dir.dataDir, 5);
-                TDAreaFactorConfigTable.Parse(File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "Resources/Table/AreaFactorConfig.txt")));
-                WorldData.AreaItemData area2 = TSingleton<GameDataMgr>.S.GetWorldData().GetCountryItemData(1).GetAreaItemData(2);
-                var area3 = new WorldData.AreaItemData(1, 3, 0, false, new List<WorldData.BlockItemData>(), new List<WorldData.BarrierItemData>());
-                Assert.True(area2.IsLastAreaUnlocked());
-                Assert.False(area3.IsLastAreaUnlocked());
-                Assert.Equal(1e16, area2.GetUnlockCost());
+            TowerSave.Load(5);
+            TDAreaFactorConfigTable.Parse(TowerSave.Table("AreaFactorConfig"));
+            WorldData.AreaItemData area2 = TSingleton<GameDataMgr>.S.GetWorldData().GetCountryItemData(1).GetAreaItemData(2);
+            var area3 = new WorldData.AreaItemData(1, 3, 0, false, new List<WorldData.BlockItemData>(), new List<WorldData.BarrierItemData>());
+            Assert.True(area2.IsLastAreaUnlocked());
+            Assert.False(area3.IsLastAreaUnlocked());
+            Assert.Equal(1e16, area2.GetUnlockCost());
 
-                GameDataHandler.s_DataDirtyRecorder.ClearDataDirty();
-                area2.OnAreaUnlocked();
-                Assert.True(area2.isUnlocked);
-                Assert.True(GameDataHandler.s_DataDirtyRecorder.isDataDirty);
-                Assert.True(area3.IsLastAreaUnlocked());
-            }
+            GameDataHandler.s_DataDirtyRecorder.ClearDataDirty();
+            area2.OnAreaUnlocked();
+            Assert.True(area2.isUnlocked);
+            Assert.True(GameDataHandler.s_DataDirtyRecorder.isDataDirty);
+            Assert.True(area3.IsLastAreaUnlocked());
         }
     }
 }

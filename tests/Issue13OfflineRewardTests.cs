@@ -30,7 +30,7 @@ namespace Game.Tests
         /// </summary>
         private static double ThreeFloorsIncome()
         {
-            TDKitchenConfigTable.Parse(File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "Resources/Table/KitchenConfig.txt")));
+            TDKitchenConfigTable.Parse(TowerSave.Table("KitchenConfig"));
             return Enumerable.Range(1, 3).Sum(block => new WorldData.BlockItemData(1, 1, block, 1, true).GetIncomePerSec());
         }
 
@@ -68,32 +68,28 @@ namespace Game.Tests
         /// </summary>
         private static double? RewardOnResume(int floors, int secondsAway, bool offlineAlways2X)
         {
-            using (var dir = new HostRun())
+            TowerSave.Load(floors);
+            GameDataMgr data = TSingleton<GameDataMgr>.S;
+            data.GetPlayerInfoData().lastPlayTime = (long.Parse(GameExtensions.GetTimeStamp()) - secondsAway).ToString();
+            data.GetPlayerInfoData().adBoostTime = 10000;
+            data.GetGameData().offlineAlways2X = offlineAlways2X;
+            UIDataTable.AddPanelData(UIID.OfflinePanel, null, "GamePanels/OfflineRewardPanel", true);
+            typeof(GameplayMgr).GetMethod("OnGamePauseChange", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(TMonoSingleton<GameplayMgr>.S, new object[] { (int)EngineEventID.OnApplicationPauseChange, new object[] { false } });
+            Assert.InRange(data.GetPlayerInfoData().adBoostTime, 10000 - secondsAway - 2, 10000 - secondsAway);
+            AbstractPanel panel = TMonoSingleton<UIMgr>.S.FindPanel(UIID.OfflinePanel);
+            if (panel == null)
             {
-                TowerSave.Load(dir.dataDir, floors);
-                GameDataMgr data = TSingleton<GameDataMgr>.S;
-                data.GetPlayerInfoData().lastPlayTime = (long.Parse(GameExtensions.GetTimeStamp()) - secondsAway).ToString();
-                data.GetPlayerInfoData().adBoostTime = 10000;
-                data.GetGameData().offlineAlways2X = offlineAlways2X;
-                UIDataTable.AddPanelData(UIID.OfflinePanel, null, "GamePanels/OfflineRewardPanel", true);
-                typeof(GameplayMgr).GetMethod("OnGamePauseChange", BindingFlags.Instance | BindingFlags.NonPublic)
-                    .Invoke(TMonoSingleton<GameplayMgr>.S, new object[] { (int)EngineEventID.OnApplicationPauseChange, new object[] { false } });
-                Assert.InRange(data.GetPlayerInfoData().adBoostTime, 10000 - secondsAway - 2, 10000 - secondsAway);
-                AbstractPanel panel = TMonoSingleton<UIMgr>.S.FindPanel(UIID.OfflinePanel);
-                if (panel == null)
-                {
-                    return null;
-                }
-                TMonoSingleton<UIMgr>.S.ClosePanel(panel);
-                double reward = (double)typeof(OfflineRewardPanel).GetField("m_OffLineReward", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(panel);
-                return Math.Round(reward * 10 / TMonoSingleton<GameplayMgr>.S.offlineTime / data.GetWorldData().GetTotalCoinIncreaseSpeed(), 9);
+                return null;
             }
+            TMonoSingleton<UIMgr>.S.ClosePanel(panel);
+            double reward = (double)typeof(OfflineRewardPanel).GetField("m_OffLineReward", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(panel);
+            return Math.Round(reward * 10 / TMonoSingleton<GameplayMgr>.S.offlineTime / data.GetWorldData().GetTotalCoinIncreaseSpeed(), 9);
         }
 
         [Fact]
         public void ResumeRewardsIncomeTimesSecondsOverTenDoubledByTheDoublerFromAMinuteAndNotOnFloorOneOfTheFirstArea()
         {
-            ThreeFloorsIncome();
             try
             {
                 Assert.Equal(1, RewardOnResume(3, 3600, false));

@@ -1,5 +1,4 @@
 using System.IO;
-using System.Linq;
 using Ixberex;
 using SydaTia.Game;
 using UnityEngine;
@@ -14,8 +13,7 @@ namespace Game.Tests
         {
             using (var host = new HostRun())
             {
-                File.WriteAllText(Path.Combine(host.dataDir, "PlayerPrefs.json"),
-                    "{\"ints\": {" + string.Join(",", Enumerable.Range(1, 12).Select(i => "\"GuideFinish_" + i + "\": 1")) + "}}");
+                TowerSave.WriteGuidesDone(host.dataDir);
                 host.Run("wait 3", "click TopPanel/m_ShopBtn", "wait 1", "click ShopGroupItem2/m_ItemRoot/ShopItem1/m_BuyBtn", "wait 1",
                     "click ShopPackageItem1/m_Btn", "wait 1", "show ShopPackagePanel", "click ShopPackagePanel/m_Btn", "wait 1",
                     "click ShopPackagePanel/m_CloseBtn", "wait 1", "show ShopPanel");
@@ -36,8 +34,7 @@ namespace Game.Tests
         [Fact]
         public void PaidPurchasesGrantDiamondsOrThePackageWhoseRowLeaves()
         {
-            ShopRules.LoadTables();
-            ShopRules.StartNewGame();
+            TowerSave.Load(1);
             TSingleton<PurchaseModule>.S.Init();
             GameDataMgr data = TSingleton<GameDataMgr>.S;
             GameObject row = Object.Instantiate(Resources.Load<GameObject>("ShopPackageItem"));

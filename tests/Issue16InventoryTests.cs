@@ -14,8 +14,7 @@ namespace Game.Tests
         {
             using (var host = new HostRun())
             {
-                File.WriteAllText(Path.Combine(host.dataDir, "PlayerPrefs.json"),
-                    "{\"ints\": {" + string.Join(",", Enumerable.Range(1, 12).Select(i => "\"GuideFinish_" + i + "\": 1")) + "}}");
+                TowerSave.WriteGuidesDone(host.dataDir);
                 host.Run("wait 3", "click TopPanel/m_PropBtn", "wait 1", "show InventoryPanel", "click InventoryItem/m_Btn", "wait 1",
                     "click ConfirmOneBtnPanel/m_ConfirmBtn", "wait 1", "show InventoryPanel", "wait 300", "show InventoryPanel",
                     "click InventoryPanel/m_ShopBtn", "wait 1", "click ShopGroupItem3/m_ItemRoot/ShopItem1/m_BuyBtn", "wait 1",
@@ -29,12 +28,13 @@ namespace Game.Tests
                 Assert.Contains("m_SaveItemRoot/InventoryItem/m_TimeText: 30m\n", afterUse);
                 Assert.DoesNotContain("Exception", host.log);
 
+                // With an ad boost running, every change of the total rate shows it doubled.
                 string endTime = DateTime.Now.AddSeconds(60).ToString(CultureInfo.InvariantCulture);
-                File.WriteAllText(host.savePath, File.ReadAllText(host.savePath)
+                File.WriteAllText(host.savePath, File.ReadAllText(host.savePath).Replace("\"adBoostTime\": 0", "\"adBoostTime\": 3600")
                     .Replace("\"inUseList\": []", "\"inUseList\": [{\"rate\": 3, \"endTime\": \"" + endTime + "\"}]"));
-                host.Run("wait 3", "click TopPanel/m_PropBtn", "wait 1", "show InventoryPanel", "wait 60", "show InventoryPanel");
-                Assert.Contains("m_AllBoostRateText: =x3\n", host.output);
-                Assert.Equal("=x1", host.Shown("m_AllBoostRateText"));
+                host.Run("wait 3", "click TopPanel/m_PropBtn", "wait 1", "show InventoryPanel", "click InventoryItem/m_Btn", "wait 1",
+                    "click ConfirmOneBtnPanel/m_ConfirmBtn", "wait 1", "show InventoryPanel", "wait 60", "show InventoryPanel");
+                Assert.Equal(new[] { "=x6", "=x10", "=x4" }, host.Texts("m_AllBoostRateText"));
             }
         }
 

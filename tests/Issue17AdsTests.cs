@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using Ixberex;
 using UnityEngine;
 using Xunit;
@@ -42,8 +40,8 @@ namespace Game.Tests
 
         private static void LoadAdTables()
         {
-            TDAdConfigTable.Parse(File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "Resources/Table/AdConfig.txt")));
-            TDAdPlacementTable.Parse(File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "Resources/Table/AdPlacement.txt")));
+            TDAdConfigTable.Parse(TowerSave.Table("AdConfig"));
+            TDAdPlacementTable.Parse(TowerSave.Table("AdPlacement"));
         }
 
         /// <summary>

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using Ixberex;
 using SydaTia.Game;
@@ -18,9 +16,9 @@ namespace Game.Tests
                 TowerSave.Write(host.dataDir, 3, "12345", 77);
                 host.Run("wait 3", "click TopPanel/m_RecipeBtn", "wait 1", "show RecipePanel", "key D", "wait 1", "show RecipePanel",
                     "click RecipePanel/m_CloseBtn", "wait 1", "show");
-                Assert.Equal(new[] { "3/30", "3/30" }, Issue11BarrierTests.Texts(host, "RecipePanel/m_RecipeCountText"));
-                Assert.Equal(new[] { "12.35K", "12.35K" }, Issue11BarrierTests.Texts(host, "RecipePanel/m_CoinNumText"));
-                Assert.Equal(new[] { "77", "177" }, Issue11BarrierTests.Texts(host, "RecipePanel/m_DiamondNumText"));
+                Assert.Equal(new[] { "3/30", "3/30" }, host.Texts("RecipePanel/m_RecipeCountText"));
+                Assert.Equal(new[] { "12.35K", "12.35K" }, host.Texts("RecipePanel/m_CoinNumText"));
+                Assert.Equal(new[] { "77", "177" }, host.Texts("RecipePanel/m_DiamondNumText"));
                 Assert.Equal(new[] { "[Error] UIMgr: panel is not registered: PropertyShowPanel" }, StartupTests.Errors(host.log));
             }
         }
@@ -28,23 +26,20 @@ namespace Game.Tests
         [Fact]
         public void RecipePanelSetsTheDishIconOfEachUnlockedFloor()
         {
-            using (var dir = new HostRun())
+            TowerSave.Load(3);
+            TDBlockInfoConfigTable.Parse(TowerSave.Table("BlockInfoConfig"));
+            UIDataTable.AddPanelData(UIID.RecipePanel, null, "GamePanels/RecipePanel", true);
+            try
             {
-                TowerSave.Load(dir.dataDir, 3);
-                TDBlockInfoConfigTable.Parse(File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "Resources/Table/BlockInfoConfig.txt")));
-                UIDataTable.AddPanelData(UIID.RecipePanel, null, "GamePanels/RecipePanel", true);
-                try
-                {
-                    TMonoSingleton<UIMgr>.S.OpenPanel(UIID.RecipePanel);
-                    RecipeIconView[] icons = TMonoSingleton<UIMgr>.S.FindPanel(UIID.RecipePanel).GetComponentsInChildren<RecipeIconView>();
-                    Assert.Equal(30, icons.Length);
-                    Assert.Equal(new[] { "Food_1101", "Food_1102", "Food_1103", null }, icons.Take(4).Select(icon => icon.IconImg.transform.localScale.x == 0.7f ? icon.IconImg.sprite.name : null));
-                }
-                finally
-                {
-                    TMonoSingleton<UIMgr>.S.ClosePanelAsUIID(UIID.RecipePanel);
-                    EngineLoop.Reset();
-                }
+                TMonoSingleton<UIMgr>.S.OpenPanel(UIID.RecipePanel);
+                RecipeIconView[] icons = TMonoSingleton<UIMgr>.S.FindPanel(UIID.RecipePanel).GetComponentsInChildren<RecipeIconView>();
+                Assert.Equal(30, icons.Length);
+                Assert.Equal(new[] { "Food_1101", "Food_1102", "Food_1103", null }, icons.Take(4).Select(icon => icon.IconImg.transform.localScale.x == 0.7f ? icon.IconImg.sprite.name : null));
+            }
+            finally
+            {
+                TMonoSingleton<UIMgr>.S.ClosePanelAsUIID(UIID.RecipePanel);
+                EngineLoop.Reset();
             }
         }
     }

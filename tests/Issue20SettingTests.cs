@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -12,8 +11,7 @@ namespace Game.Tests
         {
             using (var host = new HostRun())
             {
-                File.WriteAllText(Path.Combine(host.dataDir, "PlayerPrefs.json"),
-                    "{\"ints\": {" + string.Join(",", Enumerable.Range(1, 12).Select(i => "\"GuideFinish_" + i + "\": 1")) + "}}");
+                TowerSave.WriteGuidesDone(host.dataDir);
                 host.Run("wait 3", "click TopPanel/m_SettingBtn", "wait 1", "show SettingPanel",
                     "click SettingPanel/m_MusicBtn", "click SettingPanel/m_SoundBtn", "show SettingPanel", "click TopPanel/m_ShopBtn");
                 Assert.Equal(new[] { "m_MusicOnImage", "m_SoundOnImage", "m_MusicOffImage", "m_SoundOffImage" }, ShownImages(host.output));

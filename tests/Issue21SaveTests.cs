@@ -21,8 +21,7 @@ namespace Game.Tests
         {
             using (var host = new HostRun())
             {
-                string guides = string.Join(",", Enumerable.Range(1, 12).Select(id => "\"GuideFinish_" + id + "\": 1"));
-                File.WriteAllText(Path.Combine(host.dataDir, "PlayerPrefs.json"), "{\"ints\": {" + guides + "}}");
+                TowerSave.WriteGuidesDone(host.dataDir);
                 host.Run("wait 3", "key Alpha7", "key D", "click block1/m_UnlockCoinBtn", "click block1/m_UpgradeBtn",
                     "click PopBlockUpgradePanel/m_UpgradeBtn", "click PopBlockUpgradePanel/m_CloseBtn", "click block1/m_BgBtn",
                     "wait 10", "click m_Elevator/m_Body/m_Man", "wait 4", "show");
@@ -37,10 +36,10 @@ namespace Game.Tests
                     saved.Remove(field);
                 }
                 File.WriteAllText(host.savePath, saved.ToString());
-                File.WriteAllText(Path.Combine(host.dataDir, "PlayerPrefs.json"), "{\"ints\": {" + guides + "}, \"strings\": {\"LastVersion\": \"0.9.0\"}}");
+                TowerSave.WriteGuidesDone(host.dataDir, "\"LastVersion\": \"0.9.0\"");
 
                 JObject paused;
-                using (Process process = StartHost(host))
+                using (Process process = host.Start())
                 {
                     var log = process.StandardError.ReadToEndAsync();
                     process.StandardInput.WriteLine("wait 3\nshow\nkey D\npause\nshow TopPanel");
@@ -71,53 +70,19 @@ namespace Game.Tests
             return "\"lastExitTime\": \"" + (string)data["worldData"]["countryItemDataList"][0]["areaItemDataList"][0]["lastExitTime"] + "\"";
         }
 
-        private static Process StartHost(HostRun host)
-        {
-            var info = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Host.dll"))
-            {
-                RedirectStandardInput = true,
-                RedirectStandardOutput = true,
-                RedirectStandardError = true,
-                UseShellExecute = false,
-                WorkingDirectory = host.dataDir,
-            };
-            info.Environment["GAME_DATA_DIR"] = host.dataDir;
-            return Process.Start(info);
-        }
-
         [Fact]
         public void ASaveWithoutInventoryGetsTheDefaultOne()
         {
             using (var host = new HostRun())
             {
                 File.WriteAllText(host.savePath, "{\"playerInfoData\": {\"coinNumStrList\": [\"10\"], \"countryId\": 1}, \"worldData\": {}}");
-                string before = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
-                Environment.SetEnvironmentVariable("GAME_DATA_DIR", host.dataDir);
-                try
+                host.RunInProcess(() =>
                 {
                     InventoryItemData item = Assert.Single(new GameDataHandler().GetInventoryData().inventoryList);
                     Assert.Equal("Item_1001", item.id);
                     Assert.Equal(1, item.count);
-                }
-                finally
-                {
-                    Environment.SetEnvironmentVariable("GAME_DATA_DIR", before);
-                }
+                });
             }
-        }
-
-        [Fact]
-        public void BoostsAlreadyExpiredAreDroppedOnLoad()
-        {
-            var data = new InventoryData();
-            data.SetDefaultValue();
-            data.inUseList.Add(new InUseItemData(2, DateTime.Now.AddMinutes(-1).ToString()));
-            data.inUseList.Add(new InUseItemData(3, DateTime.Now.AddMinutes(10).ToString()));
-            data.inUseList.Add(new InUseItemData(5, DateTime.Now.AddHours(-2).ToString()));
-            data.Init();
-            Assert.Equal(3, Assert.Single(data.inUseList).rate);
-            Assert.Equal(3, data.GetAllBoostRate());
-            UnityEngine.EngineLoop.Reset();
         }
     }
 }

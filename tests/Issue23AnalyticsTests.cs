@@ -10,11 +10,6 @@ namespace Game.Tests
 {
     public class Issue23AnalyticsTests
     {
-        private static string PastGuidePrefs(string strings)
-        {
-            return "{\"ints\": {" + string.Join(",", Enumerable.Range(1, 12).Select(i => "\"GuideFinish_" + i + "\": 1")) + "}, \"strings\": {" + strings + "}}";
-        }
-
         [Fact]
         public void RemoteValuesLoadAtStartAndTopBarClicksAndUnlocksSendTheirEvents()
         {
@@ -30,7 +25,7 @@ namespace Game.Tests
             }
             using (var host = new HostRun())
             {
-                File.WriteAllText(Path.Combine(host.dataDir, "PlayerPrefs.json"), PastGuidePrefs(""));
+                TowerSave.WriteGuidesDone(host.dataDir);
                 host.Run("wait 3", "click block1/m_UnlockCoinBtn");
                 Assert.Contains("[Analytics] w_stage_unlock { item_id=1_1_1_false type=coin }", host.log);
                 Assert.Contains("[AppsFlyer] w_stage_unlock { item_id=1_1_1_false type=coin }", host.log);
@@ -43,7 +38,7 @@ namespace Game.Tests
             using (var host = new HostRun())
             {
                 string installDay = DateTime.Now.AddDays(-3).ToString("yyyy-MM-dd");
-                File.WriteAllText(Path.Combine(host.dataDir, "PlayerPrefs.json"), PastGuidePrefs("\"key_install1027\": \"" + installDay + "\""));
+                TowerSave.WriteGuidesDone(host.dataDir, "\"key_install1027\": \"" + installDay + "\"");
                 host.Run(new[] { "wait 3", "click TopPanel/m_BoostBtn", "wait 1" }
                     .Concat(Enumerable.Repeat(new[] { "click ADIncreaseIncomePanel/m_AdWatchBtn", "wait 0.2" }, 21).SelectMany(c => c)).ToArray());
                 Assert.Contains("\"Reward0\": 21", File.ReadAllText(Path.Combine(host.dataDir, "PlayerPrefs.json")));
@@ -56,7 +51,7 @@ namespace Game.Tests
         [Fact]
         public void AbTestReadsGiveTheTableDefaultsUnlessARemoteValueCame()
         {
-            TDRemoteConfigTable.Parse(File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "Resources/Table/RemoteConfig.txt")));
+            TDRemoteConfigTable.Parse(TowerSave.Table("RemoteConfig"));
             RemoteConfig.values.Clear();
             bool loaded = false;
             TSingleton<ABTestMgr>.S.LoadRemoteValues(() => loaded = true);

@@ -10,7 +10,7 @@ namespace Game.Tests
     /// <summary>
     /// A save as an earlier session leaves it: guides 1 to 12 finished; country 1 with area 1 (current) and
     /// area 2 (locked), each with 30 floors and the 5 barriers of BarrierConfig; the first floors of area 1
-    /// unlocked; last played now.
+    /// unlocked; last played now. Also the shipped tables that the in-process tests read.
     /// </summary>
     public static class TowerSave
     {
@@ -29,26 +29,53 @@ namespace Game.Tests
                 },
             };
             File.WriteAllText(Path.Combine(dataDir, "GameData.json"), JsonConvert.SerializeObject(save));
-            string guides = string.Join(",", Enumerable.Range(1, 12).Select(id => "\"GuideFinish_" + id + "\": 1"));
-            File.WriteAllText(Path.Combine(dataDir, "PlayerPrefs.json"), "{\"ints\": {" + guides + "}}");
+            WriteGuidesDone(dataDir);
         }
 
         /// <summary>
-        /// Loads such a save into this process's GameDataMgr, as the game does at start.
+        /// Writes the PlayerPrefs of guides 1 to 12 finished and, when given, of the string prefs (JSON members).
         /// </summary>
-        public static void Load(string dataDir, int floors)
+        public static void WriteGuidesDone(string dataDir, string strings = null)
         {
-            Write(dataDir, floors, "10");
-            string before = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
-            Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
-            try
+            string guides = string.Join(",", Enumerable.Range(1, 12).Select(id => "\"GuideFinish_" + id + "\": 1"));
+            string stringPrefs = strings == null ? "" : ", \"strings\": {" + strings + "}";
+            File.WriteAllText(Path.Combine(dataDir, "PlayerPrefs.json"), "{\"ints\": {" + guides + "}" + stringPrefs + "}");
+        }
+
+        /// <summary>
+        /// Loads the tables and such a save into this process's GameDataMgr, as the game does at start.
+        /// </summary>
+        public static void Load(int floors, string coins = "10", int diamonds = 50)
+        {
+            LoadTables();
+            using (var dir = new HostRun())
             {
-                TSingleton<GameDataMgr>.S.Init();
+                Write(dir.dataDir, floors, coins, diamonds);
+                dir.RunInProcess(() => TSingleton<GameDataMgr>.S.Init());
             }
-            finally
-            {
-                Environment.SetEnvironmentVariable("GAME_DATA_DIR", before);
-            }
+        }
+
+        /// <summary>
+        /// Parses the shipped tables that the floor, elevator, ground, barrier and shop rules read.
+        /// </summary>
+        public static void LoadTables()
+        {
+            TDKitchenConfigTable.Parse(Table("KitchenConfig"));
+            TDElevatorConfigTable.Parse(Table("ElevatorConfig"));
+            TDTransportConfigTable.Parse(Table("TransportConfig"));
+            TDBarrierConfigTable.Parse(Table("BarrierConfig"));
+            TDMonsterWeightConfigTable.Parse(Table("MonsterWeightConfig"));
+            TDPropItemConfigTable.Parse(Table("PropItemConfig"));
+            TDPackageItemConfigTable.Parse(Table("PackageItemConfig"));
+            TDPurchaseTable.Parse(Table("Purchase"));
+        }
+
+        /// <summary>
+        /// The bytes of the shipped table of the given name.
+        /// </summary>
+        public static byte[] Table(string name)
+        {
+            return File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "Resources/Table/" + name + ".txt"));
         }
 
         private static object Area(int areaId, int floors)

@@ -1,9 +1,6 @@
 using System;
 using UnityEngine;
 using Firebase;
-using Firebase.Analytics;
-using Firebase.RemoteConfig;
-using Firebase.Messaging;
 
 
 namespace Ixberex

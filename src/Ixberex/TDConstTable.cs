@@ -11,7 +11,6 @@ namespace Ixberex
     {
         private static TDTableMetaData m_MetaData = new TDTableMetaData(Parse, "Const");
         private static Dictionary<string, TDConst> m_DataCache = new Dictionary<string, TDConst>();
-        private static List<TDConst> m_DataList = new List<TDConst>();
         private static string[] m_StringArray = new string[0];
 
         public static TDTableMetaData metaData
@@ -19,15 +18,9 @@ namespace Ixberex
             get { return m_MetaData; }
         }
 
-        public static List<TDConst> dataList
-        {
-            get { return m_DataList; }
-        }
-
         public static void Parse(byte[] fileData)
         {
             m_DataCache.Clear();
-            m_DataList.Clear();
             DataStreamReader dataR = new DataStreamReader(fileData);
             int readCount = dataR.GetRowCount();
             int[] fileIndex = dataR.GetFieldIndex(TDConst.GetFieldHeadIndex());
@@ -38,17 +31,6 @@ namespace Ixberex
                 OnAddRow(tdData);
             }
             Log.i("Parse Success TDConst");
-        }
-
-        public static TDConst GetData(string key)
-        {
-            TDConst data;
-            if (m_DataCache.TryGetValue(key, out data))
-            {
-                return data;
-            }
-            Log.w(string.Format("Can't find key {0} in TDConst", key));
-            return null;
         }
 
         /// <summary>
@@ -101,7 +83,6 @@ namespace Ixberex
                 return;
             }
             m_DataCache.Add(key, memberInstance);
-            m_DataList.Add(memberInstance);
         }
     }
 }

@@ -15,6 +15,8 @@ namespace SydaTia.Game
 
         int GetCanUpgradeMaxLevel();
 
+        int GetMaxLevel();
+
         int GetNextBigUpLevel();
 
         int GetLastBigUpLevel();

@@ -63,10 +63,7 @@ namespace SydaTia.Game
         {
             base.OnPanelOpen(args);
             OpenDependPanel<EngineUI>(EngineUI.MaskPanel, -1, null);
-            // A running ad boost doubles the displayed total rate.
-            var isWatchAd = TSingleton<GameDataMgr>.S.GetPlayerInfoData().GetAdBoostTime()>0;
-            double t = isWatchAd?2:1;
-            m_AllBoostRateText.text = "=x"+ t * m_data.GetAllBoostRate();
+            RefreshAllBoostRate();
             TSingleton<EventSystem>.S.Send(EventID.OnInventoryPanelShowed);
         }
 
@@ -90,14 +87,22 @@ namespace SydaTia.Game
             {
                 case EventID.OnUseBoostItem:
                     BuildItems();
-                    m_AllBoostRateText.text = "=x"+ m_data.GetAllBoostRate();
+                    RefreshAllBoostRate();
                     break;
                 case EventID.OnPurchaseItemSuccess:
                 case EventID.OnBoostItemTimeOut:
                     BuildItems();
-                    m_AllBoostRateText.text = "=x"+ m_data.GetAllBoostRate();
+                    RefreshAllBoostRate();
                     break;
             }
+        }
+
+        private void RefreshAllBoostRate()
+        {
+            // A running ad boost doubles the displayed total rate.
+            var isWatchAd = TSingleton<GameDataMgr>.S.GetPlayerInfoData().GetAdBoostTime()>0;
+            double t = isWatchAd?2:1;
+            m_AllBoostRateText.text = "=x"+ t * m_data.GetAllBoostRate();
         }
 
         void BuildItems()

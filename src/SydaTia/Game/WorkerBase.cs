@@ -47,6 +47,7 @@ namespace SydaTia.Game
                 (int)EGameEvent.OnTimeScaleCompleted,
                 (int)EGameEvent.OnBlockLevelUp,
                 (int)EGameEvent.OnOrderPackReward,
+                (int)EventID.OnGroundLevelUp,
             };
         }
 

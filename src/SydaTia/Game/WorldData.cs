@@ -37,6 +37,7 @@ namespace SydaTia.Game
 
             m_CurCountryData = GetCountryItemData(curCountryId);
             m_CurAreaData = m_CurCountryData.GetAreaItemData(areaId);
+            m_CurAreaData.GetElevatorData().Init();
         }
 
         public void OnEnterArea()
