@@ -36,6 +36,7 @@ public class CheckBlockUnlockedTrigger : ITrigger
             {
                 m_Listener(true, this);
                 TMonoSingleton<AppLoopMgr>.S.onUpdate -= Check;
+                TSingleton<EventSystem>.S.UnRegister(EventID.OnCargoPanelClose, HandleEvent);
             }
             else
             {
@@ -54,6 +55,7 @@ public class CheckBlockUnlockedTrigger : ITrigger
     public void Stop()
     {
         TMonoSingleton<AppLoopMgr>.S.onUpdate -= Check;
+        TSingleton<EventSystem>.S.UnRegister(EventID.OnCargoPanelClose, HandleEvent);
     }
     private void HandleEvent(int id, params object[] param) {
         if (param != null && blockId == (int)param[0]) {

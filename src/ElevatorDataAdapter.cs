@@ -35,17 +35,17 @@ public class ElevatorDataAdapter : IDataAdapter
     }
 
     /// <summary>
-    /// Returns the level before the first one whose cumulative cost reaches the coins, or the
-    /// current level.
+    /// Returns the first level whose cumulative cost exceeds the coins, or the last level when
+    /// all are affordable.
     /// </summary>
     public int GetCanUpgradeMaxLevel()
     {
         for (int i = GetLevel() + 1; i <= TDElevatorConfigTable.count; i++)
         {
-            if (GetUpgradeCost(i) >= m_PlayerInfoData.GetCoinNum())
-                return i - 1;
+            if (GetUpgradeCost(i) > m_PlayerInfoData.GetCoinNum())
+                return i;
         }
-        return GetLevel();
+        return TDElevatorConfigTable.count;
     }
 
     public int GetMaxLevel()

@@ -59,7 +59,7 @@ public class FloorMgr : TSingleton<FloorMgr>
 
     public bool CheckCurrentFloorHasFood(int index)
     {
-        return (TSingleton<FloorMgr>.S.GetFloorStashedFood(index) == 0);
+        return (TSingleton<FloorMgr>.S.GetFloorStashedFood(index) != 0);
     }
 
     public int GetBlockIdByFloor(int floor)

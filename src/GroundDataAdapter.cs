@@ -35,17 +35,17 @@ public class GroundDataAdapter : IDataAdapter
     }
 
     /// <summary>
-    /// Scans the levels above the current one and below the table count. Returns the last
-    /// affordable level, or the current level.
+    /// Scans the levels above the current one and below the table count. Returns the highest
+    /// level the coins reach, or the last level when all are affordable.
     /// </summary>
     public int GetCanUpgradeMaxLevel()
     {
         for (int i = GetLevel() + 1; i < TDTransportConfigTable.count; i++)
         {
             if (GetUpgradeCost(i) > m_PlayerInfoData.GetCoinNum())
-                return i - 1;
+                return i;
         }
-        return GetLevel();
+        return TDTransportConfigTable.count;
     }
 
     public int GetMaxLevel()

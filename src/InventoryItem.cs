@@ -42,7 +42,8 @@ public class InventoryItem : MonoBehaviour
                         Log.i("use item " + m_Data.Id);
                         TMonoSingleton<UIMgr>.S.OpenTopPanel(SydaTia.Game.UIID.EffectActivePanel, null, 
                             new SydaTia.Game.ConfirmPanelData(string.Empty, m_Data.GetIconName(), TDLanguageTable.Get("Feedback_UseProp_Title"),
-                                string.Empty, ((SydaTia.Game.BoostItemData)m_Data).GetBoostRate()+TDLanguageTable.Get("Feedback_UseProp_Content"),
+                                string.Empty, m_Data is SydaTia.Game.BoostItemData ? ((SydaTia.Game.BoostItemData)m_Data).GetBoostRate()+TDLanguageTable.Get("Feedback_UseProp_Content")
+                                    : TDLanguageTable.Get("Discription_"+m_Data.Id),
                                 null, null));
                         // The effect panel is opened first, then the item is used and this row is
                         // removed.

@@ -123,7 +123,7 @@ public class MapPanel : AbstractAnimPanel
     }
 
     /// <summary>
-    /// OnChangeArea and OnShowRatePanel are registered in Init but not unregistered here.
+    /// Every event registered in Init is unregistered here.
     /// </summary>
     protected override void OnClose()
     {
@@ -131,6 +131,8 @@ public class MapPanel : AbstractAnimPanel
         TSingleton<EventSystem>.S.UnRegister(EventID.OnAddCoinNum, HandleEvent);
         TSingleton<EventSystem>.S.UnRegister(EventID.OnAreaUnlocked, HandleEvent);
         TSingleton<EventSystem>.S.UnRegister(EventID.OnMapPanelShowCoinNotEnoughTip, HandleEvent);
+        TSingleton<EventSystem>.S.UnRegister(EventID.OnChangeArea, HandleEvent);
+        TSingleton<EventSystem>.S.UnRegister(EventID.OnShowRatePanel, HandleEvent);
     }
 
     private void RefreshCoinText()

@@ -185,10 +185,10 @@ public class PopGroundUpdatePanel : AbstractAnimPanel
 
 		m_Content1DesText.text = TDLanguageTable.Get("TransportPanel_Property2");
         // Efficiency is income times crew divided by 6. For example, income 60 with crew 3 gives
-        // 30. The delta multiplies the income gain by the next crew count: 60 to 90 with crewNext
-        // 4 gives +20.
+        // 30. The delta is the next efficiency minus this one: 60 with crew 3 to 90 with crew 4
+        // gives +30.
         m_Content1ValueText.text = StringHelper.MinifyFormat(income * crew / 6d);
-        m_Content1DeltaText.text = "+" + StringHelper.MinifyFormat((incomeNext - income) * crewNext / 6d);
+        m_Content1DeltaText.text = "+" + StringHelper.MinifyFormat((incomeNext * crewNext - income * crew) / 6d);
 
 		m_Content2DesText.text = TDLanguageTable.Get("TransportPanel_Property3");
 		m_Content2ValueText.text = crew.ToString();

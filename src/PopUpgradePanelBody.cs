@@ -50,7 +50,7 @@ public class PopUpgradePanelBody : MonoBehaviour
     int m_RateUpgrade = 1;
     int m_MaxRateUpgrade = 1;
     /// <summary>
-    /// 0 to 3 map to x1, x10, x50 and max. Only 3 is recomputed after each upgrade.
+    /// 0 to 3 map to x1, x10, x50 and max. Only 3 is recomputed after each upgrade and on each open.
     /// </summary>
     int m_UpgradeIndex = 0;
     public Action updateUIAction;
@@ -183,6 +183,12 @@ public class PopUpgradePanelBody : MonoBehaviour
 
     public void OnPanelOpen()
     {
+        // The coins or the data may have changed since the max step was chosen.
+        if (m_UpgradeIndex == 3)
+        {
+            m_MaxRateUpgrade = Mathf.Max(1, m_Data.GetCanUpgradeMaxLevel() - m_Data.GetLevel());
+            m_RateUpgrade = m_MaxRateUpgrade;
+        }
         UpdateUpRateText();
         UpdateUpUI();
     }

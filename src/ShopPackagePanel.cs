@@ -90,7 +90,7 @@ public class ShopPackagePanel : AbstractAnimPanel
             }
         }
         m_DecribeText.text = "package panel";
-        TDPurchase data = TDPurchaseTable.GetData(m_Config.packageID);
+        TDPurchase data = TDPurchaseTable.GetData(m_PurchaseId);
         string costString = string.Empty;
         // The price falls back to hundredths of a dollar, so 199 shows "$1.99".
         if (!string.IsNullOrEmpty(data.localPriceString))

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Text;
 using SydaTia.Game;
 using Xunit;
@@ -27,6 +28,25 @@ namespace Game.Tests
             finally
             {
                 TDPropItemConfigTable.Parse(TowerSave.Table("PropItemConfig"));
+            }
+        }
+
+        [Fact]
+        public void FractionsReadTheSameUnderACultureWithADecimalComma()
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            try
+            {
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                TowerSave.LoadTables();
+                Assert.Equal(3.05f, TDElevatorConfigTable.GetData(2).GetMoveSpeed());
+                Assert.Equal(1.52f, TDTransportConfigTable.GetMoveSpeed(2));
+                Assert.Equal(0.5f, TDKitchenConfigTable.GetMoveSpeed(1, 1));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+                TowerSave.LoadTables();
             }
         }
     }

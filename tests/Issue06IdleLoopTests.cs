@@ -105,7 +105,7 @@ namespace Game.Tests
                 Transform spot = new GameObject("spot").transform;
                 worker.Init(spot, spot, spot, new GroundController(new GameObject("ground").AddComponent<GroundView>()));
                 worker.StartMove();
-                for (int i = 0; i < 60; i++)
+                for (int i = 0; i < 90; i++)
                 {
                     EngineLoop.RunFrame(EngineLoop.FrameTime);
                 }

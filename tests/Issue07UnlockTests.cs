@@ -3,6 +3,8 @@ using System.IO;
 using Ixberex;
 using Newtonsoft.Json.Linq;
 using SydaTia.Game;
+using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -81,6 +83,27 @@ namespace Game.Tests
             player.AddDiamondNum(-1);
             Assert.False(block2.IsUnlockByCoinEnable());
             Assert.False(block2.IsUnlockByDiamondEnable());
+        }
+
+        [Fact]
+        public void AnUnlockedFloorThatCannotPayItsNextLevelShowsTheUpgradeButtonDisabled()
+        {
+            try
+            {
+                TowerSave.Load(1, "0");
+                TSingleton<UILoader>.S.Init();
+                TSingleton<FellowSpawnerMgr>.S.Init();
+                TDBlockInfoConfigTable.Parse(TowerSave.Table("BlockInfoConfig"));
+                var world = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("WorldCountry1"));
+                TSingleton<WorldController>.S.Init(world.GetComponent<WorldView>(), 30);
+                Button upgrade = world.GetComponentInChildren<BlockItemView>().UpgradeBtn;
+                Assert.Equal("main_level_btn_unable", upgrade.GetComponent<Image>().sprite?.name);
+            }
+            finally
+            {
+                TSingleton<WorldController>.S.Release();
+                EngineLoop.Reset();
+            }
         }
     }
 

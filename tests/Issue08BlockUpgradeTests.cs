@@ -24,7 +24,8 @@ namespace Game.Tests
                 host.Run("wait 2", "click block1/m_UpgradeBtn", "show PopBlockUpgradePanel", "click PopBlockUpgradePanel/m_Body/m_UpgradeBtn",
                     "click m_X10Toggle", "show PopBlockUpgradePanel", "click PopBlockUpgradePanel/m_Body/m_UpgradeBtn",
                     "click PopBlockUpgradePanel/m_Body/m_UpgradeBtn", "show PopBlockUpgradePanel", "click PopBlockUpgradePanel/m_Body/m_UpgradeBtn",
-                    "wait 1.5", "show PopBlockUpgradePanel", "click PopBlockUpgradePanel/m_Body/m_UpgradeBtn", "show ToastPanel", "show TopPanel", "show block1");
+                    "wait 1.5", "show PopBlockUpgradePanel", "click PopBlockUpgradePanel/m_Body/m_UpgradeBtn", "show ToastPanel", "show TopPanel", "show block1",
+                    "click m_XMaxToggle", "click block2/m_UpgradeBtn", "show PopBlockUpgradePanel/m_Body/m_UpgradeBtn");
 
                 string[] titles = host.Texts("PopBlockUpgradePanel/m_TitleText");
                 string[] costs = host.Texts("m_UpgradeBtn/m_CostText");
@@ -40,6 +41,8 @@ namespace Game.Tests
 
                 double left = 3000 - Costs(1, 1, 31);
                 Assert.Equal(StringHelper.MinifyFormat(left), host.Shown("TopPanel/m_MoneyObj/m_MoneyText"));
+                // The max step chosen on floor 1 is worked out again when the window opens on floor 2.
+                Assert.Equal("x" + Enumerable.Range(1, 10).Count(level => Costs(2, 1, level) <= left), host.Shown("m_UpgradeBtn/m_UpText"));
                 JObject save = JObject.Parse(File.ReadAllText(host.savePath));
                 Assert.Equal(left, double.Parse((string)save["playerInfoData"]["coinNumStrList"][0]));
                 Assert.Equal(50 + int.Parse(host.Shown("m_Body/m_BigRewardText").TrimStart('+')), (int)save["playerInfoData"]["diamondCount"]);

@@ -64,19 +64,19 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void HighestAffordableLevelIsTheOneBeforeTheFirstCostThatReachesTheCoins()
+        public void HighestAffordableLevelIsTheOneTheCoinsPayForAndTheLastLevelWhenAllAreAffordable()
         {
             TowerSave.LoadTables();
             TowerSave.Load(1, Costs(20, 23).ToString());
             WorldData.ElevatorItemData elevator = TSingleton<GameDataMgr>.S.GetWorldData().GetCurAreaData().GetElevatorData();
             elevator.level = 20;
-            Assert.Equal(22, new ElevatorDataAdapter(elevator).GetCanUpgradeMaxLevel());
+            Assert.Equal(24, new ElevatorDataAdapter(elevator).GetCanUpgradeMaxLevel());
 
-            TSingleton<GameDataMgr>.S.GetPlayerInfoData().AddCoinNum(1);
+            TSingleton<GameDataMgr>.S.GetPlayerInfoData().AddCoinNum(-1);
             Assert.Equal(23, new ElevatorDataAdapter(elevator).GetCanUpgradeMaxLevel());
 
-            TSingleton<GameDataMgr>.S.GetPlayerInfoData().AddCoinNum(-Costs(20, 23) - 1);
-            Assert.Equal(20, new ElevatorDataAdapter(elevator).GetCanUpgradeMaxLevel());
+            TSingleton<GameDataMgr>.S.GetPlayerInfoData().AddCoinNum(1e300);
+            Assert.Equal(TDElevatorConfigTable.GetMaxLevel(), new ElevatorDataAdapter(elevator).GetCanUpgradeMaxLevel());
         }
     }
 }

@@ -35,6 +35,9 @@ namespace Game.Tests
                 Assert.Equal(StringHelper.MinifyFormat(Costs(9, 9)), costs[0]);
                 Assert.Equal(StringHelper.MinifyFormat(Costs(10, 19)), costs[1]);
                 Assert.Equal(new[] { "Delivery Level 9", "Delivery Level 10" }, host.Texts("PopGroundUpgradePanel/m_TitleText"));
+                // Efficiency is load times crew over 6, so level 10's added carrier counts in the gain.
+                Assert.Equal("+" + StringHelper.MinifyFormat((TDTransportConfigTable.GetMaxLoadValue(10) * TDTransportConfigTable.GetCrewCount(10)
+                    - TDTransportConfigTable.GetMaxLoadValue(9) * TDTransportConfigTable.GetCrewCount(9)) / 6d), host.Texts("m_Content1DeltaText")[0]);
                 Assert.Equal(new[] { "9", "10", "20" }, host.Texts("m_BtnUpgrade/m_TextLevel"));
                 Assert.Equal(new[] { 9, 10, 20 }.Select(TDTransportConfigTable.GetCrewCount).ToArray(), CarrierCounts(host));
                 Assert.Equal("500", host.Shown("TopPanel/m_MoneyObj/m_MoneyText"));
@@ -83,6 +86,10 @@ namespace Game.Tests
             Assert.Equal(4, adapter.GetLevel());
             Assert.Equal(Costs(4, 5), TSingleton<GameDataMgr>.S.GetPlayerInfoData().GetCoinNum());
             Assert.Equal(4, TSingleton<GameDataMgr>.S.GetWorldData().GetCurAreaData().groundData.level);
+            // The max step reaches the level that the coins pay for, and the last level when all are affordable.
+            Assert.Equal(6, adapter.GetCanUpgradeMaxLevel());
+            TSingleton<GameDataMgr>.S.GetPlayerInfoData().AddCoinNum(1e300);
+            Assert.Equal(TDTransportConfigTable.GetMaxLevel(), adapter.GetCanUpgradeMaxLevel());
         }
     }
 }

@@ -74,8 +74,12 @@ namespace Game.Tests
             data.GetPlayerInfoData().adBoostTime = 10000;
             data.GetGameData().offlineAlways2X = offlineAlways2X;
             UIDataTable.AddPanelData(UIID.OfflinePanel, null, "GamePanels/OfflineRewardPanel", true);
-            typeof(GameplayMgr).GetMethod("OnGamePauseChange", BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(TMonoSingleton<GameplayMgr>.S, new object[] { (int)EngineEventID.OnApplicationPauseChange, new object[] { false } });
+            // The resume saves, so it runs with a data folder of its own.
+            using (var dir = new HostRun())
+            {
+                dir.RunInProcess(() => typeof(GameplayMgr).GetMethod("OnGamePauseChange", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(TMonoSingleton<GameplayMgr>.S, new object[] { (int)EngineEventID.OnApplicationPauseChange, new object[] { false } }));
+            }
             Assert.InRange(data.GetPlayerInfoData().adBoostTime, 10000 - secondsAway - 2, 10000 - secondsAway);
             AbstractPanel panel = TMonoSingleton<UIMgr>.S.FindPanel(UIID.OfflinePanel);
             if (panel == null)

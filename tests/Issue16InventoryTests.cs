@@ -31,9 +31,13 @@ namespace Game.Tests
                 // With an ad boost running, every change of the total rate shows it doubled.
                 string endTime = DateTime.Now.AddSeconds(60).ToString(CultureInfo.InvariantCulture);
                 File.WriteAllText(host.savePath, File.ReadAllText(host.savePath).Replace("\"adBoostTime\": 0", "\"adBoostTime\": 3600")
-                    .Replace("\"inUseList\": []", "\"inUseList\": [{\"rate\": 3, \"endTime\": \"" + endTime + "\"}]"));
+                    .Replace("\"inUseList\": []", "\"inUseList\": [{\"rate\": 3, \"endTime\": \"" + endTime + "\"}]")
+                    .Replace("\"inventoryList\": [", "\"inventoryList\": [{\"id\": \"Item_2001\", \"count\": 1}, "));
                 host.Run("wait 3", "click TopPanel/m_PropBtn", "wait 1", "show InventoryPanel", "click InventoryItem/m_Btn", "wait 1",
+                    "click ConfirmOneBtnPanel/m_ConfirmBtn", "wait 1", "show EffectActivePanel", "click InventoryItem/m_Btn", "wait 1",
                     "click ConfirmOneBtnPanel/m_ConfirmBtn", "wait 1", "show InventoryPanel", "wait 60", "show InventoryPanel");
+                // The gold item stored first is used too.
+                Assert.Equal("Instantly earn 30 minutes of income", host.Texts("EffectActivePanel/m_ConfirmBtn/m_ConfirmText")[0]);
                 Assert.Equal(new[] { "=x6", "=x10", "=x4" }, host.Texts("m_AllBoostRateText"));
             }
         }

@@ -120,5 +120,28 @@ namespace Game.Tests
                 FyberPlugin.FyberCallback.loadSucceeds = true;
             }
         }
+
+        private class FyberBanner : FyberBannerHandler
+        {
+            public bool HideAndIsShowing()
+            {
+                DoHideAd();
+                return m_IsShowing;
+            }
+        }
+
+        [Fact]
+        public void AShownFyberBannerHides()
+        {
+            LoadAdTables();
+            var banner = Handler<FyberBanner>("fyber_banner");
+            while (!banner.PreLoadAd())
+            {
+                RunFrames(1);
+            }
+            RunFrames(3);
+            Assert.True(banner.ShowAd());
+            Assert.False(banner.HideAndIsShowing());
+        }
     }
 }

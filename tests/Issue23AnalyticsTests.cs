@@ -1,9 +1,11 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Ixberex;
 using SydaTia.Game;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -45,6 +47,30 @@ namespace Game.Tests
                 Assert.Single(Regex.Matches(host.log, @"\[AppsFlyer\] HQU"));
                 int sent = host.log.IndexOf("[AppsFlyer] HQU3_20");
                 Assert.InRange(sent, host.log.IndexOf("Reward video count is: 20"), host.log.IndexOf("Reward video count is: 21"));
+            }
+        }
+
+        [Fact]
+        public void TheInstallDayStampedUnderOneCultureIsReadUnderAnother()
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            using (var dir = new HostRun())
+            {
+                dir.RunInProcess(() =>
+                {
+                    try
+                    {
+                        PlayerPrefs.SetString("key_install1027", "");
+                        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                        TSingleton<CustomEventHelper>.S.OnShowADEnd();
+                        CultureInfo.CurrentCulture = new CultureInfo("en-US");
+                        Assert.Null(Record.Exception(() => TSingleton<CustomEventHelper>.S.OnShowADEnd()));
+                    }
+                    finally
+                    {
+                        CultureInfo.CurrentCulture = culture;
+                    }
+                });
             }
         }
 

@@ -89,15 +89,13 @@ namespace Ixberex
             {
                 if (m_AdInterface.adPosition == AdPosition.Bottom)
                 {
-                    // The reference is cleared after Start, so DoHideAd only acts on a banner that
-                    // has loaded but not been shown.
+                    // The reference is kept after Start, so DoHideAd can hide and destroy the
+                    // shown banner.
                     m_BannerAd.DisplayAtBottom().Start();
-                    m_BannerAd = null;
                 }
                 else if (m_AdInterface.adPosition == AdPosition.Top)
                 {
                     m_BannerAd.DisplayAtTop().Start();
-                    m_BannerAd = null;
                 }
                 else
                 {

@@ -19,8 +19,8 @@ namespace Ixberex
             Log.i(IronSourceEvents.S.ToString());
 
             string appID = string.Empty;
-            // The Android app ID is always used; appIDIos is never read here.
-            appID = m_Config.appIDAndroid;
+            // The iOS app ID on an iOS build, the Android app ID on any other.
+            appID = Application.platform == RuntimePlatform.IPhonePlayer ? m_Config.appIDIos : m_Config.appIDAndroid;
 
             // Consent is set before initMTGSDK is called.
             Mintegral.setConsentStatusInfoType(1);

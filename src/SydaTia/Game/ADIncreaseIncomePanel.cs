@@ -23,6 +23,7 @@ namespace SydaTia.Game
         [SerializeField] private Image m_ProgressBar2;
 
         private float m_MaxTime;
+        private int m_TimerId;
 
         #region AbstractPanel
 
@@ -40,6 +41,7 @@ namespace SydaTia.Game
 
         protected override void OnClose()
         {
+            TMonoSingleton<Timer>.S.Cancel(m_TimerId);
         }
 
         #endregion
@@ -73,9 +75,9 @@ namespace SydaTia.Game
                 }
             });
             RefreshTime(0);
-            // Refreshes the countdown every second; the -1 count keeps it repeating while the
-            // panel lives.
-            TMonoSingleton<Timer>.S.Post2Really(this.RefreshTime, 1f, -1);
+            // Refreshes the countdown every second; the -1 count keeps it repeating until OnClose
+            // cancels it.
+            m_TimerId = TMonoSingleton<Timer>.S.Post2Really(this.RefreshTime, 1f, -1);
         }
 
         void HandleEvent(int id, params object[] param)

@@ -85,14 +85,14 @@ namespace SydaTia.Game
         }
 
         /// <summary>
-        /// The test is strictly greater, so having exactly the cost is refused with the toast.
-        /// Coins are taken before the area is marked unlocked and the event sent.
+        /// Having exactly the cost is enough. Coins are taken before the area is marked unlocked
+        /// and the event sent.
         /// </summary>
         void ExecuteUnlockAreaCmd()
         {
 			double cost = m_AreaData.GetUnlockCost();
 			double coinNum = TSingleton<GameDataMgr>.S.GetPlayerInfoData().GetCoinNum();
-            if (coinNum > cost)
+            if (coinNum >= cost)
             {
                 TSingleton<GameDataMgr>.S.GetPlayerInfoData().AddCoinNum(-cost);
                 m_AreaData.OnAreaUnlocked();

@@ -111,9 +111,8 @@ namespace SydaTia.Game
                 case EventID.OnAddCoinNum:
                     {
                         double cost = m_Data.UnlockCost;
-                        // Strictly greater than the cost, matching the purchase check, so an exact
-                        // balance still counts as not enough.
-                        bool enabled = (TSingleton<GameDataMgr>.S.GetPlayerInfoData().GetCoinNum() > cost);
+                        // Matches the purchase check: an exact balance is enough.
+                        bool enabled = (TSingleton<GameDataMgr>.S.GetPlayerInfoData().GetCoinNum() >= cost);
                         m_View.SetUnlockBtnEnabled(enabled);
                     }
                     break;
@@ -128,7 +127,7 @@ namespace SydaTia.Game
         private void ExecuteUnlockCmd()
         {
             double cost = m_Data.UnlockCost;
-            bool coinEnough = TSingleton<GameDataMgr>.S.GetPlayerInfoData().GetCoinNum() > cost;
+            bool coinEnough = TSingleton<GameDataMgr>.S.GetPlayerInfoData().GetCoinNum() >= cost;
             if (!coinEnough)
             {
                 TMonoSingleton<UIMgr>.S.OpenTopPanel(UIID.ToastPanel, null, TDLanguageTable.Get("Toast_GoldNotEnough"));

@@ -56,7 +56,7 @@ namespace SydaTia.Game
             }
             set
             {
-                m_AdLimit = value;
+                m_UnlockWaitTime = value;
             }
         }
 

@@ -16,7 +16,7 @@ namespace SydaTia.Game
 		private Sprite m_EnableSprite;
 		private Sprite m_DisableSprite;
 
-		private bool m_IsUpgradeInTween = false;
+		private bool m_IsUpgradeInTween = true;
 
 		private bool m_UpgradeBtnImageState = true;
 

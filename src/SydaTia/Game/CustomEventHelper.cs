@@ -2,6 +2,7 @@ using Ixberex;
 using UnityEngine;
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 
 namespace SydaTia.Game
 {
@@ -58,13 +59,14 @@ namespace SydaTia.Game
             string installTimeStr = PlayerPrefs.GetString(KEY_APP_INSTALL_TIME, String.Empty);
             if(string.IsNullOrEmpty(installTimeStr))
             {
-                // The first call stamps today as the install date, and only the date part is kept.
-                installTimeStr = System.DateTime.Now.ToLongDateString();
+                // The first call stamps today as the install date, and only the date part is kept,
+                // in a form that reads back whatever the device's culture becomes.
+                installTimeStr = System.DateTime.Now.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
                 PlayerPrefs.SetString(KEY_APP_INSTALL_TIME, installTimeStr);
                 PlayerPrefs.Save();
             }
 
-            DateTime installTime = DateTime.Parse(installTimeStr);
+            DateTime installTime = DateTime.Parse(installTimeStr, CultureInfo.InvariantCulture);
             
             int retainDays = GetPassDay(installTime);
             // Capped at 30. The thresholds only use days 3 to 5, so the cap never changes a match.

@@ -113,6 +113,9 @@ namespace SydaTia.Game
                 TSingleton<GameDataMgr>.S.GetWorldData().OnEnterArea();   // route from the background to here;
                 CheckTimeReward();
             }
+            // Stamped when leaving and again once the reward is checked, so only the time in the
+            // background counts as offline, and only once.
+            OnGameTimeRecord(0);
         }
 
         void OnGameFocusChange(int key, params object[] args)

@@ -76,6 +76,7 @@ namespace SydaTia.Game
         protected override void OnClose()
         {
             base.OnClose();
+            m_Loader.Recycle2Cache();
         }
 
         #endregion

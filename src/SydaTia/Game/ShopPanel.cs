@@ -133,6 +133,7 @@ namespace SydaTia.Game
             // Stops the scroll tween so it no longer drives the ScrollRect of a closed panel.
             m_Tweener.Kill();
             m_Tweener = null;
+            m_Loader.Recycle2Cache();
             TSingleton<EventSystem>.S.UnRegister(EventID.OnAddDiamondNum, HandleEvent);
             TSingleton<EventSystem>.S.UnRegister(EventID.OnAddCoinNum, HandleEvent);
             TSingleton<EventSystem>.S.UnRegister(EventID.OnShopGroupSizeChange, HandleEvent);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Ixberex;
 
 namespace SydaTia.Game
@@ -247,9 +248,9 @@ namespace SydaTia.Game
         {
             int id = GetDataId(countryId, areaId);
             string cost = GetData(id).cost0;
-            // double.Parse uses the current culture, so decimal separators in the data must match
-            // it.
-            return double.Parse(cost);
+            // Parsed with the invariant culture, as the table is written, whatever the device's
+            // culture.
+            return double.Parse(cost, CultureInfo.InvariantCulture);
         }
 
         public static double GetPrestigeCost(int countryId, int areaId, int prestigeLevel)
@@ -263,7 +264,7 @@ namespace SydaTia.Game
             // Reflection looks up the lowercase property names, so renaming a factor property
             // breaks this only at run time.
             object  obj = type.GetProperty(key).GetValue(config, null);
-            return double.Parse(obj.ToString());
+            return double.Parse(obj.ToString(), CultureInfo.InvariantCulture);
         }
         private static int GetDataId(int countryId, int areaId)
         {

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Collections.Generic;
 using Ixberex;
 using UnityEngine;
@@ -101,7 +102,7 @@ namespace SydaTia.Game
         /// </summary>
         public static double GetUnlcokCost(int barrierId)
         {
-            return double.Parse(GetData(barrierId).barrierCost);
+            return double.Parse(GetData(barrierId).barrierCost, CultureInfo.InvariantCulture);
         }
 	    
         public static int GetUnlockWaitTime(int barrierId)

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Collections.Generic;
 using Ixberex;
 using UnityEngine;
@@ -50,10 +51,10 @@ namespace SydaTia.Game
         /// </summary>
         public void Reset()
         {
-            m_MaxLoadCache = double.Parse(maxLoad);
-            m_LevelUpCostCache = double.Parse(cost);
-            m_LoadTimeCache = float.Parse(loadTime);
-            m_MoveSpeedCache = float.Parse(moveSpeed);
+            m_MaxLoadCache = double.Parse(maxLoad, CultureInfo.InvariantCulture);
+            m_LevelUpCostCache = double.Parse(cost, CultureInfo.InvariantCulture);
+            m_LoadTimeCache = float.Parse(loadTime, CultureInfo.InvariantCulture);
+            m_MoveSpeedCache = float.Parse(moveSpeed, CultureInfo.InvariantCulture);
         }
         public int level { get { return m_Level; } }
         public string cost { get { return m_Cost; } }

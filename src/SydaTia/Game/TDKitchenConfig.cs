@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Collections.Generic;
 using Ixberex;
 using UnityEngine;
@@ -50,9 +51,9 @@ namespace SydaTia.Game
         /// </summary>
         public void Reset()
         {
-            m_CostCache = double.Parse(cost);
-            m_FoodValueCache = double.Parse(foodValue);
-            m_MoveSpeedCache = float.Parse(moveSpeed);
+            m_CostCache = double.Parse(cost, CultureInfo.InvariantCulture);
+            m_FoodValueCache = double.Parse(foodValue, CultureInfo.InvariantCulture);
+            m_MoveSpeedCache = float.Parse(moveSpeed, CultureInfo.InvariantCulture);
             m_LoadTimeCache = int.Parse(loadTime);
         }
         public int iD { get { return m_ID; } }

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Collections.Generic;
 using Ixberex;
 using UnityEngine;
@@ -43,7 +44,7 @@ namespace SydaTia.Game
         /// </summary>
         public void Reset()
         {
-            m_GoldLimit = double.Parse(caculateGold);
+            m_GoldLimit = double.Parse(caculateGold, CultureInfo.InvariantCulture);
         }
         public int monsterID { get { return m_MonsterID; } }
         public int monsterState { get { return m_MonsterState; } }

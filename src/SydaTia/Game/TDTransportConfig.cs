@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using System.Collections.Generic;
  
@@ -35,12 +36,12 @@ namespace SydaTia.Game
 
 	    public double GetMaxLoad()
         {
-	        return double.Parse(maxLoad);
+	        return double.Parse(maxLoad, CultureInfo.InvariantCulture);
         }
 
         public double GetLevelUpCost()
         {
-            return double.Parse(cost);
+            return double.Parse(cost, CultureInfo.InvariantCulture);
         }
 
 	    /// <summary>
@@ -54,7 +55,7 @@ namespace SydaTia.Game
 
         public float GetMoveSpeed()
         {
-            return float.Parse(moveSpeed);
+            return float.Parse(moveSpeed, CultureInfo.InvariantCulture);
         }
 
 		/// <summary>

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using System.Collections.Generic;
 using Ixberex;
@@ -36,12 +37,12 @@ namespace SydaTia.Game
 
 		public static double GetMaxLoadValue(int level)
 		{
-			return double.Parse(GetData(level).maxLoad);
+			return double.Parse(GetData(level).maxLoad, CultureInfo.InvariantCulture);
 		}
 
 		public static float GetMoveSpeed(int level)
 		{
-			return float.Parse(GetData(level).moveSpeed);
+			return float.Parse(GetData(level).moveSpeed, CultureInfo.InvariantCulture);
 		}
 
 		public static bool IsHugeUpgrade(int level)
@@ -51,7 +52,7 @@ namespace SydaTia.Game
 
 		public static float GetLoadTime(int level)
 		{
-			return float.Parse(GetData(level).loadTime);
+			return float.Parse(GetData(level).loadTime, CultureInfo.InvariantCulture);
 		}
 
 		/// <summary>

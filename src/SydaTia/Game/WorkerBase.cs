@@ -19,6 +19,7 @@ namespace SydaTia.Game
         [SerializeField] protected GameObject m_ProgressObj;
         protected SkeletonGraphic m_SkeletonGraphic;
         protected Spine.AnimationState m_AnimationState;
+        private Action m_AnimCallback;
 
         protected RectTransform m_RectTransform;
         protected float m_SpeedScale = 1.0f;
@@ -88,6 +89,7 @@ namespace SydaTia.Game
                         m_AnimationState = m_SkeletonGraphic.AnimationState;
                     }
 
+                    m_AnimCallback = null;
                     m_AnimationState.SetAnimation(0, name, loop);
                 }
             }
@@ -107,9 +109,12 @@ namespace SydaTia.Game
                 }
                 var track = m_AnimationState.SetAnimation(0, name, false);
                 // Complete fires at the end of each loop cycle, and a non-looping entry completes
-                // once, so the callback runs once per call.
+                // once, so the callback runs once per call. Hiding the graphic before that runs it
+                // at once (CheckVisible), since a hidden skeleton does not play on.
+                m_AnimCallback = callback;
                 track.Complete += (entry) =>
                 {
+                    m_AnimCallback = null;
                     callback();
                 };
             }
@@ -208,6 +213,12 @@ namespace SydaTia.Game
                 {
                     m_SkeletonGraphic.gameObject.SetActive(false);
                     m_IsShowingGraphic = false;
+                    if (m_AnimCallback != null)
+                    {
+                        Action callback = m_AnimCallback;
+                        m_AnimCallback = null;
+                        callback();
+                    }
                 }
             }
         }        

@@ -124,7 +124,8 @@ namespace SydaTia.Game
 
 		private void RefreshWaitTime()
 		{
-			double curFoodCount = CanPickedFoodCount();
+			// m_State is still the previous state here, so MoveToKing means the worker is unloading.
+			double curFoodCount = m_State == State.MoveToKing ? m_PickedFood : CanPickedFoodCount();
 			// Wait scales with how much food is actually available, e.g. 30 stashed, 100 max, 4 s
 			// load time gives 1.2 s. With an empty stash the wait is zero and the worker leaves at
 			// once.
@@ -258,8 +259,8 @@ namespace SydaTia.Game
 					break;
 				case State.WaitToPickFood:
 				case State.WaitToFeedKing:
-					// Both waits share one timer and duration, so the unload wait equals the load
-					// wait computed from the current stash, not from the food carried.
+					// Both waits share one timer: the load wait is computed from the current stash,
+					// the unload wait from the food carried.
 					RefreshWaitTime();
 					if (m_IsShowingGraphic)
 					{

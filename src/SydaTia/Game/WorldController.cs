@@ -89,7 +89,7 @@ namespace SydaTia.Game
 
             string prefabBlockPath = "BlockItem";
             ResLoader blockItemPrefabLoader = ResLoader.Allocate("BlockItemPrefabLoader");
-            m_BlockItemPrefab = barrierPrefabLoader.LoadSync(prefabBlockPath) as GameObject;
+            m_BlockItemPrefab = blockItemPrefabLoader.LoadSync(prefabBlockPath) as GameObject;
             if (m_BlockItemPrefab == null)
             {
                 blockItemPrefabLoader.Recycle2Cache();
@@ -165,7 +165,7 @@ namespace SydaTia.Game
 
         /// <summary>
         /// Loads synchronously and puts the instance first among root's children. Returns null,
-        /// after recycling the loader, when the prefab can't be loaded.
+        /// after recycling the loader and taking a new one, when the prefab can't be loaded.
         /// </summary>
         public GameObject LoadContent(int blockId, string prefabName, Transform root)
         {
@@ -174,6 +174,7 @@ namespace SydaTia.Game
             if (tempTarget == null)
             {
                 m_ContentLoader.Recycle2Cache();
+                m_ContentLoader = ResLoader.Allocate("BlockContentLoader");
                 return null;
             }
 
@@ -281,6 +282,7 @@ namespace SydaTia.Game
 
             m_BlockItemControllerList.Clear();
             m_BarrierItemControllerList.Clear();
+            m_ContentLoader.Recycle2Cache();
         }
 
         /// <summary>

@@ -600,6 +600,7 @@ namespace SydaTia.Game
             public void LevelUp(int delta)
             {
                 level += delta;
+                TSingleton<GameDataMgr>.S.GetWorldData().SetDataDirty();
                 TSingleton<Ixberex.EventSystem>.S.Send(EventID.OnElevatorLevelUp);
             }
         }
