@@ -1,6 +1,6 @@
-using System.Globalization;
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 using Ixberex;
 
 namespace SydaTia.Game
