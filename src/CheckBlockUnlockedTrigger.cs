@@ -5,7 +5,7 @@ using UnityEngine;
 
 public class CheckBlockUnlockedTrigger : ITrigger
 {
-    float i = 0;
+    float m_UpdateCount = 0;
     private Action<bool, ITrigger> m_Listener;
     private int blockId;
     private bool m_CanShow  = false;
@@ -26,12 +26,12 @@ public class CheckBlockUnlockedTrigger : ITrigger
     }
     void Check()
     {
-        i++;
+        m_UpdateCount++;
         // Counter runs 1 to 31, so the state is checked once every 31 updates.
-        if (i > 30)
+        if (m_UpdateCount > 30)
         {
             Log.i("check block unlocked state");
-            i = 0;
+            m_UpdateCount = 0;
             if (isReady)
             {
                 m_Listener(true, this);
