@@ -33,7 +33,7 @@ public class BlockDataAdapter : IDataAdapter
 
     public int GetNextBigUpId()
     {
-        return TDKitchenConfigTable.GetDataId(GetBlcokId(), GetNextBigUpLevel());
+        return TDKitchenConfigTable.GetDataId(GetBlockId(), GetNextBigUpLevel());
     }
 
     /// <summary>
@@ -67,7 +67,7 @@ public class BlockDataAdapter : IDataAdapter
 
     public float GetMoveSpeed()
     {
-        return TDKitchenConfigTable.GetMoveSpeed(GetBlcokId(), GetLevel());
+        return TDKitchenConfigTable.GetMoveSpeed(GetBlockId(), GetLevel());
     }
 
     public string GetName()
@@ -84,7 +84,7 @@ public class BlockDataAdapter : IDataAdapter
         double cost = 0;
         for (int i = GetLevel(); i <= level; i++)
         {
-            cost += TDKitchenConfigTable.GetCost(GetBlcokId(), i);
+            cost += TDKitchenConfigTable.GetCost(GetBlockId(), i);
         }
 
         return cost;
@@ -94,7 +94,7 @@ public class BlockDataAdapter : IDataAdapter
     {
         for (int i = GetLevel() + 1; i <= Define.BLOCK_UPGRADE_LEVEL_MAX; i++)
         {
-            var id = TDKitchenConfigTable.GetDataId(GetBlcokId(), i);
+            var id = TDKitchenConfigTable.GetDataId(GetBlockId(), i);
             if (TDKitchenConfigTable.GetData(id).isHugeUpgrade)
                 return i;
         }
@@ -109,7 +109,7 @@ public class BlockDataAdapter : IDataAdapter
     {
         for (int i = GetLevel(); i > 0; i--)
         {
-            var id = TDKitchenConfigTable.GetDataId(GetBlcokId(), i);
+            var id = TDKitchenConfigTable.GetDataId(GetBlockId(), i);
             if (TDKitchenConfigTable.GetData(id).isHugeUpgrade)
                 return i;
         }
@@ -117,7 +117,7 @@ public class BlockDataAdapter : IDataAdapter
         return 1;
     }
 
-    public int GetBlcokId()
+    public int GetBlockId()
     {
         return m_Data.blockId;
     }

@@ -149,18 +149,18 @@ public class PopBlockUpgradePanel : AbstractAnimPanel
     {
         // Every next value uses level plus RateUpgrade, so the deltas cover the whole chosen step,
         // not one level.
-        int curCrewCount = TDKitchenConfigTable.GetCrewCount(m_Data.GetBlcokId(), m_Data.GetLevel());
-        int nextCrewCount = TDKitchenConfigTable.GetCrewCount(m_Data.GetBlcokId(), m_Data.GetLevel() + m_Body.RateUpgrade);
+        int curCrewCount = TDKitchenConfigTable.GetCrewCount(m_Data.GetBlockId(), m_Data.GetLevel());
+        int nextCrewCount = TDKitchenConfigTable.GetCrewCount(m_Data.GetBlockId(), m_Data.GetLevel() + m_Body.RateUpgrade);
 
         double curIncome = m_Data.GetIncome(m_Data.GetLevel());
         double nextIncome = m_Data.GetIncome(m_Data.GetLevel() + m_Body.RateUpgrade);
-        float curLoadTime = TDKitchenConfigTable.GetLoadTime(m_Data.GetBlcokId(), m_Data.GetLevel());
-        float nextLoadTime = TDKitchenConfigTable.GetLoadTime(m_Data.GetBlcokId(), m_Data.GetLevel() + m_Body.RateUpgrade);
+        float curLoadTime = TDKitchenConfigTable.GetLoadTime(m_Data.GetBlockId(), m_Data.GetLevel());
+        float nextLoadTime = TDKitchenConfigTable.GetLoadTime(m_Data.GetBlockId(), m_Data.GetLevel() + m_Body.RateUpgrade);
         // The current move speed comes from the block data while the next one comes from the
         // config table.
         float curMoveSpeed = m_Data.GetMoveSpeed();
-        float nextMoveSpeed = TDKitchenConfigTable.GetMoveSpeed(m_Data.GetBlcokId(), m_Data.GetLevel() + m_Body.RateUpgrade);
-        m_TitleText.text = string.Format(TDLanguageTable.Get("KitchenPanel_Title"), m_Data.GetBlcokId(), m_Data.GetLevel());
+        float nextMoveSpeed = TDKitchenConfigTable.GetMoveSpeed(m_Data.GetBlockId(), m_Data.GetLevel() + m_Body.RateUpgrade);
+        m_TitleText.text = string.Format(TDLanguageTable.Get("KitchenPanel_Title"), m_Data.GetBlockId(), m_Data.GetLevel());
 
         // Only an exact match with the max level shows the max text.
         if (m_Data.GetLevel() == Define.BLOCK_UPGRADE_LEVEL_MAX)
