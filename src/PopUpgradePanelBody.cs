@@ -78,11 +78,11 @@ public class PopUpgradePanelBody : MonoBehaviour
                 // Read before DoUpgrade, because the next milestone moves once the level passes
                 // it. Reaching or passing it pays the reward. For example, level 20 at x10 against
                 // milestone 25 pays. Only one reward is added per click.
-                int lastBigUpLevel = m_Data.GetNextBigUpLevel();
+                int nextBigUpLevel = m_Data.GetNextBigUpLevel();
 
                 m_Data.DoUpgrade(RateUpgrade);
 
-                if (m_Data.GetLevel() >= lastBigUpLevel)
+                if (m_Data.GetLevel() >= nextBigUpLevel)
                 {
                     // Below block id 2 the diamonds are added at once. Otherwise they are added in
                     // the callback that runs when the trail effect ends.
