@@ -68,8 +68,7 @@ public class PopUpgradePanelBody : MonoBehaviour
     private void Init()
     {
         m_UpgradeBtn.GetComponent<ButtonClickStay>().clickAction = () => {
-            bool isEnabled = CheckUpgradeEnable();
-            if (!isEnabled)
+            if (!CheckUpgradeEnable())
             {
                 TMonoSingleton<UIMgr>.S.OpenTopPanel(UIID.ToastPanel, null, TDLanguageTable.Get("Toast_GoldNotEnough"));
             }
