@@ -179,10 +179,10 @@ public class PopBlockUpgradePanel : AbstractAnimPanel
         m_Content1DesText.text = TDLanguageTable.Get("KitchenPanel_Property2");
         // Per-second income is income times crew divided by 8; e.g. income 40 with 2 crew shows 10
         // per second.
-        m_Content1ValueText.text = StringHelper.MinifyFormat(curIncome * curCrewCount / 8d) + "/" + TDLanguageTable.Get("Second");
+        m_Content1ValueText.text = StringHelper.MinifyFormat(curIncome * curCrewCount / Define.EFFICIENCY_COOK_TIME) + "/" + TDLanguageTable.Get("Second");
         // The delta takes both income and crew at the next level, so it is not simply the income
         // delta times crew.
-        m_Content1DeltaText.text = "+" + StringHelper.MinifyFormat((nextIncome * nextCrewCount - curIncome * curCrewCount) / 8d) + "/" + TDLanguageTable.Get("Second");
+        m_Content1DeltaText.text = "+" + StringHelper.MinifyFormat((nextIncome * nextCrewCount - curIncome * curCrewCount) / Define.EFFICIENCY_COOK_TIME) + "/" + TDLanguageTable.Get("Second");
 
         m_Content2DesText.text = TDLanguageTable.Get("KitchenPanel_Property3");
         m_Content2ValueText.text = curCrewCount.ToString();

@@ -172,8 +172,8 @@ public class PopElevatorUpgradePanel : AbstractAnimPanel
         m_Content1DesText.text = TDLanguageTable.Get("ElevatorPanel_Property2");
         // This row is income divided by 6. For example, income 120 shows 20, and the delta uses
         // the same divisor.
-        m_Content1ValueText.text = StringHelper.MinifyFormat(income / 6d);
-        m_Content1DeltaText.text = "+" + StringHelper.MinifyFormat((incomeNext - income) / 6d);
+        m_Content1ValueText.text = StringHelper.MinifyFormat(income / Define.EFFICIENCY_ELEVATOR_TIME);
+        m_Content1DeltaText.text = "+" + StringHelper.MinifyFormat((incomeNext - income) / Define.EFFICIENCY_ELEVATOR_TIME);
 
         m_Content2DesText.text = TDLanguageTable.Get("ElevatorPanel_Property3");
         m_Content2ValueText.text = time.ToString();

@@ -187,8 +187,8 @@ public class PopGroundUpdatePanel : AbstractAnimPanel
         // Efficiency is income times crew divided by 6. For example, income 60 with crew 3 gives
         // 30. The delta is the next efficiency minus this one: 60 with crew 3 to 90 with crew 4
         // gives +30.
-        m_Content1ValueText.text = StringHelper.MinifyFormat(income * crew / 6d);
-        m_Content1DeltaText.text = "+" + StringHelper.MinifyFormat((incomeNext * crewNext - income * crew) / 6d);
+        m_Content1ValueText.text = StringHelper.MinifyFormat(income * crew / Define.EFFICIENCY_GROUND_TIME);
+        m_Content1DeltaText.text = "+" + StringHelper.MinifyFormat((incomeNext * crewNext - income * crew) / Define.EFFICIENCY_GROUND_TIME);
 
 		m_Content2DesText.text = TDLanguageTable.Get("TransportPanel_Property3");
 		m_Content2ValueText.text = crew.ToString();
