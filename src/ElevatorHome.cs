@@ -193,7 +193,7 @@ public class ElevatorHome : MonoBehaviour, IGuideObserver
         // in other areas its visibility is not touched here.
         if (TSingleton<GameDataMgr>.S.GetWorldData().IsFirstArea())
         {
-            if (TSingleton<GameDataMgr>.S.GetWorldData().GetBlockItemData(1).level < 10)
+            if (TSingleton<GameDataMgr>.S.GetWorldData().GetBlockItemData(1).level < Define.SHOW_UPGRADE_BTN_LEVEL)
             {
                 m_UpgradeBtn.gameObject.SetActive(false);
             }
