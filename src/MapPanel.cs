@@ -75,8 +75,7 @@ public class MapPanel : AbstractAnimPanel
         {
             // A stored 0 (or no key) means the rate panel has not been shown yet; it is flagged 1
             // before opening so it opens at most once.
-            var isRatePanelShowed = PlayerPrefs.GetInt("RatePanelShowed", 0) == 0;
-            if (isRatePanelShowed)
+            if (PlayerPrefs.GetInt("RatePanelShowed", 0) == 0)
             {
                 PlayerPrefs.SetInt("RatePanelShowed", 1);
                 TMonoSingleton<UIMgr>.S.OpenPanel(EngineUI.RatePanel);
@@ -137,7 +136,6 @@ public class MapPanel : AbstractAnimPanel
 
     private void RefreshCoinText()
     {
-        double num = TSingleton<GameDataMgr>.S.GetPlayerInfoData().GetCoinNum();
-        m_CoinText.text = StringHelper.MinifyFormat(num);
+        m_CoinText.text = StringHelper.MinifyFormat(TSingleton<GameDataMgr>.S.GetPlayerInfoData().GetCoinNum());
     }
 }
