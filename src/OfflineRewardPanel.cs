@@ -74,8 +74,7 @@ public class OfflineRewardPanel : AbstractAnimPanel
     {
         base.OnPanelOpen(args);
         OpenDependPanel(EngineUI.MaskPanel);
-        double offlineReward = (double)args[0];
-		m_OffLineReward = offlineReward;
+		m_OffLineReward = (double)args[0];
 		if (args[1] != null)
 		{
 			m_OfflineSecs = (int)args[1];
