@@ -154,8 +154,7 @@ public class TopPanel : AbstractPanel, IGuideObserver
             case EventID.OnBlockUnlocked:
                 // The event must pass the block id as a boxed int in the first slot. A missing or
                 // differently typed argument throws here.
-                int blockId = (int)param[0];
-                ShowBtnWhenBlockUnlocked(blockId);
+                ShowBtnWhenBlockUnlocked((int)param[0]);
                 break;
             case EventID.OnShopPanelClosed:
                 ShowPropBtnWhenShopPanelClosed();
@@ -195,8 +194,7 @@ public class TopPanel : AbstractPanel, IGuideObserver
             m_MoneyPerSecObj.SetActive(false);
         }
         // Gems are only hidden here, never shown. They appear through ShowBtnWhenBlockUnlocked.
-        bool blockStatus = TSingleton<GameDataMgr>.S.GetWorldData().GetBlockItemData((int)BlockId.Block12).isUnlocked;
-        if (!blockStatus)
+        if (!TSingleton<GameDataMgr>.S.GetWorldData().GetBlockItemData((int)BlockId.Block12).isUnlocked)
         {
             m_DiamondObj.SetActive(false);
         }
