@@ -67,8 +67,8 @@ public class InventoryItem : MonoBehaviour
         switch (m_Data.ConsumeType)
         {
             case SydaTia.Game.PropItmeEnum.BoostItem:
-                var bootsType = (SydaTia.Game.BoostItemData)m_Data;
-                m_TimeText.text = DateFormatHelper.FormatMaxUnitDayOutOne(bootsType.GetTime());
+                var boostItem = (SydaTia.Game.BoostItemData)m_Data;
+                m_TimeText.text = DateFormatHelper.FormatMaxUnitDayOutOne(boostItem.GetTime());
                 m_CountText.text = m_Data.Count.ToString();
                 break;
             case SydaTia.Game.PropItmeEnum.Gold:
