@@ -47,9 +47,9 @@ public class TipPanel : AbstractPanel
     private void Show()
     {
         // Particles take the panel's sorting order so they draw at the panel's depth.
-        foreach (ParticleSystem obj in m_ParticalObj.GetComponentsInChildren<ParticleSystem>())
+        foreach (ParticleSystem particle in m_ParticalObj.GetComponentsInChildren<ParticleSystem>())
         {            
-            obj.GetComponent<Renderer>().sortingOrder = m_SortingOrder;
+            particle.GetComponent<Renderer>().sortingOrder = m_SortingOrder;
         }
     }
 
