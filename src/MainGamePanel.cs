@@ -75,13 +75,13 @@ public class MainGamePanel : AbstractPanel
 
     void ShowRatePanel(int id)
     {
-        var result = true;
+        var canRequestReview = true;
         var rate = PlayerPrefs.GetInt("rate",1);
         if (rate < 0)
         {
-            result = false;
+            canRequestReview = false;
         }
-        if (result)
+        if (canRequestReview)
         {
             if (id == 1004 || id == 1012 || id == 1024)
             {
