@@ -199,7 +199,7 @@ public class PopGroundUpdatePanel : AbstractAnimPanel
 		// also 0, and does not throw.
 		m_Content3ValueText.text = StringHelper.MinifyFormat(income / time);
 		// This is the difference of two rates. For example, 60/2 = 30 and 90/2.5 = 36 give +6.
-		m_Content3DeltaText.text = "+" +StringHelper.MinifyFormat((incomeNext / timeNext - income / time));
+		m_Content3DeltaText.text = "+" +StringHelper.MinifyFormat(incomeNext / timeNext - income / time);
 
 		m_Content4DesText.text = TDLanguageTable.Get("TransportPanel_Property5");
 		m_Content4ValueText.text = speed.ToString();
