@@ -35,8 +35,8 @@ public class GroundDataAdapter : IDataAdapter
     }
 
     /// <summary>
-    /// Scans the levels above the current one and below the table count. Returns the highest
-    /// level the coins reach, or the last level when all are affordable.
+    /// Scans the levels above the current one and below the table count. Returns the first level
+    /// whose cumulative cost exceeds the coins, or the last level when all are affordable.
     /// </summary>
     public int GetCanUpgradeMaxLevel()
     {
