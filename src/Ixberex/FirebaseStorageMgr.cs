@@ -28,7 +28,7 @@ namespace Ixberex
 			}
 			// Runs only after the Firebase dependency callback fires; until then downloads report
 			// false.
-			TMonoSingleton<SDKMgr>.S.RegisterFilebaseDepInitCB(() => {
+			TMonoSingleton<SDKMgr>.S.RegisterFirebaseDepInitCB(() => {
 				//FireBase 初始化完成以后再调用这些
 				if(String.IsNullOrEmpty(SDKConfig.S.firebaseConfig.storageConfig.bucketUrl))
 				{

@@ -5,7 +5,7 @@ namespace Ixberex
 {
     /// <summary>
     /// Starts the SDKs that the SDK settings enable. Firebase's users register with
-    /// RegisterFilebaseDepInitCB and are called once Firebase's dependencies are ready (at once when
+    /// RegisterFirebaseDepInitCB and are called once Firebase's dependencies are ready (at once when
     /// they already are).
     /// </summary>
     public class SDKMgr : TMonoSingleton<SDKMgr>
@@ -25,7 +25,7 @@ namespace Ixberex
             OnFirebaseDepReady();
         }
 
-        public void RegisterFilebaseDepInitCB(Action callback)
+        public void RegisterFirebaseDepInitCB(Action callback)
         {
             if (m_IsFirebaseDepReady)
             {
