@@ -51,13 +51,13 @@ namespace Ixberex
 		/// Downloads resPath to fileSavePath/fileName, where fileName defaults to resPath. The
 		/// callback gets true on success and false otherwise.
 		/// </summary>
-		public void LoadStorageResByName(string resPath, string fileSavePath, Action<bool> callBcak = null,string fileName = "")
+		public void LoadStorageResByName(string resPath, string fileSavePath, Action<bool> callback = null,string fileName = "")
 		{
 			if (m_IsInit == false)
 			{
-				if (null != callBcak)
+				if (null != callback)
 				{
-					callBcak(false);
+					callback(false);
 				}
 
 				return;
@@ -68,9 +68,9 @@ namespace Ixberex
 			{
 				Log.e("FirebaseStorageMgr LoadStorageResByName resPath or filePath not provide");
 
-				if (null != callBcak)
+				if (null != callback)
 				{
-					callBcak(false);
+					callback(false);
 				}
 				return;
 			}
@@ -84,11 +84,11 @@ namespace Ixberex
 			}
 			
 			var localFile = fileSavePath+"/"+fileName;
-			StorageReference test_res = m_Storage_ref.Child(resPath);
+			StorageReference resRef = m_Storage_ref.Child(resPath);
 			// Removing the old copy first means a failed download leaves no stale file behind.
 			if (File.Exists(localFile))
 				File.Delete(localFile);
-			var task = test_res.GetFileAsync(localFile,new StorageProgress<DownloadState>(state =>
+			var task = resRef.GetFileAsync(localFile,new StorageProgress<DownloadState>(state =>
 				{
 					Debug.Log(string.Format(
 									"Progress: {0} of {1} bytes transferred.",
@@ -103,17 +103,17 @@ namespace Ixberex
 					{
 						if (!resultTask.IsFaulted && !resultTask.IsCanceled)
 						{
-							if (null != callBcak)
+							if (null != callback)
 							{
-								callBcak(true);
+								callback(true);
 							}
 
 						}
 						else
 						{
-							if (null != callBcak)
+							if (null != callback)
 							{
-								callBcak(false);
+								callback(false);
 							}
 						}
 					});
