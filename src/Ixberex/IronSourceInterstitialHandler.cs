@@ -60,7 +60,7 @@ namespace Ixberex
             // A successful show is reported as rewarded; the close follows from the closed event.
             HandleOnAdRewarded();
         }
-        void InterstitialAdShowFailedDemandOnlyEvent(string instanceID, IronSourceError isp)
+        void InterstitialAdShowFailedDemandOnlyEvent(string instanceID, IronSourceError error)
         {
             if (m_Config == null || instanceID != m_Config.unitID) return;
             // A failed show is reported as a close with no preceding open.

@@ -60,12 +60,12 @@ namespace Ixberex
             return m_AdState == AdState.Showing;
         }
 
-        void RewardedVideoAvailabilityChangedDemandOnlyEvent(string instanceID, bool avaliable)
+        void RewardedVideoAvailabilityChangedDemandOnlyEvent(string instanceID, bool available)
         {
             if (m_Config == null || instanceID != m_Config.unitID) return;
             // Availability replaces a load callback: true reports loaded, and false reports a
             // failure naming the unit ID.
-            if (avaliable)
+            if (available)
             {
                 HandleOnAdLoaded();
             }
@@ -75,7 +75,7 @@ namespace Ixberex
             }
         }
 
-        void RewardedVideoAdRewardedDemandOnlyEvent(string instanceID, IronSourcePlacement ssp)
+        void RewardedVideoAdRewardedDemandOnlyEvent(string instanceID, IronSourcePlacement placement)
         {
             if (m_Config == null || instanceID != m_Config.unitID) return;
             HandleOnAdRewarded();
@@ -87,7 +87,7 @@ namespace Ixberex
             // A failed show is reported as a close with no preceding open.
             HandleOnAdClosed();
         }
-        void RewardedVideoAdClickedDemandOnlyEvent(string instanceID, IronSourcePlacement ssp)
+        void RewardedVideoAdClickedDemandOnlyEvent(string instanceID, IronSourcePlacement placement)
         {
             if (m_Config == null || instanceID != m_Config.unitID) return;
 
