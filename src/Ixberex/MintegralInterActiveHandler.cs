@@ -61,8 +61,7 @@ namespace Ixberex
             if (!isAdReady)
                 return false;
 
-            bool tempAdState = DoShowAd();
-            if (tempAdState)
+            if (DoShowAd())
             {
                 // Revenue is logged per impression as eCPM divided by 1000, so an ecpm of 12 logs
                 // 0.012.

@@ -61,8 +61,7 @@ namespace Ixberex
             if (!isAdReady)
                 return false;
 
-            bool bSuccess = DoShowAd();
-            if (bSuccess)
+            if (DoShowAd())
             {
                 m_AdState = AdState.Showing;
                 // Revenue per impression is eCPM divided by 1000, so an ecpm of 15 logs 0.015.

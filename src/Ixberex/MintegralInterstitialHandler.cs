@@ -62,8 +62,7 @@ namespace Ixberex
             if (!isAdReady)
                 return false;
 
-            bool tempAdState = DoShowAd();
-            if (tempAdState)
+            if (DoShowAd())
             {
                 m_AdState = AdState.Showing;
                 // Impression revenue is eCPM divided by 1000, so an ecpm of 8 logs 0.008.

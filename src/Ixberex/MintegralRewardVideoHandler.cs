@@ -49,8 +49,7 @@ namespace Ixberex
         {
             if (!isAdReady)
                 return false;
-            bool tempAdState = DoShowAd();
-            if (tempAdState)
+            if (DoShowAd())
             {
                 m_AdState = AdState.Showing;
                 // Revenue is logged as eCPM divided by 1000 per impression, so an ecpm of 20 logs
