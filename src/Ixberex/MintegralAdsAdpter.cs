@@ -18,9 +18,8 @@ namespace Ixberex
             m_Config = adapterConfig as MintegralAdsConfig;
             Log.i(IronSourceEvents.S.ToString());
 
-            string appID = string.Empty;
             // The iOS app ID on an iOS build, the Android app ID on any other.
-            appID = Application.platform == RuntimePlatform.IPhonePlayer ? m_Config.appIDIos : m_Config.appIDAndroid;
+            string appID = Application.platform == RuntimePlatform.IPhonePlayer ? m_Config.appIDIos : m_Config.appIDAndroid;
 
             // Consent is set before initMTGSDK is called.
             Mintegral.setConsentStatusInfoType(1);
@@ -28,7 +27,7 @@ namespace Ixberex
 
             // The table type selects the format. Type 1 loads units as interstitial video, while
             // MinteAdsAdpter loads type 2 as interactive.
-            var info = TDAdConfigTable.GetAdDataByPlatformAndType(adPlatform, 1);
+            var info = TDAdConfigTable.GetAdDataByPlatformAndType(adPlatform, AdsMgr.AD_TYPE_INTERSTITIAL);
 
             MTGInterstitialVideoInfo[] ids = new MTGInterstitialVideoInfo[info.Count];
 
