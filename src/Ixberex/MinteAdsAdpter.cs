@@ -22,9 +22,9 @@ namespace Ixberex
 
             for (int i = 0; i < info.Count; i++)
             {
-                MTGInterActiveInfo intVid;
-                intVid.adUnitId = info[i].unitID;
-                ids[i] = intVid;
+                MTGInterActiveInfo interActiveInfo;
+                interActiveInfo.adUnitId = info[i].unitID;
+                ids[i] = interActiveInfo;
             }
             Mintegral.loadInterActivePluginsForAdUnits(ids);
 
