@@ -98,7 +98,7 @@ namespace Ixberex
             Log.i("MintegralRewardVideoHandler  showFailed: success");
             HandleOnAdRewarded();
         }
-        public void onClickedEvent(string Msg)
+        public void onClickedEvent(string adUnitID)
         {
             HandleOnAdClick();
         }

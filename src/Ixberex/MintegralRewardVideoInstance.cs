@@ -17,7 +17,7 @@ namespace Ixberex
             void OnFaliedEvent(string errorMsg);
             void OnShownShowFailedEvent(string adUnitID);
             void OnShownEvent();
-            void onClickedEvent(string Msg);
+            void onClickedEvent(string adUnitID);
             void onClosedEvent(MintegralManager.MTGRewardData rewardData);
             TDAdConfig GetAdConfig();
 
@@ -170,11 +170,11 @@ namespace Ixberex
 
 
 
-        private void onRewardedVideoClickedEvent(string errorMsg)
+        private void onRewardedVideoClickedEvent(string adUnitId)
         {
             if (m_RewardVideoHandler != null)
             {
-                m_RewardVideoHandler.onClickedEvent(errorMsg);
+                m_RewardVideoHandler.onClickedEvent(adUnitId);
             }
         }
 
