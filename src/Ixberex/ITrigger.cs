@@ -12,7 +12,7 @@ namespace Ixberex
 
         void SetParam(object[] param);
 
-        void Start(Action<bool, ITrigger> l);
+        void Start(Action<bool, ITrigger> listener);
 
         void Stop();
     }

@@ -18,9 +18,9 @@ namespace Ixberex
             m_Finder = param[0] as IUINodeFinder;
         }
 
-        public void Start(Action<bool ,ITrigger> l)
+        public void Start(Action<bool ,ITrigger> listener)
         {
-		    m_Listener = l;
+		    m_Listener = listener;
 		    TSingleton<EventSystem>.S.Register(EngineEventID.OnPanelUpdate,OnPanelUpdate);
         }
 
