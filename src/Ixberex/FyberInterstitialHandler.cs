@@ -32,9 +32,9 @@ namespace Ixberex
             return true;
         }
 
-        private void OnAdStarted( FyberPlugin.Ad Ad )
+        private void OnAdStarted( FyberPlugin.Ad ad )
         {
-            if( Ad.AdFormat == FyberPlugin.AdFormat.INTERSTITIAL )
+            if( ad.AdFormat == FyberPlugin.AdFormat.INTERSTITIAL )
             {
                 m_InterstitialAd = null;
                 HandleOnAdOpened();
