@@ -25,15 +25,16 @@ namespace SydaTia.Game
 
         public void SetDefaultValue()
         {
-            // Creates a single entry, for country 1, matching the default countryId of 1.
-            for (int i = 0; i < 1; i++)
+            // Creates one entry per country (a single one, for country 1), matching the default
+            // countryId of 1.
+            for (int i = 0; i < Define.COUNTRY_NUM; i++)
             {
-                coinNumStrList.Add(10.ToString());
+                coinNumStrList.Add(Define.DEFAULT_COIN_NUM.ToString());
             }
 
-            m_CoinNum = 10;
+            m_CoinNum = Define.DEFAULT_COIN_NUM;
             countryId = 1;
-            diamondCount = 50;
+            diamondCount = Define.DEFAULT_DIAMOND_NUM;
             level = 1;
             adBoostTime = 0;
             lastPlayTime = "0";
