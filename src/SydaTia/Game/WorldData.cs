@@ -109,14 +109,14 @@ namespace SydaTia.Game
         /// </summary>
         public void SetDefaultValue()
         {
-            for (int i = 0; i < 1; i++)
+            for (int i = 0; i < Define.COUNTRY_NUM; i++)
             {
                 int countryIndex = i + 1;
                 bool countryUnlocked = countryIndex == 1 ? true : false;
                 List<AreaItemData> areaDataList = new List<AreaItemData>();
                 CountryItemData country = new CountryItemData(countryIndex, countryUnlocked, areaDataList);
                 countryItemDataList.Add(country);
-                for (int j = 0; j < 2; j++)
+                for (int j = 0; j < Define.AREA_PER_COUNTRY_NUM; j++)
                 {
                     int areaIndex = j + 1;
                     bool areaUnlocked = countryIndex == 1 && areaIndex == 1 ? true : false;
@@ -124,7 +124,7 @@ namespace SydaTia.Game
                     List<BarrierItemData> barrierItemDataList = new List<BarrierItemData>();
                     AreaItemData item = new AreaItemData(countryIndex, areaIndex, 0, areaUnlocked, blockDataList, barrierItemDataList);
                     SetBarrierItemData(barrierItemDataList, countryIndex, areaIndex);
-                    SetBlockItemData(blockDataList, countryIndex, areaIndex, 1, 30);
+                    SetBlockItemData(blockDataList, countryIndex, areaIndex, Define.BLOCK_START_ID, Define.COUNTRY_MAX_BLOCK_NUM_1);
                     areaDataList.Add(item);
                 }
             }
@@ -159,7 +159,7 @@ namespace SydaTia.Game
         private void SetBarrierItemData(List<BarrierItemData> barrierItemList, int countryId, int areaId)
         {
             barrierItemList.Clear();
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < Define.BARRIER_PER_AREA_NUM; i++)
             {
                 BarrierItemData item = null;
                 int barrierId = i + 1;
@@ -201,7 +201,7 @@ namespace SydaTia.Game
         {
             m_CurCountryData.monsterLevel += delta;
             // Monster level never exceeds 15.
-            m_CurCountryData.monsterLevel = Mathf.Min(m_CurCountryData.monsterLevel, 15);
+            m_CurCountryData.monsterLevel = Mathf.Min(m_CurCountryData.monsterLevel, Define.MONSTER_MAX_LEVEL);
             SetDataDirty();
         }
         
@@ -215,7 +215,7 @@ namespace SydaTia.Game
             // gained per call. Reaching it resets the total to 0 and discards the excess: limit
             // 100, total 90, delta 50 gives a new level and total 0, not 40. At level 15 money
             // keeps accumulating without a reset.
-            if (curWeightData.GetLevelLimit() <= m_CurCountryData.totalGetMoney && m_CurCountryData.monsterLevel < 15)
+            if (curWeightData.GetLevelLimit() <= m_CurCountryData.totalGetMoney && m_CurCountryData.monsterLevel < Define.MONSTER_MAX_LEVEL)
             {
                 OnMonsterLevelUp(1);
                 m_CurCountryData.totalGetMoney = 0;
@@ -473,7 +473,7 @@ namespace SydaTia.Game
             {
                 level += delta;
                 // The level stays between 1 and 1000.
-                level = Mathf.Clamp(level, 1, 1000);
+                level = Mathf.Clamp(level, 1, Define.GROUND_MAX_LEVEL);
                 TSingleton<GameDataMgr>.S.GetWorldData().SetDataDirty();
             }
         }
@@ -777,7 +777,7 @@ namespace SydaTia.Game
             {
                 // Income per second is workers times food value divided by 8. Example: 3 workers
                 // and a food value of 40 give 15 per second.
-                m_IncomePerSec = GetWorkerCount() * GetIncome()/8;
+                m_IncomePerSec = GetWorkerCount() * GetIncome()/Define.EFFICIENCY_COOK_TIME;
             }
 
             public int GetWorkerCount()
@@ -881,7 +881,7 @@ namespace SydaTia.Game
                 // area's income rate, at one diamond per 120 seconds. Example: cost 1,200,000 at
                 // 100 per second is 12,000 seconds, which gives 100 diamonds. The result is then
                 // held between 10 and 8000.
-                var timeCost = (int)(coinCost / totalCoinIncreaseSpeed / 120);
+                var timeCost = (int)(coinCost / totalCoinIncreaseSpeed / Define.DIAMOND_TO_SECOND);
                 var finalCost = Mathf.Max(10, timeCost);
                 finalCost = Mathf.Min(finalCost, 8000);
                 return finalCost;
