@@ -98,8 +98,7 @@ namespace SydaTia.Game
         {
             countryId = Mathf.Clamp(countryId - 1, 0, 0);
             areaId = Mathf.Clamp(areaId - 1, 0, 1);
-            var blockDataList = m_CurAreaData.blockItemDataList;
-            return blockDataList; 
+            return m_CurAreaData.blockItemDataList;
         }
 
         /// <summary>
@@ -112,14 +111,14 @@ namespace SydaTia.Game
             for (int i = 0; i < Define.COUNTRY_NUM; i++)
             {
                 int countryIndex = i + 1;
-                bool countryUnlocked = countryIndex == 1 ? true : false;
+                bool countryUnlocked = countryIndex == 1;
                 List<AreaItemData> areaDataList = new List<AreaItemData>();
                 CountryItemData country = new CountryItemData(countryIndex, countryUnlocked, areaDataList);
                 countryItemDataList.Add(country);
                 for (int j = 0; j < Define.AREA_PER_COUNTRY_NUM; j++)
                 {
                     int areaIndex = j + 1;
-                    bool areaUnlocked = countryIndex == 1 && areaIndex == 1 ? true : false;
+                    bool areaUnlocked = countryIndex == 1 && areaIndex == 1;
                     List<BlockItemData> blockDataList = new List<BlockItemData>();
                     List<BarrierItemData> barrierItemDataList = new List<BarrierItemData>();
                     AreaItemData item = new AreaItemData(countryIndex, areaIndex, 0, areaUnlocked, blockDataList, barrierItemDataList);
@@ -150,8 +149,7 @@ namespace SydaTia.Game
             blockItemList.Clear();
             for (int i = 0; i < maxBlockCount; i++)
             {
-                BlockItemData item = null;
-                item = new BlockItemData(countryId, areaId, blockStartId + i, 1, false);
+                BlockItemData item = new BlockItemData(countryId, areaId, blockStartId + i, 1, false);
                 blockItemList.Add(item);
             }
         }
@@ -161,13 +159,12 @@ namespace SydaTia.Game
             barrierItemList.Clear();
             for (int i = 0; i < Define.BARRIER_PER_AREA_NUM; i++)
             {
-                BarrierItemData item = null;
                 int barrierId = i + 1;
                 // Wait time and position block come from the config table by barrier id alone, so
                 // every area gets the same gates.
                 int waitTime = TDBarrierConfigTable.GetUnlockWaitTime(barrierId);
                 int blockId = TDBarrierConfigTable.GetBlockId(barrierId);
-                item = new BarrierItemData(countryId, areaId, barrierId, waitTime, blockId);
+                BarrierItemData item = new BarrierItemData(countryId, areaId, barrierId, waitTime, blockId);
                 barrierItemList.Add(item);
             }
         }
@@ -384,14 +381,12 @@ namespace SydaTia.Game
                     return true;
                 }
 
-                bool isLastAreaUnlocked = TSingleton<GameDataMgr>.S.GetWorldData().GetCountryItemData(countryId).GetAreaItemData(areaId - 1).isUnlocked;
-                return isLastAreaUnlocked;
+                return TSingleton<GameDataMgr>.S.GetWorldData().GetCountryItemData(countryId).GetAreaItemData(areaId - 1).isUnlocked;
             }
 
             public double GetUnlockCost()
             {
-                double cost = TDAreaFactorConfigTable.GetUnlockCost(countryId, areaId);
-                return cost;
+                return TDAreaFactorConfigTable.GetUnlockCost(countryId, areaId);
             }
 
             public void OnAreaUnlocked()
@@ -782,14 +777,12 @@ namespace SydaTia.Game
 
             public int GetWorkerCount()
             {
-                var crewCount = GetWorkerCount(level);
-                return crewCount;
+                return GetWorkerCount(level);
             }
 
             public int GetWorkerCount(int level)
             {
-                var crewCount = TDKitchenConfigTable.GetCrewCount(blockId, level);
-                return crewCount;
+                return TDKitchenConfigTable.GetCrewCount(blockId, level);
             }
 
             public int GetWorkerUpgradeDeltaCount()
@@ -802,8 +795,7 @@ namespace SydaTia.Game
 
             public float GetMoveSpeed(int level)
             {
-                var data = TDKitchenConfigTable.GetMoveSpeed(blockId, level);
-                return data;
+                return TDKitchenConfigTable.GetMoveSpeed(blockId, level);
             }
 
             /// <summary>
@@ -817,16 +809,12 @@ namespace SydaTia.Game
 
             public string GetFoodImageName()
             {
-                var blockIdInWorld = GetBlockIdInWorld();
-                var imageName = TDBlockInfoConfigTable.GetFoodImageName(blockIdInWorld);
-                return imageName;
+                return TDBlockInfoConfigTable.GetFoodImageName(GetBlockIdInWorld());
             }
 
             public string GetChefAnimationName()
             {
-                var blockIdInWorld = GetBlockIdInWorld();
-                var imageName = TDBlockInfoConfigTable.GetChefAnimationName(blockIdInWorld);
-                return imageName;
+                return TDBlockInfoConfigTable.GetChefAnimationName(GetBlockIdInWorld());
             }
 
             /// <summary>
