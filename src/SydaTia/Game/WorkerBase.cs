@@ -173,7 +173,7 @@ namespace SydaTia.Game
         public void IncreaseSpeed(bool increase)
         {            
             // Boost is a fixed 2.5x, not stacked: calling with true twice still gives 2.5.
-            if (increase) { m_SpeedScale = 2.5f; }
+            if (increase) { m_SpeedScale = Define.CLICK_SPEED_SCALE; }
             else { m_SpeedScale = 1f; }
 
             m_SkeletonGraphic.timeScale = GameConfig.s_TimeScale * m_SpeedScale;

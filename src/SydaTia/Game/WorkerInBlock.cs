@@ -178,7 +178,7 @@ namespace SydaTia.Game
                 case State.None:
                     {
                         EnableBox(false);
-                        PlayAnim("1", true);
+                        PlayAnim(Define.ANIM_COMMON_IDLE1, true);
                         break;
                     }
                 case State.MoveToCookerPos:
@@ -187,7 +187,7 @@ namespace SydaTia.Game
                         // position passed to Init) and the food trip to m_TargetPos1 (the car
                         // position).
                         m_MoveToPos = m_TargetPos2;
-                        PlayAnim("2", true);
+                        PlayAnim(Define.ANIM_COMMON_WALK, true);
                         SetPlayerFaceDirection(m_MoveToPos.position.x);
                         EnableBox(false);
                         break;
@@ -196,7 +196,7 @@ namespace SydaTia.Game
                     {
                         if (m_IsShowingGraphic)
                         {
-                            PlayAnim("1", true);
+                            PlayAnim(Define.ANIM_COMMON_IDLE1, true);
                             // The progress bar is shown only when the block has exactly one
                             // worker, so several workers do not draw overlapping bars.
                             if (m_BlockContent.GetFellowCount() == 1)
@@ -209,7 +209,7 @@ namespace SydaTia.Game
                 case State.MoveToFoodContainerPos:
                     {
                         m_MoveToPos = m_TargetPos1;
-                        PlayAnim("2", true);
+                        PlayAnim(Define.ANIM_COMMON_WALK, true);
                         SetPlayerFaceDirection(m_MoveToPos.position.x);
                         break;
                     }

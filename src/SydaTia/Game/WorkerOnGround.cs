@@ -249,11 +249,11 @@ namespace SydaTia.Game
 			{
 				case State.None:
 					EnableBox(false);
-					PlayAnim("1", true);
+					PlayAnim(Define.ANIM_COMMON_IDLE1, true);
 					break;
 				case State.MoveToFoodContainer:
 					m_MoveToPos = m_TargetPos1;
-					PlayAnim("2", true);
+					PlayAnim(Define.ANIM_COMMON_WALK, true);
 					SetPlayerFaceDirection(m_MoveToPos.position.x);
 					EnableBox(false);
 					break;
@@ -264,7 +264,7 @@ namespace SydaTia.Game
 					RefreshWaitTime();
 					if (m_IsShowingGraphic)
 					{
-						PlayAnim("1", true);
+						PlayAnim(Define.ANIM_COMMON_IDLE1, true);
 						ShowProgressObj(true);
 						EnableBox(true);
 					}
@@ -274,7 +274,7 @@ namespace SydaTia.Game
 					// Food is removed from the stash at the moment the worker leaves the
 					// container, so two workers never pick up the same food.
 					PickFood();
-					PlayAnim("2", true);
+					PlayAnim(Define.ANIM_COMMON_WALK, true);
 					SetPlayerFaceDirection(m_MoveToPos.position.x);
 					if (m_PickedFood > 0)
 					{
