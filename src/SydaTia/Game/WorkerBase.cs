@@ -150,8 +150,7 @@ namespace SydaTia.Game
         {
             var coinReward = TSingleton<UILoader>.S.SpawnCoinReward();
             coinReward.transform.SetParent(transform.parent);
-            var cr = coinReward.GetComponent<CoinReward>();
-            cr.ShowCoinRewardEffect(pos, coinNum);
+            coinReward.GetComponent<CoinReward>().ShowCoinRewardEffect(pos, coinNum);
         }
 
         float m_CheckVisibleTime = 0;

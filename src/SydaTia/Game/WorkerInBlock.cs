@@ -80,8 +80,7 @@ namespace SydaTia.Game
             m_BoneFollower.SetBone("food");
             Image boxImage = m_Box.GetComponentInChildren<Image>();
 
-            var s = m_BlockItemData.GetFoodImageName();
-            TSingleton<SpriteLoader>.S.ResetImageSprite(s, boxImage);
+            TSingleton<SpriteLoader>.S.ResetImageSprite(m_BlockItemData.GetFoodImageName(), boxImage);
 
             EnableBox(false);
         }
