@@ -19,7 +19,7 @@ namespace SydaTia.Game
 
         //测试用的
         private int m_CurrentCount;
-        private WorldData m_BlockData;
+        private WorldData m_WorldData;
 
         private RectTransform m_ContentRT;
         private ResLoader m_ContentLoader;
@@ -53,7 +53,7 @@ namespace SydaTia.Game
         /// </summary>
         public void Init(int count)
         {
-            m_BlockData = TSingleton<GameDataMgr>.S.GetWorldData();
+            m_WorldData = TSingleton<GameDataMgr>.S.GetWorldData();
 
             LoadPrefab();
             InitItems(count);
@@ -105,7 +105,7 @@ namespace SydaTia.Game
             for (int i = 0; i < count; ++i)
             {
                 // 解锁的Block才需要添加
-                if (!m_BlockData.GetBlockItemList(1, 1)[i].isUnlocked)
+                if (!m_WorldData.GetBlockItemList(1, 1)[i].isUnlocked)
                 {
                     break;
                 }
@@ -169,16 +169,16 @@ namespace SydaTia.Game
         /// </summary>
         public GameObject LoadContent(int blockId, string prefabName, Transform root)
         {
-            UnityEngine.Object tempTarget = m_ContentLoader.LoadSync(prefabName);
+            UnityEngine.Object prefab = m_ContentLoader.LoadSync(prefabName);
 
-            if (tempTarget == null)
+            if (prefab == null)
             {
                 m_ContentLoader.Recycle2Cache();
                 m_ContentLoader = ResLoader.Allocate("BlockContentLoader");
                 return null;
             }
 
-            GameObject go = UnityEngine.Object.Instantiate(tempTarget) as GameObject;
+            GameObject go = UnityEngine.Object.Instantiate(prefab) as GameObject;
             go.transform.parent = root;
             go.transform.SetAsFirstSibling();
 
@@ -218,12 +218,12 @@ namespace SydaTia.Game
                 m_ContentRT = m_WorldView.ContentRoot.GetComponent<RectTransform>();
             }
 
-            float y1 = m_ContentRT.anchoredPosition3D.y;
-            float y2 = Mathf.Abs(targetLocalPosY);
+            float contentY = m_ContentRT.anchoredPosition3D.y;
+            float targetY = Mathf.Abs(targetLocalPosY);
 
             // Example: with content at y 500 and a target at -900, delta is 400, which is visible
             // when Screen.height is above 400.
-            float delta = y2 - y1;
+            float delta = targetY - contentY;
             // 上方 300 为Anchor 所以用300判断
             if (delta > -300 && delta < Screen.height)
             {
