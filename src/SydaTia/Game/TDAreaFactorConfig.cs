@@ -263,8 +263,8 @@ namespace SydaTia.Game
             Type type = config.GetType();
             // Reflection looks up the lowercase property names, so renaming a factor property
             // breaks this only at run time.
-            object  obj = type.GetProperty(key).GetValue(config, null);
-            return double.Parse(obj.ToString(), CultureInfo.InvariantCulture);
+            object  factor = type.GetProperty(key).GetValue(config, null);
+            return double.Parse(factor.ToString(), CultureInfo.InvariantCulture);
         }
         private static int GetDataId(int countryId, int areaId)
         {

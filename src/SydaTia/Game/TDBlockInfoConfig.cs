@@ -82,8 +82,7 @@ namespace SydaTia.Game
         public static string GetFoodImageName(int blockId)
         {
             // May return null when the row had no FoodImage cell.
-            string rsStr = GetData(blockId).foodImage;
-            return rsStr;
+            return GetData(blockId).foodImage;
         }
 	    
         public static string GetMonsterAnimName(int blockId)
@@ -93,8 +92,7 @@ namespace SydaTia.Game
 	    
         public static string GetChefAnimationName(int blockId)
         {
-            string rsStr = GetData(blockId).chefAnimation;
-            return rsStr;
+            return GetData(blockId).chefAnimation;
         }
 	    
 

@@ -128,11 +128,11 @@ namespace SydaTia.Game
         /// </summary>
         public static TDElevatorConfig GetBigUpgradeConfig(int level)
         {
-            foreach (var data in m_BigUpgradeTable.Keys)
+            foreach (var bigLevel in m_BigUpgradeTable.Keys)
             {
-                if(level <= data)
+                if(level <= bigLevel)
                 {
-                    return m_BigUpgradeTable[data];
+                    return m_BigUpgradeTable[bigLevel];
                 }
             }
             return null;

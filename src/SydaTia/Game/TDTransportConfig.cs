@@ -128,7 +128,7 @@ namespace SydaTia.Game
 		{
 			get
 			{
-				return (int)m_CrewCount;
+				return m_CrewCount;
 			}
 		}
 

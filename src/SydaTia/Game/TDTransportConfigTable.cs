@@ -22,8 +22,7 @@ namespace SydaTia.Game
 		public static double GetUpgradeCost(int level)
 		{
 			level = Mathf.Min(GetMaxLevel(), level);
-			var data = GetData(level);
-			return data.GetLevelUpCost();
+			return GetData(level).GetLevelUpCost();
 		}
 
 		/// <summary>
