@@ -35,9 +35,9 @@ namespace SydaTia.Game
             Destroy(this.gameObject);
         }
 		
-        void OnTimerTick(float i)
+        void OnTimerTick(float remainTime)
         {
-            m_TimeText.text = DateFormatHelper.FormatRemainTime((long)i);
+            m_TimeText.text = DateFormatHelper.FormatRemainTime((long)remainTime);
         }
 
         /// <summary>

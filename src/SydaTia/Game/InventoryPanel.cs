@@ -102,8 +102,8 @@ namespace SydaTia.Game
         {
             // A running ad boost doubles the displayed total rate.
             var isWatchAd = TSingleton<GameDataMgr>.S.GetPlayerInfoData().GetAdBoostTime()>0;
-            double t = isWatchAd?2:1;
-            m_AllBoostRateText.text = "=x"+ t * m_data.GetAllBoostRate();
+            double adBoostFactor = isWatchAd?2:1;
+            m_AllBoostRateText.text = "=x"+ adBoostFactor * m_data.GetAllBoostRate();
         }
 
         void BuildItems()

@@ -146,7 +146,7 @@ namespace SydaTia.Game
         /// </summary>
         private void CreatShopGroupItem()
         {
-            GameObject obj = this.Loader.LoadSync("ShopGroupItem") as GameObject;
+            GameObject groupPrefab = this.Loader.LoadSync("ShopGroupItem") as GameObject;
           
             GameObject itemObj;
             bool isSolded = false;
@@ -165,18 +165,18 @@ namespace SydaTia.Game
             {
                 // Group 1 depends on the flag, while groups 2 to 4 are always created. Their order
                 // under m_GroupItemRoot follows the order they are instantiated.
-                itemObj = Instantiate(obj, m_GroupItemRoot, false);
+                itemObj = Instantiate(groupPrefab, m_GroupItemRoot, false);
                 itemObj.GetComponent<ShopGroupItem>().Init(TDShopConfigTable.block1List, Loader, TDLanguageTable.Get("ShopPanel_SpecialBanner"));
                 itemObj.name = "ShopGroupItem1";
             }
          
-            itemObj = Instantiate(obj, m_GroupItemRoot, false);
+            itemObj = Instantiate(groupPrefab, m_GroupItemRoot, false);
             itemObj.GetComponent<ShopGroupItem>().Init(TDShopConfigTable.block2List, Loader, TDLanguageTable.Get("ShopPanel_DiamondBanner"));
             itemObj.name = "ShopGroupItem2"; 
-            itemObj = Instantiate(obj, m_GroupItemRoot, false);
+            itemObj = Instantiate(groupPrefab, m_GroupItemRoot, false);
             itemObj.GetComponent<ShopGroupItem>().Init(TDShopConfigTable.block3List, Loader, TDLanguageTable.Get("ShopPanel_BoostBanner"));
             itemObj.name = "ShopGroupItem3";
-            itemObj = Instantiate(obj, m_GroupItemRoot, false);
+            itemObj = Instantiate(groupPrefab, m_GroupItemRoot, false);
             itemObj.GetComponent<ShopGroupItem>().Init(TDShopConfigTable.block4List, Loader, TDLanguageTable.Get("ShopPanel_InstantGoldBanner"));
             itemObj.name = "ShopGroupItem4";
             // The root is rebuilt only after every group has sized itself in its own Init.
