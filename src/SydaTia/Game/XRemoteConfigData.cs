@@ -20,8 +20,7 @@ namespace SydaTia.Game
     [System.Serializable]
     public class AbTestActor {
         public static List<TDTableMetaData> GetGuideTableMetaDatas() {
-            List<TDTableMetaData> metaDatas = null;
-            return metaDatas;
+            return null;
         }
         public static void ModifyDefineValue() {
             
