@@ -90,9 +90,8 @@ namespace SydaTia.Game
             // Time is granted only when the ad both showed and paid out its reward.
             if (isShowSuccess && isRewardSuccess)
             {
-                // Each ad adds 60 * 60 * 4 = 14400 seconds, four hours.
-                var addSpeedTime = 60 * 60 * 4;
-                TSingleton<GameDataMgr>.S.GetPlayerInfoData().AddAdBoostTime(addSpeedTime); 
+                // Each ad adds four hours.
+                TSingleton<GameDataMgr>.S.GetPlayerInfoData().AddAdBoostTime(Define.AD_INCREASE_SEC_ONCE); 
                 TSingleton<EventSystem>.S.Send(EventID.OnAdBoostFinish);
             }
         }
@@ -108,10 +107,10 @@ namespace SydaTia.Game
             int curAdTime = TSingleton<GameDataMgr>.S.GetPlayerInfoData().GetAdBoostTime();
             m_CountDownText.text = DateFormatHelper.FormatTime(curAdTime);
             // Current boost as a share of one day, for example 43200 seconds fills half the bar.
-            m_ProgressBar1.fillAmount =(float) curAdTime / m_MaxTime;
+            m_ProgressBar1.fillAmount = curAdTime / m_MaxTime;
             // Preview of the bar after one more ad: current time plus four hours, capped at full
             // so it never overflows.
-            m_ProgressBar2.fillAmount = Mathf.Min((curAdTime+ 4*60*60f) / m_MaxTime, 1);
+            m_ProgressBar2.fillAmount = Mathf.Min((curAdTime + Define.AD_INCREASE_SEC_ONCE) / m_MaxTime, 1);
         }
     }
 }
