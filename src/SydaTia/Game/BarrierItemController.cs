@@ -37,7 +37,7 @@ namespace SydaTia.Game
 
             // Diamond price is one diamond per 120 seconds of remaining wait, rounded down by
             // integer division, e.g. 600 s costs 5.
-            m_View.WaitDiamondBtnText.text = (m_Data.UnlockWaitTime / 120).ToString();
+            m_View.WaitDiamondBtnText.text = (m_Data.UnlockWaitTime / Define.DIAMOND_TO_SECOND).ToString();
 
             // Under an hour the ad discount is shown in whole minutes, otherwise in fractional
             // hours, e.g. 5400 s shows 1.5.

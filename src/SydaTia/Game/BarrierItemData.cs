@@ -118,8 +118,7 @@ namespace SydaTia.Game
         /// </summary>
         public bool SubWaitTime(int waitTime)
         {
-            bool waitDone = m_DbData.SubWaitTime(waitTime);
-            return waitDone;
+            return m_DbData.SubWaitTime(waitTime);
         }
 
         public void OnPassed()

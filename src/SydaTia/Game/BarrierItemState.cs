@@ -174,9 +174,9 @@ namespace SydaTia.Game
             m_View.WaitTime.text = DateFormatHelper.FormatTime(m_Data.UnlockWaitTime);
             // The diamond label only changes on 120-second boundaries, matching the price rule, so
             // it steps down one diamond at a time.
-            if (m_Data.UnlockWaitTime % 120 == 0)
+            if (m_Data.UnlockWaitTime % Define.DIAMOND_TO_SECOND == 0)
             {
-                m_View.WaitDiamondBtnText.text = (m_Data.UnlockWaitTime / 120).ToString();
+                m_View.WaitDiamondBtnText.text = (m_Data.UnlockWaitTime / Define.DIAMOND_TO_SECOND).ToString();
             }
         }
     }
