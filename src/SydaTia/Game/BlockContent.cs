@@ -35,9 +35,9 @@ namespace SydaTia.Game
             // Only ids listed here reach HandleEvent. Each one must match a branch below.
             m_InteresetEvents = new int[]
             {
-                3,
-                10,
-                17
+                (int)EventID.OnBlockUpgraded,
+                (int)EventID.OnBlockFoodChanged,
+                (int)EventID.OnCollectBlockFood
             };
         }
 
@@ -54,7 +54,7 @@ namespace SydaTia.Game
 
             // Every floor receives these broadcasts, so each floor compares the blockId with its
             // own.
-            if (3 == eventId)
+            if ((int)EventID.OnBlockUpgraded == eventId)
             {
                 var blockItemData = (WorldData.BlockItemData)param[0];
                 if (blockItemData.blockId == m_BlockItemData.blockId)
@@ -62,7 +62,7 @@ namespace SydaTia.Game
                     OnBlockUpgraded();
                 }
             }
-            else if (10 == eventId)
+            else if ((int)EventID.OnBlockFoodChanged == eventId)
             {
                 var blockItemData = (WorldData.BlockItemData)param[0];
                 if (blockItemData.blockId == m_BlockItemData.blockId)
@@ -72,7 +72,7 @@ namespace SydaTia.Game
                     RefreshFoodNum();
                 }
             }
-            else if (17 == eventId)
+            else if ((int)EventID.OnCollectBlockFood == eventId)
             {
                 // The payload must hold a boxed int and a boxed float. A boxed double in slot 1
                 // throws InvalidCastException.

@@ -1,8 +1,7 @@
 namespace SydaTia.Game
 {
     /// <summary>
-    /// Game events sent through EventSystem as ints (range 0..199). BlockContent registers
-    /// OnBlockUpgraded, OnBlockFoodChanged and OnCollectBlockFood by their numbers 3, 10 and 17.
+    /// Game events sent through EventSystem as ints (range 0..199).
     /// </summary>
     public enum EventID
     {
