@@ -35,9 +35,7 @@ namespace SydaTia.Game
 		{
 			RegistEvent();
 
-			// Subtracting and adding 1 cancels out, so the label shows blockId unchanged. For
-			// example, blockId 3 is shown as "3".
-			m_View.BlockNameText.text = (m_Data.blockId - 1 + 1).ToString();
+			m_View.BlockNameText.text = m_Data.blockId.ToString();
 			m_View.LevelTitleText.text = TSingleton<LanuageHelper>.S.level;
 			
 			m_View.GoldUnlockTitle.text = TDLanguageTable.Get("KitchenPanel_UnlockTitle");
