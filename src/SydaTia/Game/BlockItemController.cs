@@ -136,9 +136,9 @@ namespace SydaTia.Game
 
 		private void LoadContent(int id)
 		{
-			const string m_PrefabName = "Cook_Content";
+			const string prefabName = "Cook_Content";
 
-			GameObject content = TSingleton<WorldController>.S.LoadContent(id, m_PrefabName, m_View.UpgradeObj);
+			GameObject content = TSingleton<WorldController>.S.LoadContent(id, prefabName, m_View.UpgradeObj);
 
             var rt = content.GetComponent<RectTransform>();
 
