@@ -293,12 +293,12 @@ namespace SydaTia.Game
 		{
 			if (m_Data.blockId == 1)
 			{
-				if (!TMonoSingleton<GuideMgr>.S.IsGuideFinish(1))
+				if (!TMonoSingleton<GuideMgr>.S.IsGuideFinish(Define.GUIDE_SHOW_MONSTER))
 				{
 					m_StateMachine.SetCurrentStateByID(BlockStateID.Hide);
 
 				}
-				else if (!TMonoSingleton<GuideMgr>.S.IsGuideFinish(2))
+				else if (!TMonoSingleton<GuideMgr>.S.IsGuideFinish(Define.GUIDE_FIRST_BLOCK_UNLOCK))
 				{
 					m_StateMachine.SetCurrentStateByID(BlockStateID.Locked);
 				}
