@@ -78,8 +78,8 @@ namespace SydaTia.Game
 		{
 			if (m_Data.countryId == 1 && m_Data.areaId == 1 && m_Data.blockId == 2)
 			{
-				bool isShowUnlockBlockObj = TSingleton<GameDataMgr>.S.GetWorldData().GetBlockItemData(1).level >= 15 &&
-				                            TMonoSingleton<GuideMgr>.S.IsGuideFinish(7);
+				bool isShowUnlockBlockObj = TSingleton<GameDataMgr>.S.GetWorldData().GetBlockItemData(1).level >= Define.SHOW_BLOCK2_LEVEL &&
+				                            TMonoSingleton<GuideMgr>.S.IsGuideFinish(Define.GUIDE_LEVEL_5_TIP);
 				if (m_View.UnlockBlockObj.gameObject.activeSelf != isShowUnlockBlockObj)
 				{
 					m_View.UnlockBlockObj.gameObject.SetActive(isShowUnlockBlockObj);
