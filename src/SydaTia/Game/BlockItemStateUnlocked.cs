@@ -16,7 +16,7 @@ namespace SydaTia.Game
 		private Sprite m_EnableSprite;
 		private Sprite m_DisableSprite;
 
-		private bool m_IsUpgradeInTween = true;
+		private bool m_IsUpgradeBtnEnabled = true;
 
 		private bool m_UpgradeBtnImageState = true;
 
@@ -85,7 +85,7 @@ namespace SydaTia.Game
 		}
 
 		/// <summary>
-		/// Despite its name, m_IsUpgradeInTween records the last enabled state. Together with
+		/// m_IsUpgradeBtnEnabled records the last enabled state. Together with
 		/// m_UpgradeBtnImageState it makes sure the sprite is only swapped on a real change.
 		/// </summary>
 		private void EnableUpgradeBtn(bool enable)
@@ -93,10 +93,10 @@ namespace SydaTia.Game
             m_View.ShowUpgradeArrow(enable);
             if (enable)
 			{
-                if (this.m_IsUpgradeInTween)
+                if (this.m_IsUpgradeBtnEnabled)
 					return;
 
-                this.m_IsUpgradeInTween = enable;
+                this.m_IsUpgradeBtnEnabled = enable;
 
 				if (!m_UpgradeBtnImageState)
 					m_View.UpgradeBtn.GetComponent<Image>().sprite = m_EnableSprite;
@@ -105,10 +105,10 @@ namespace SydaTia.Game
 			}
 			else
 			{
-                if (!this.m_IsUpgradeInTween)
+                if (!this.m_IsUpgradeBtnEnabled)
 					return;
 
-                this.m_IsUpgradeInTween = enable;
+                this.m_IsUpgradeBtnEnabled = enable;
 
 				if (m_UpgradeBtnImageState)
 					m_View.UpgradeBtn.GetComponent<Image>().sprite = m_DisableSprite;
