@@ -12,8 +12,7 @@ namespace SydaTia.Game
 
         public AreaItemController CreateAreaItemController(AreaItemView view)
         {
-            AreaItemController ctrl = new AreaItemController(view);
-            return ctrl;
+            return new AreaItemController(view);
         }
     }
 }
