@@ -120,12 +120,12 @@ namespace SydaTia.Game
         {
             base.OnBlockReseted();
 
-            int blockCount = GetFellowCount();
+            int fellowCountInData = GetFellowCount();
             int count = m_FellowList.Count;
 
             // Trims from the tail, newest first. For example, with 5 listed and 3 in data, the
             // last 2 are destroyed.
-            int deltaCount = count - blockCount;
+            int deltaCount = count - fellowCountInData;
             if (deltaCount > 0)
             {
                 for (int i = 0; i < deltaCount; i++)
