@@ -45,9 +45,7 @@ namespace SydaTia.Game
 
         private int GetTotalRewardVideoCount()
         {
-            int count = 0;
-
-            count = PlayerPrefs.GetInt("Reward0", 0);
+            int count = PlayerPrefs.GetInt("Reward0", 0);
 
             Log.i("Reward video count is: " + count);
 
@@ -82,8 +80,7 @@ namespace SydaTia.Game
         {
             DateTime now = DateTime.Now;
             // Compares calendar dates, so 23:59 to 00:01 already counts as one day.
-            int days = (now.Date - time.Date).Days;
-            return days;
+            return (now.Date - time.Date).Days;
         }
 
         public class BuyPlayerEventData
@@ -112,9 +109,7 @@ namespace SydaTia.Game
                 // Fires only on the exact install day, for counts in [threshold, threshold + 9].
                 // HQU3_20 fires on day 3 for counts 20 to 29, so at most one of the 20/30/40
                 // entries for a day matches a given count.
-                bool shouldBeSend = this.retainDay == retainDay && rewardVideoCount >= this.rewardVideoCount && rewardVideoCount <= this.rewardVideoCount + 9;
-
-                return shouldBeSend;
+                return this.retainDay == retainDay && rewardVideoCount >= this.rewardVideoCount && rewardVideoCount <= this.rewardVideoCount + 9;
             }
 
             public void SendEvent()
