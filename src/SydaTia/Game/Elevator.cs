@@ -70,10 +70,9 @@ namespace SydaTia.Game
             TSingleton<GuideObjectMgr>.S.AddObserver(this);
             InitData();
             HideProgressImg();
-            StateEnum s;
             // The saved state is read before the auto-move check; without auto-move it is used as
             // is.
-            s = (StateEnum) m_Data.GetState();
+            StateEnum startState = (StateEnum) m_Data.GetState();
             if (IsAutoMoveEnabled())
             {
                 // Snap to the saved floor's height so a resumed move or wait starts from the right
@@ -83,12 +82,12 @@ namespace SydaTia.Game
 
                 if (m_Data.GetState() != (int)StateEnum.None)
                 {
-                    s = (StateEnum) m_Data.GetState();
-                    Log.i("save state " + s.ToString());
+                    startState = (StateEnum) m_Data.GetState();
+                    Log.i("save state " + startState.ToString());
                 }
                 else
                 {
-                    s = StateEnum.MoveState;
+                    startState = StateEnum.MoveState;
                 }
 
                 // In area 2 with no block past id 0 unlocked, the elevator stays idle even with
@@ -96,7 +95,7 @@ namespace SydaTia.Game
                 if (TSingleton<GameDataMgr>.S.GetWorldData().curAreaId ==2 && TSingleton<GameDataMgr>
                     .S.GetWorldData().GetMaxUnlockedBlockId()==0)
                 {
-                    s = StateEnum.None;
+                    startState = StateEnum.None;
                 }
             }
 
@@ -107,7 +106,7 @@ namespace SydaTia.Game
             m_StateMachine = new ElevatorMachine(this);
             // The machine is built after m_ElevatorBase.Init so events sent on entering a state
             // reach an initialised base.
-            m_StateMachine.InitState(s);
+            m_StateMachine.InitState(startState);
             m_StateMachine.MachineStart();
             
             RegisterEvent();
