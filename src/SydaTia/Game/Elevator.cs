@@ -179,7 +179,7 @@ namespace SydaTia.Game
                 case EventID.OnBlockFoodChanged:
                     // The body appears only in the window after guide 3 and before guide 4 has
                     // finished.
-                    if (!TMonoSingleton<GuideMgr>.S.IsGuideFinish(4) && TMonoSingleton<GuideMgr>.S.IsGuideFinish(3))
+                    if (!TMonoSingleton<GuideMgr>.S.IsGuideFinish(Define.GUIDE_CLICK_WORKER_IN_ELEVATOR) && TMonoSingleton<GuideMgr>.S.IsGuideFinish(Define.GUIDE_CLICK_WORKER_IN_BLOCK))
                     {
                         m_Body.SetActive(true);
                         // OnElevatorShowed is sent after a delay rather than inside this handler.
@@ -413,7 +413,7 @@ namespace SydaTia.Game
         {
             // The body stays hidden until guide 4 is done; the food-changed event can show it
             // earlier.
-            if (!TMonoSingleton<GuideMgr>.S.IsGuideFinish(4))
+            if (!TMonoSingleton<GuideMgr>.S.IsGuideFinish(Define.GUIDE_CLICK_WORKER_IN_ELEVATOR))
                 m_Body.SetActive(false);
         }
 
