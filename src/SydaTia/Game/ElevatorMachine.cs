@@ -28,7 +28,7 @@ namespace SydaTia.Game
     {
         private int index = -1;
         private Vector3 m_TargetPos;
-        private Vector3 m_Diction;
+        private Vector3 m_Direction;
 
         public ElevatorMoveState(StateMachineBase machine, StateEntity entity) : base(machine, entity)
         {
@@ -58,15 +58,14 @@ namespace SydaTia.Game
             }
 
             m_TargetPos = new Vector3(((Elevator)m_Entity).Position.x, TSingleton<FloorMgr>.S.GetFloorPos(index).y, 0);
-            Vector3 vec = m_TargetPos - ((Elevator)m_Entity).Position;
-            m_Diction = vec.normalized;
+            m_Direction = (m_TargetPos - ((Elevator)m_Entity).Position).normalized;
         }
 
         public override void OnStateUpdate()
         {
             // Arrival is when the remaining distance changes sign against the direction, so
             // overshooting within one frame still counts and snaps to the floor.
-            if ((m_TargetPos - ((Elevator)m_Entity).Position).y * m_Diction.y <= 0)
+            if ((m_TargetPos - ((Elevator)m_Entity).Position).y * m_Direction.y <= 0)
             {
                 ((Elevator)m_Entity).Position = m_TargetPos;
 
@@ -75,7 +74,7 @@ namespace SydaTia.Game
             }
             
             // Only the sign of the direction is used; speed is constant per level.
-            m_Entity.transform.Translate(0, Time.deltaTime * (m_Diction.y>0?1:-1) * ((Elevator) m_Entity).Speed, 0);
+            m_Entity.transform.Translate(0, Time.deltaTime * (m_Direction.y>0?1:-1) * ((Elevator) m_Entity).Speed, 0);
         }
 
         public override void OnStateOut()
