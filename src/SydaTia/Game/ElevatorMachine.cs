@@ -26,7 +26,7 @@ namespace SydaTia.Game
 
     public class ElevatorMoveState : StateBase
     {
-        private int index = -1;
+        private int m_TargetFloorIndex = -1;
         private Vector3 m_TargetPos;
         private Vector3 m_Direction;
 
@@ -39,25 +39,25 @@ namespace SydaTia.Game
         public override void OnStateIn()
         {
             ((Elevator)m_Entity).SetNextIndex();
-            index = ((Elevator) m_Entity).NextFloorIndex;
+            m_TargetFloorIndex = ((Elevator) m_Entity).NextFloorIndex;
 
             // Guards a saved or computed index past the last floor, which can happen if the floor
             // count drops.
-            if (index >= TSingleton<FloorMgr>.S.FloorCount())
+            if (m_TargetFloorIndex >= TSingleton<FloorMgr>.S.FloorCount())
             {
-                index = TSingleton<FloorMgr>.S.FloorCount() - 1;
-                ((Elevator) m_Entity).NextFloorIndex = index; 
+                m_TargetFloorIndex = TSingleton<FloorMgr>.S.FloorCount() - 1;
+                ((Elevator) m_Entity).NextFloorIndex = m_TargetFloorIndex; 
             }
 
             // Already at the target, for example with a single floor, so it goes straight to
             // waiting without moving.
-            if (index == ((Elevator)m_Entity).CurrentFloorIndex)
+            if (m_TargetFloorIndex == ((Elevator)m_Entity).CurrentFloorIndex)
             {
                 m_StateMachine.SetState(StateEnum.WaitState);
                 return;
             }
 
-            m_TargetPos = new Vector3(((Elevator)m_Entity).Position.x, TSingleton<FloorMgr>.S.GetFloorPos(index).y, 0);
+            m_TargetPos = new Vector3(((Elevator)m_Entity).Position.x, TSingleton<FloorMgr>.S.GetFloorPos(m_TargetFloorIndex).y, 0);
             m_Direction = (m_TargetPos - ((Elevator)m_Entity).Position).normalized;
         }
 
@@ -79,7 +79,7 @@ namespace SydaTia.Game
 
         public override void OnStateOut()
         {
-            ((Elevator)m_Entity).CurrentFloorIndex = index;
+            ((Elevator)m_Entity).CurrentFloorIndex = m_TargetFloorIndex;
 
             m_TargetPos = m_Entity.transform.position;
         }
