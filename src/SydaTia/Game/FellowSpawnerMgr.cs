@@ -47,11 +47,10 @@ namespace SydaTia.Game
             List<GameObject> ret = new List<GameObject>();
 
             var fellowCount = block.GetFellowCount();
-            Object obj = m_FellowManObj;
 
             for (int i = 0; i < fellowCount; ++i)
             {
-                var go = Object.Instantiate(obj) as GameObject;
+                var go = Object.Instantiate(m_FellowManObj) as GameObject;
                 // Spawned objects here are forced active. SpawnSingleFellow keeps the prefab's own
                 // active state.
                 go.SetActive(true);
@@ -93,8 +92,7 @@ namespace SydaTia.Game
 
         public GameObject SpawnCookFellowInTopFloor(Vector3 spawnPos, Transform parent)
         {
-            Object obj = m_CookFellowInTopFloorObj;
-            var go = Object.Instantiate(obj) as GameObject;
+            var go = Object.Instantiate(m_CookFellowInTopFloorObj) as GameObject;
             go.transform.parent = parent;
             var trans = go.GetComponent<RectTransform>();
             trans.localScale = new Vector3(1, 1, 1);
