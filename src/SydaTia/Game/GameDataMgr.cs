@@ -65,7 +65,7 @@ namespace SydaTia.Game
                 return true;
             }
 
-            return GetWorldData().GetBlockItemData(1).level >= 5;
+            return GetWorldData().GetBlockItemData(1).level >= Define.AUTO_MOVE_LEVEL;
         }
 
         public InventoryData GetInventoryData()
