@@ -120,9 +120,9 @@ namespace SydaTia.Game
 
         void OnGameFocusChange(int key, params object[] args)
         {
-            bool bStatus = (bool)args[0];
+            bool hasFocus = (bool)args[0];
             // Saves only when focus is lost.
-            if (bStatus)
+            if (hasFocus)
             {
                 return;
             }
@@ -160,9 +160,9 @@ namespace SydaTia.Game
                 string timeStamp = GameExtensions.GetTimeStamp();
                 if (string.IsNullOrEmpty(timeStamp) == false)
                 {
-                    long timeStr;
-                    long.TryParse(lastTime, out timeStr);
-                    DateTime dtStart = startLocal.AddSeconds(timeStr);
+                    long lastTimeStamp;
+                    long.TryParse(lastTime, out lastTimeStamp);
+                    DateTime dtStart = startLocal.AddSeconds(lastTimeStamp);
                     int lastSecond = (int)(DateTime.Now - dtStart).TotalSeconds;
                     offlineTime = lastSecond;
                     // Offline seconds are taken off ad boost time before the 60 s check, so short
@@ -172,10 +172,10 @@ namespace SydaTia.Game
                     {
                         return;
                     }
-                    int dictTime = TSingleton<GameDataMgr>.S.GetGameData().offlineAlways2X ? 2 : 1;
+                    int coinMultiple = TSingleton<GameDataMgr>.S.GetGameData().offlineAlways2X ? 2 : 1;
                     // Example: speed 5, 3600 s offline, no double gives 5 * 3600 / 10 = 1800
                     // coins, or 3600 with offlineAlways2X.
-                    double lastCoin = dictTime * TSingleton<GameDataMgr>.S.GetWorldData().GetTotalCoinIncreaseSpeed() * lastSecond / 10;
+                    double lastCoin = coinMultiple * TSingleton<GameDataMgr>.S.GetWorldData().GetTotalCoinIncreaseSpeed() * lastSecond / 10;
                     int blockid = TSingleton<GameDataMgr>.S.GetWorldData().GetMaxUnlockedBlockId();
 
                     bool firstArea = TSingleton<GameDataMgr>.S.GetWorldData().IsFirstArea();
