@@ -165,10 +165,10 @@ namespace SydaTia.Game
                     DateTime dtStart = startLocal.AddSeconds(lastTimeStamp);
                     int lastSecond = (int)(DateTime.Now - dtStart).TotalSeconds;
                     offlineTime = lastSecond;
-                    // Offline seconds are taken off ad boost time before the 60 s check, so short
-                    // absences still reduce it.
+                    // Offline seconds are taken off ad boost time before the minimum offline time
+                    // check, so short absences still reduce it.
                     TSingleton<GameDataMgr>.S.GetPlayerInfoData().AddAdBoostTime(-offlineTime);
-                    if (lastSecond < 60)
+                    if (lastSecond < Define.OFFLINE_MIN_TIME)
                     {
                         return;
                     }
