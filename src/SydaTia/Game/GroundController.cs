@@ -84,12 +84,12 @@ namespace SydaTia.Game
 
             // Registration comes after the first refresh and spawn, so events arriving from here
             // on act on a populated worker list.
-            ReisterEvent();
+            RegisterEvent();
 
             TSingleton<GuideObjectMgr>.S.AddObserver(this);
         }
 
-        void ReisterEvent()
+        void RegisterEvent()
         {
             EventSystem.S.Register(EventID.OnGroundLevelUp, HandleEvent);
             EventSystem.S.Register(EventID.OnAddCoinNum, HandleEvent);
