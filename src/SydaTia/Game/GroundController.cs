@@ -124,9 +124,7 @@ namespace SydaTia.Game
 
         GameObject SpawnSingleWorker(Vector3 spawnPos, Transform parent)
         {
-            var go = FellowSpawnerMgr.S.SpawnCookFellowInTopFloor(spawnPos, parent);
-
-            return go;
+            return FellowSpawnerMgr.S.SpawnCookFellowInTopFloor(spawnPos, parent);
         }
 
         /// <summary>
