@@ -304,7 +304,7 @@ namespace SydaTia.Game
             if (TSingleton<GameDataMgr>.S.GetWorldData().IsFirstArea())
             {
                 if (!TMonoSingleton<GuideMgr>.S.IsGuideFinish((int) GuideStep.ElevatorUpgradeTutorial)
-                    || TSingleton<GameDataMgr>.S.GetWorldData().GetBlockItemData(1).level < 10)
+                    || TSingleton<GameDataMgr>.S.GetWorldData().GetBlockItemData(1).level < Define.SHOW_UPGRADE_BTN_LEVEL)
                 {
                     m_GroundView.BtnUpgrade.gameObject.SetActive(false);
                 }
