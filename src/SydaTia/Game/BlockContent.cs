@@ -111,8 +111,6 @@ namespace SydaTia.Game
 
         protected virtual void Init()
         {
-            float bgWidth = 0.6f;
-            float bgHeight = 0.6f;
         }
 
         protected void LoadBgImage()
