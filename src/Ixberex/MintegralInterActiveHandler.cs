@@ -94,7 +94,7 @@ namespace Ixberex
             }
         }
         #region IInterActiveInterface
-        public void OnLoadFailedevent(string msg)
+        public void OnLoadFailedEvent(string msg)
         {
             HandleOnAdFailedToLoad(msg);
         }
@@ -108,7 +108,7 @@ namespace Ixberex
         /// <summary>
         /// A failed show goes through the close path, just as a dismissal does.
         /// </summary>
-        public void OnShownFaliedEvent(string msg)
+        public void OnShownFailedEvent(string msg)
         {
             HandleOnAdClosed();
         }

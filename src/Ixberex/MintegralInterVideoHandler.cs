@@ -93,7 +93,7 @@ namespace Ixberex
             }
         }
         #region IinterVideoInterface
-        public void OnLoadFailedevent(string msg)
+        public void OnLoadFailedEvent(string msg)
         {
             HandleOnAdFailedToLoad(msg);
         }
@@ -107,7 +107,7 @@ namespace Ixberex
         /// <summary>
         /// A failed show ends through the close path, as a dismissal does.
         /// </summary>
-        public void OnShownFaliedEvent(string msg)
+        public void OnShownFailedEvent(string msg)
         {
             HandleOnAdClosed();
         }

@@ -8,9 +8,9 @@ namespace Ixberex
     {
         public interface IInterVideoHandler
         {
-            void OnLoadFailedevent(string msg);
+            void OnLoadFailedEvent(string msg);
             void OnShownEvent(string msg);
-            void OnShownFaliedEvent(string msg);
+            void OnShownFailedEvent(string msg);
             void OnDismissedEvent(string msg);
             void OnInterstitialClicked(string unid);
             void OnLoadSuccessEvent(string adunitID);
@@ -106,7 +106,7 @@ namespace Ixberex
         {
             if (m_Handler != null)
             {
-                m_Handler.OnLoadFailedevent(errorMsg);
+                m_Handler.OnLoadFailedEvent(errorMsg);
             }
         }
 
@@ -122,7 +122,7 @@ namespace Ixberex
         {
             if (m_Handler != null)
             {
-                m_Handler.OnShownFaliedEvent(errorMsg);
+                m_Handler.OnShownFailedEvent(errorMsg);
             }
         }
 

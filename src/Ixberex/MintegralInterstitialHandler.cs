@@ -97,7 +97,7 @@ namespace Ixberex
         /// <summary>
         /// A show failure is reported as a close, the same as a dismissal.
         /// </summary>
-        public void OnInterstitialFalied()
+        public void OnInterstitialFailed()
         {
             HandleOnAdClosed();
         }

@@ -11,7 +11,7 @@ namespace Ixberex
             void OnInterstitialLoaded();
             void OnInterstitialFailed2Load(string msg);
             void OnInterstitialShown();
-            void OnInterstitialFalied();
+            void OnInterstitialFailed();
             void OnInterstitialClose();
             void OnInterstitialClicked();
             TDAdConfig GetAdConfig();
@@ -104,7 +104,7 @@ namespace Ixberex
         {
             if (m_Handler != null)
             {
-                m_Handler.OnInterstitialFalied();
+                m_Handler.OnInterstitialFailed();
             }
         }
 

@@ -79,7 +79,7 @@ namespace Ixberex
         public void OnLoadedEvent(string adUnitID)
         {
         }
-        public void OnFaliedEvent(string errorMsg)
+        public void OnFailedEvent(string errorMsg)
         {
             HandleOnAdFailedToLoad(errorMsg);
         }

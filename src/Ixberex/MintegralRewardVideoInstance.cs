@@ -14,7 +14,7 @@ namespace Ixberex
         {
             void OnLoadSuccessEvent(string adUnitID);
             void OnLoadedEvent(string adUnitID);
-            void OnFaliedEvent(string errorMsg);
+            void OnFailedEvent(string errorMsg);
             void OnShownShowFailedEvent(string adUnitID);
             void OnShownEvent();
             void onClickedEvent(string adUnitID);
@@ -148,7 +148,7 @@ namespace Ixberex
         {
             if (m_RewardVideoHandler != null)
             {
-                m_RewardVideoHandler.OnFaliedEvent(errorMsg);
+                m_RewardVideoHandler.OnFailedEvent(errorMsg);
             }
         }
 
