@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace Ixberex
 {
     /// <summary>
-    /// Runs the nodes that InitExechuteContainer appends, one after the other, from the first
+    /// Runs the nodes that InitExecuteContainer appends, one after the other, from the first
     /// frame after the module awakes. A node that finishes hands over to the next in the same
     /// frame. When the last one finishes, onProcessFinish is raised once.
     /// </summary>
@@ -16,7 +16,7 @@ namespace Ixberex
 
         public event Action onProcessFinish;
 
-        protected abstract void InitExechuteContainer();
+        protected abstract void InitExecuteContainer();
 
         protected void Append(ExecuteNode node)
         {
@@ -25,7 +25,7 @@ namespace Ixberex
 
         protected override void OnComAwake()
         {
-            InitExechuteContainer();
+            InitExecuteContainer();
             AppLoopMgr.S.onUpdate += OnUpdate;
         }
 

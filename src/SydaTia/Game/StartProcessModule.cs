@@ -9,7 +9,7 @@ namespace SydaTia.Game
         /// Nodes are appended in start-up order: tables before modules, and the split-test wait
         /// last.
         /// </summary>
-        protected override void InitExechuteContainer()
+        protected override void InitExecuteContainer()
         {
             Append(new InitEnvironmentNode());
             Append(new LoadTableNode());
