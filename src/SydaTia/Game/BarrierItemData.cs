@@ -32,7 +32,7 @@ namespace SydaTia.Game
             {
                 if (m_UnlockCost == -1)
                 {
-                    m_UnlockCost = TDBarrierConfigTable.GetUnlcokCost(m_BarrierId);
+                    m_UnlockCost = TDBarrierConfigTable.GetUnlockCost(m_BarrierId);
                 }
                 return m_UnlockCost;
             }

@@ -100,7 +100,7 @@ namespace SydaTia.Game
         /// The cost is stored as text and parsed on each call. An empty or missing cell makes
         /// double.Parse throw.
         /// </summary>
-        public static double GetUnlcokCost(int barrierId)
+        public static double GetUnlockCost(int barrierId)
         {
             return double.Parse(GetData(barrierId).barrierCost, CultureInfo.InvariantCulture);
         }
