@@ -33,7 +33,7 @@ namespace SydaTia.Game
         protected override void SetInterestEvent()
         {
             // Only ids listed here reach HandleEvent. Each one must match a branch below.
-            m_InteresetEvents = new int[]
+            m_InterestEvents = new int[]
             {
                 (int)EventID.OnBlockUpgraded,
                 (int)EventID.OnBlockFoodChanged,

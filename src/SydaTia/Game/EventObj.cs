@@ -9,7 +9,7 @@ namespace SydaTia.Game
     /// </summary>
     public class EventObj : MonoBehaviour
     {
-        protected int[] m_InteresetEvents;
+        protected int[] m_InterestEvents;
 
         protected virtual void Awake()
         {
@@ -18,12 +18,12 @@ namespace SydaTia.Game
 
         protected virtual void OnEnable()
         {
-            if (m_InteresetEvents == null)
+            if (m_InterestEvents == null)
             {
                 return;
             }
 
-            foreach (int eventId in m_InteresetEvents)
+            foreach (int eventId in m_InterestEvents)
             {
                 TSingleton<EventSystem>.S.Register(eventId, HandleEvent);
             }
@@ -31,19 +31,19 @@ namespace SydaTia.Game
 
         protected virtual void OnDisable()
         {
-            if (m_InteresetEvents == null)
+            if (m_InterestEvents == null)
             {
                 return;
             }
 
-            foreach (int eventId in m_InteresetEvents)
+            foreach (int eventId in m_InterestEvents)
             {
                 TSingleton<EventSystem>.S.UnRegister(eventId, HandleEvent);
             }
         }
 
         /// <summary>
-        /// Fills m_InteresetEvents with the event ids (as ints) this object hears.
+        /// Fills m_InterestEvents with the event ids (as ints) this object hears.
         /// </summary>
         protected virtual void SetInterestEvent()
         {

@@ -42,7 +42,7 @@ namespace SydaTia.Game
 
         protected override void SetInterestEvent()
         {
-            m_InteresetEvents = new int[]
+            m_InterestEvents = new int[]
             {
                 (int)EGameEvent.OnChangeTimeScale,
                 (int)EGameEvent.OnTimeScaleCompleted,
