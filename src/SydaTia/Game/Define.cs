@@ -91,7 +91,7 @@ namespace SydaTia.Game
         //Analyses
         public const string DAILY_TIME = "TimePerDay";
         public const string TIME_LOGIN_ANALYS = "LifeTimeFirstLogin";
-        public const int ELEVATTOR_ATUO_THRESHOLD = 3;
+        public const int ELEVATOR_AUTO_THRESHOLD = 3;
         public const int COUNTRY_NUM = 1;
         public const int AREA_PER_COUNTRY_NUM = 2;
         public const int BARRIER_PER_AREA_NUM = 5;

@@ -16,21 +16,21 @@ namespace SydaTia.Game
         public static float s_TimeScale = 1;
 
         // 跟随人的移动速度
-        private float m_FellowMoveSpeedScaleInRemoteCofing = -1;
+        private float m_FellowMoveSpeedScaleInRemoteConfig = -1;
 
         /// 跟随的NPC的速度比例 必须要远程配置得到
-        public float fellowMoveSpeedScaleInRemoteCofing
+        public float fellowMoveSpeedScaleInRemoteConfig
         {
             // -1 marks the value as unset. If a refresh still leaves it unset, it falls back to 1.
             get
             {
-                if (m_FellowMoveSpeedScaleInRemoteCofing == -1)
+                if (m_FellowMoveSpeedScaleInRemoteConfig == -1)
                     RefreshFellowSpeedScale();
 
-                if (m_FellowMoveSpeedScaleInRemoteCofing == -1)
-                    m_FellowMoveSpeedScaleInRemoteCofing = 1;
+                if (m_FellowMoveSpeedScaleInRemoteConfig == -1)
+                    m_FellowMoveSpeedScaleInRemoteConfig = 1;
 
-                return m_FellowMoveSpeedScaleInRemoteCofing;
+                return m_FellowMoveSpeedScaleInRemoteConfig;
             }
         }
 
@@ -44,7 +44,7 @@ namespace SydaTia.Game
 
         private void RefreshFellowSpeedScale()
         {
-            m_FellowMoveSpeedScaleInRemoteCofing = 0.5f;
+            m_FellowMoveSpeedScaleInRemoteConfig = 0.5f;
         }
 
 		private void HandleEvent(int eventId, params object[] param)
