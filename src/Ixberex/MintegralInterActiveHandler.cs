@@ -93,7 +93,7 @@ namespace Ixberex
                 m_Instance = null;
             }
         }
-        #region IInterActiveInterface
+        #region IInterActiveHandler
         public void OnLoadFailedEvent(string msg)
         {
             HandleOnAdFailedToLoad(msg);

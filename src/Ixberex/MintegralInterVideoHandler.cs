@@ -92,7 +92,7 @@ namespace Ixberex
                 m_Instance = null;
             }
         }
-        #region IinterVideoInterface
+        #region IInterVideoHandler
         public void OnLoadFailedEvent(string msg)
         {
             HandleOnAdFailedToLoad(msg);

@@ -67,7 +67,7 @@ namespace Ixberex
             }
             return false;
         }
-        #region IVideoEventInterface
+        #region IRewardVideoHandler
         /// <summary>
         /// Unlike the other handlers, this one forwards loads from OnLoadSuccessEvent and leaves
         /// OnLoadedEvent empty, so each load is reported once.
